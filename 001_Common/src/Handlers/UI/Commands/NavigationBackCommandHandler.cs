@@ -1,0 +1,125 @@
+/*
+ * Performs one back step on the main thread, trying each option in a fixed order. First the page
+ * gets the back press; if it reports that it handled it, nothing else happens. Next any open popup
+ * is popped. With no CurrentPage it then pops the top modal, or the navigation stack, or falls
+ * back to Shell's root, or finally asks whether to exit. With a CurrentPage it pops whichever
+ * stacks contain that page.
+ */
+using Common.Commands;
+using Common.Contracts.UI;
+using Common.Contracts.UI.Commands;
+using Common.Contracts.UI.Queries;
+using Common.Forms;
+using Common.Queries;
+using Common.Services;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using static Common.Forms.Device;
+
+namespace Common.Handlers.UI.Commands
+{
+    public class NavigationBackCommandHandler : ICommandHandlerAsync<NavigateBackCommand>
+    {
+        private readonly IApplicationRoot _applicationRoot;
+        private readonly IViewAccessor _viewAccessor;
+        private readonly IQueryDispatcher _queryDispatcher;
+
+        public NavigationBackCommandHandler(IApplicationRoot applicationRoot, IQueryDispatcher queryDispatcher, IViewAccessor viewAccessor)
+        {
+            _applicationRoot = applicationRoot;
+            _queryDispatcher = queryDispatcher;
+            _viewAccessor = viewAccessor;
+        }
+
+        private async Task Navigate(NavigateBackCommand command)
+        {
+            var _navigation = _applicationRoot.MainPage.Navigation;
+
+            // SendBackButtonPressed returns true when the page's own back handling consumed the
+            // press, which ends the back step here.
+            if ((command.CurrentPage ?? _viewAccessor.View).SendBackButtonPressed())
+            {
+                return;
+            }
+
+            // Popping a popup does not return, so a modal or navigation page is also popped in the
+            // same call.
+            if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any())
+            {
+                await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+            }
+
+            if (command.CurrentPage == null)
+            {
+                if (_navigation.ModalStack.Any())
+                {
+                    // When the last modal is about to close, the page left on top of the
+                    // navigation stack is told it is appearing again, if it implements IView; the
+                    // handler is attached before the pop so it fires on that pop.
+                    if (_navigation.ModalStack.Count == 1)
+                    {
+                        _navigation.ModalStack.LastOrDefault().Disappearing += (object o, System.EventArgs s) => (_navigation.NavigationStack.LastOrDefault() as ViewModels.IView)?.SendAppearing();
+                    }
+
+                    await _navigation.PopModalAsync(true);
+                }
+                else if (_navigation.NavigationStack.Count > 1)
+                {
+                    await _navigation.PopAsync();
+                }
+                else
+                {
+                    // In a Shell app that is not already at the root route, going back from the
+                    // root of the stack navigates to the root route.
+                    if (Shell.Current != null &&
+                        !object.Equals(Shell.Current?.CurrentState?.Location?.OriginalString, NavigationCommand.Root))
+                    {
+                        await Shell.Current.GoToAsync(NavigationCommand.Root);
+                    }
+                    else if (_navigation.ModalStack.Count == 0 && _navigation.NavigationStack.Count == 0 ||
+                        (_navigation.NavigationStack.Count == 1 && _navigation.NavigationStack[0] == null))
+                    {
+                        // The exit question is only asked when both stacks are empty or the only
+                        // navigation entry is null.
+                        var exit = await _queryDispatcher.DispatchAsync<AlertMessageQuery, bool>(new AlertMessageQuery()
+                        {
+                            Title = "Exit ?",
+                            Message = "Would you like to exit?",
+                            Cancel = "No",
+                            Accept = "Yes"
+                        });
+
+                        if (exit)
+                        {
+                            System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                        }
+                        else
+                        {
+                            // A "No" answer leaves every stack as it is.
+                            return;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                // Each stacked NavigationPage is compared by the page it currently shows, so a
+                // CurrentPage wrapped in a modal NavigationPage still matches.
+                if (_navigation.ModalStack.Select(x => (x as NavigationPage)?.CurrentPage ?? x).Contains(command.CurrentPage))
+                {
+                    await _navigation.PopModalAsync(true);
+                }
+
+                // This check runs even after a modal pop, so a page found in both stacks causes
+                // two pops.
+                if (_navigation.NavigationStack.Select(x => (x as NavigationPage)?.CurrentPage ?? x).Contains(command.CurrentPage))
+                {
+                    await _navigation.PopAsync(true);
+                }
+            }
+        }
+
+        public Task ExecuteAsync(NavigateBackCommand command) => BeginInvokeOnMainThreadAsync(() => Navigate(command));
+    }
+}

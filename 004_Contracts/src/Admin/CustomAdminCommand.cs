@@ -1,0 +1,10 @@
+namespace Contracts.Admin
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class CustomAdminCommand
+    {
+        
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Contracts.Admin.Task
+{
+    /// <summary>
+    /// Has no paging members; LastUpdatedSince is its only filter.
+    /// </summary>
+    public class SearchCallMeTasksQuery
+    {
+        public DateTimeOffset? LastUpdatedSince { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Contracts.Companies
+{
+   /// <summary>
+   /// Holds only an optional update cutoff.
+   /// </summary>
+   public class OwnerCompanyQuery
+    {
+        public DateTimeOffset? LastUpdatedSince { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Contracts.InspectionContracts
+{
+    /// <summary>
+    /// A null LastUpdatedSince sets no lower time bound.
+    /// </summary>
+    public class GetOfflineUserInspectionsQuery
+    {
+        public DateTimeOffset? LastUpdatedSince { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using Common.Data;
+
+namespace Contracts.InspectionContracts.InspectionBreakdowns
+{
+    /// <summary>
+    /// Has no members, so it carries no data.
+    /// </summary>
+    public class CreateInspectionBreakdownCommand
+    {
+    }
+}

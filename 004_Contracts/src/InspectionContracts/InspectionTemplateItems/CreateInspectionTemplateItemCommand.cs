@@ -1,0 +1,9 @@
+namespace Contracts.InspectionContracts.InspectionTemplateItems
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class CreateInspectionTemplateItemCommand
+    {
+    }
+}

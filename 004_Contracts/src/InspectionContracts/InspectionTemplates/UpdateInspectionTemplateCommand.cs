@@ -1,0 +1,9 @@
+namespace Contracts.InspectionContracts.InspectionTemplates
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class UpdateInspectionTemplateCommand
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Common.Data;
+
+namespace Contracts.KeyAccount
+{
+    /// <summary>
+    /// Unassign set removes the link instead of adding it.
+    /// </summary>
+    public class AddCompanyToOwnerCommand : IdentityModel<string>
+    {
+        public string CompanyId { get; set; }
+        public bool Unassign { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using Common.Data;
+
+namespace Contracts.Mechanics
+{
+    /// <summary>
+    /// Carries only the mechanic id.
+    /// </summary>
+    public class FetchMechanicByIdQuery : IdentityModel<string>
+    {
+    }
+}

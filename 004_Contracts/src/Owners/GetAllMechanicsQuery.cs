@@ -1,0 +1,11 @@
+using System;
+namespace Contracts.Owners
+{
+    /// <summary>
+    /// Null LastUpdatedSince means no last-updated filter is supplied.
+    /// </summary>
+    public class GetAllMechanicsQuery
+    {
+        public DateTimeOffset? LastUpdatedSince { get; set; }
+    }
+}

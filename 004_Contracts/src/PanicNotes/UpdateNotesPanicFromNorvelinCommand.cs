@@ -1,0 +1,9 @@
+namespace Contracts.PanicNotes
+{
+    /// <summary>
+    /// Has no members; the type alone selects the command.
+    /// </summary>
+    public class UpdateNotesPanicFromNorvelinCommand
+    {
+    }
+}

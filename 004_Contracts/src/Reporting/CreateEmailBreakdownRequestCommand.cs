@@ -1,0 +1,10 @@
+namespace Contracts.Reporting
+{
+    /// <summary>
+    /// Has no members; the type alone selects the command.
+    /// </summary>
+    public class CreateEmailBreakdownRequestCommand
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Common.Events
+{
+    public class EventBase : IEvent
+    {
+        public DateTimeOffset? RaisedAt { get; } = DateTimeOffset.UtcNow;
+    }
+}

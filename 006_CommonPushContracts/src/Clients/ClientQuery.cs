@@ -1,0 +1,11 @@
+using Common.Queries;
+
+namespace Common.Push.Contracts.Clients
+{
+    /// <summary>
+    /// Declares no members; everything comes from PagedWithTextQuery.
+    /// </summary>
+    public class ClientQuery : PagedWithTextQuery
+    {
+    }
+}

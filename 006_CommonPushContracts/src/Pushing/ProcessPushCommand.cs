@@ -1,0 +1,12 @@
+using System;
+using Common.Data;
+
+namespace Common.Push.Contracts.Pushing
+{
+    /// <summary>
+    /// Carries only the inherited Guid key.
+    /// </summary>
+    public class ProcessPushCommand : IdentityModel<Guid>
+    {
+    }
+}
