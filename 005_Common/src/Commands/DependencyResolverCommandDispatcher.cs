@@ -325,11 +325,11 @@ namespace Common.Commands
         /// <summary>
         /// When ThrowExceptions is set, a single exception is rethrown as it is and several are
         /// thrown together as one flattened AggregateException. Otherwise they are added to the
-        /// response. An empty array still throws an AggregateException when throwing is on.
+        /// response. An empty array adds nothing.
         /// </summary>
         private void AddExceptions(CommandResponse response, params Exception[] exceptions)
         {
-            if (exceptions is null)
+            if (exceptions is null || exceptions.Length == 0)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using System;
 using Common.Json;
-using Common.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.ComponentModel.DataAnnotations.Schema;
