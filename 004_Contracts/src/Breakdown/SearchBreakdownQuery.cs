@@ -1,6 +1,5 @@
 using System;
 using Common.Queries;
-using Contracts.InspectionModels.Searches;
 
 namespace Contracts.Breakdown
 {

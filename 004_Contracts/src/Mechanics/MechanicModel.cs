@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common.Data;
 using Contracts.BreakdownMechanics;
-using Contracts.Geoform;
 using Contracts.Notification;
 using Contracts.Suppliers;
 

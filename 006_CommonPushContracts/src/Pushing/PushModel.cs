@@ -24,7 +24,7 @@ namespace Common.Push.Contracts.Pushing
         private string _Tags
         {
             get => this.GetSerialized(() => Tags);
-            set => this.SetSerialized(value, v => Tags = v);
+            set => this.SetSerialized<List<string>>(value, v => Tags = v);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Common.Push.Contracts.Pushing
         private string _Content
         {
             get => this.GetSerialized(() => Content);
-            set => this.SetSerialized(value, v => Content = v);
+            set => this.SetSerialized<PushModelContent>(value, v => Content = v);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Common.Push.Contracts.Pushing
         private string _Exception
         {
             get => this.GetSerialized(() => Exception);
-            set => this.SetSerialized(value, v => Exception = v);
+            set => this.SetSerialized<Exception>(value, v => Exception = v);
         }
 
         public Exception Exception { get; set; }

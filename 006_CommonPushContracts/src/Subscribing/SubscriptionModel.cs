@@ -31,7 +31,7 @@ namespace Common.Push.Contracts.Subscribing
         private string _Tags
         {
             get => this.GetSerialized(() => Tags);
-            set => this.SetSerialized(value, v => Tags = v);
+            set => this.SetSerialized<List<string>>(value, v => Tags = v);
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace Contracts.BreakdownActions
+{
+    /// <summary>
+    /// The last recorded interaction on a breakdown.
+    /// </summary>
+    public class AuditModel
+    {
+    }
+}

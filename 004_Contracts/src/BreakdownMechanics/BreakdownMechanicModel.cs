@@ -1,0 +1,9 @@
+namespace Contracts.BreakdownMechanics
+{
+    /// <summary>
+    /// The mechanic assigned to a breakdown.
+    /// </summary>
+    public class BreakdownMechanicModel
+    {
+    }
+}

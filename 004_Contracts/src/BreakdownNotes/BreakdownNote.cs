@@ -1,0 +1,10 @@
+namespace Contracts.BreakdownNotes
+{
+    public class BreakdownNote
+    {
+    }
+
+    public class BreakdownNoteViewModel : BreakdownNote
+    {
+    }
+}

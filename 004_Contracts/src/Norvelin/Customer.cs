@@ -1,0 +1,10 @@
+namespace Contracts.Norvelin
+{
+    public class Customer
+    {
+    }
+
+    public class Calloutlocation
+    {
+    }
+}
