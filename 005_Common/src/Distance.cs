@@ -71,9 +71,9 @@ namespace Common {
         /// does not round-trip exactly.
         /// </summary>
         public Number TotalMiles => TotalKilometres * 0.62137;
-        public Number TotalKilometres => TotalMetres / 1000;
-        public Number TotalMetres => TotalCentimetres / 100;
-        public Number TotalCentimetres => millimetres / 10;
+        public Number TotalKilometres => TotalMetres / 1000.0;
+        public Number TotalMetres => TotalCentimetres / 100.0;
+        public Number TotalCentimetres => millimetres / 10.0;
         public Number TotalMillimetres => millimetres;
 
         /// <summary>
@@ -132,9 +132,9 @@ namespace Common {
         }
 
         public static Distance FromMillimetres(Number mm) => new Distance (mm);
-        public static Distance FromCentimetres(Number cm) => new Distance (cm * 10);
-        public static Distance FromMetres(Number m) => FromCentimetres(m * 100);
-        public static Distance FromKilometres(Number km) => FromMetres(km * 1000);
+        public static Distance FromCentimetres(Number cm) => new Distance (cm * 10.0);
+        public static Distance FromMetres(Number m) => FromCentimetres(m * 100.0);
+        public static Distance FromKilometres(Number km) => FromMetres(km * 1000.0);
         /// <summary>
         /// Miles to km through 1 / 0.621371, so 1 mi is about 1.609 km, which is 1609344 mm.
         /// </summary>

@@ -4,12 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Common.Collections;
-using Common.Exceptions;
-using Common.Interfaces;
-using Common.Security.Cryptography;
 using Common.Serialization;
-using Common.Serialization.Exceptions;
-using Common.Services.Exceptions;
 
 using Microsoft.Extensions.Logging;
 

@@ -3,12 +3,10 @@ using System.Threading.Tasks;
 using System.Net.Http;
 
 using RestSharp.Portable;
-using RestSharp.Portable.Authenticators;
 
 using Newtonsoft.Json;
 using Common.Services;
 using Common.Contracts.Sync;
-using Common.Contracts.Fulfilment;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Common.Contracts.Connectivity

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 
 using RestSharp.Portable;
-using RestSharp.Portable.Authenticators;
 using RestSharp.Portable.Deserializers;
 using RestSharp.Portable.HttpClient;
 using RestSharp.Portable.Serializers;

@@ -2,10 +2,8 @@ namespace Common.Handlers.Commands
 {
     using System.Collections.Generic;
     using Common.Validation;
-    using Common.DataAccess;
     using Common.Events;
     using Common.Json;
-    using Common.Enums;
     using Common.Commands;
     using Common.Contracts.Connectivity;
     using Common.Contracts.Commands;
@@ -14,8 +12,8 @@ namespace Common.Handlers.Commands
     using Common.Services;
     using Newtonsoft.Json.Linq;
     using Common.Collections;
-    using Valrelix.Common.RestServices;
-    using Valrelix.Common.RestServices.Contracts;
+    using Common.Services;
+    using Common.Contracts.Connectivity;
 
     /// <summary>
     /// Shortcut for handlers whose response carries no typed payload; it passes all dependencies

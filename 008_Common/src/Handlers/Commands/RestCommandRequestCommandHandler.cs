@@ -5,7 +5,6 @@ using System.Runtime.ExceptionServices;
 using System.Net;
 using System.Threading.Tasks;
 using Common.Cryptography;
-using Common.DataAccess;
 using Common.Collections;
 using Common.Commands;
 using Common.Contracts.Connectivity;
@@ -16,8 +15,8 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Common.Validation;
 using System.Net.Sockets;
-using Valrelix.Common.RestServices.Contracts;
-using Valrelix.Common.RestServices;
+using Common.Contracts.Connectivity;
+using Common.Services;
 using Newtonsoft.Json.Serialization;
 
 namespace Common.Handlers.Commands

@@ -5,7 +5,6 @@ using Common.Contracts.Connectivity;
 using Common.Contracts.Sync;
 using Common.Data;
 using Common.Events;
-using Common.Exceptions;
 using Common.Queries;
 using Common.Services;
 using System;
