@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading.Tasks;
 using Common.Events;
 using Common.Threading.Tasks;
@@ -31,24 +30,17 @@ namespace Common.Queries
             await EventDispatcher.RaiseEventAsync(new QueryDispatching { Query = query });
 
             TResult result;
-            try
+            var asyncHandler = _serviceProvider.GetService<IQueryHandlerAsync<TQuery, TResult>>();
+            if (asyncHandler != null)
             {
-                var asyncHandler = _serviceProvider.GetService<IQueryHandlerAsync<TQuery, TResult>>();
-                if (asyncHandler != null)
-                {
-                    result = await asyncHandler.HandleAsync(query);
-                }
-                else
-                {
-                    var handler = _serviceProvider.GetService<IQueryHandler<TQuery, TResult>>();
-                    if (handler == null)
-                        throw new InvalidOperationException($"No IQueryHandlerAsync or IQueryHandler found for {typeof(TQuery)} returning {typeof(TResult)}");
-                    result = handler.Handle(query);
-                }
+                result = await asyncHandler.HandleAsync(query);
             }
-            catch (TargetInvocationException ex) when (ex.InnerException != null)
+            else
             {
-                throw ex.InnerException;
+                var handler = _serviceProvider.GetService<IQueryHandler<TQuery, TResult>>();
+                if (handler == null)
+                    throw new InvalidOperationException($"No IQueryHandlerAsync or IQueryHandler found for {typeof(TQuery)} returning {typeof(TResult)}");
+                result = handler.Handle(query);
             }
 
             await EventDispatcher.RaiseEventAsync(new QueryDispatched<TQuery, TResult>(query, result));
