@@ -2,21 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using Common.Runtime.ExceptionServices;
 
 namespace Common.Xamarin.Forms.Authentication
 {
 	public static class ExceptionExtensions
 	{
-		public static IEnumerable<Exception> GetAllExceptions(this Exception ex)
-		{
-			var exceptions = new List<Exception>();
-
-			for (var tempEx = ex; tempEx != null; tempEx = tempEx.InnerException)
-				exceptions.Add(tempEx);
-
-			return exceptions;
-		}
-
 		public static bool IsConnectivityProblem(this Exception exception)
 		{
 			if (exception == null) return false;

@@ -24,7 +24,7 @@ namespace Common.Tests.Core
     public class ListRepository<T> : IRepository<T>
     {
         public readonly List<T> Items = new List<T>();
-        public void Add(params T[] entities) => Items.AddRange(entities);
+        public void Add(params T[] entities) { Items.RemoveAll(entities.Contains); Items.AddRange(entities); }
         public Task AddAsync(params T[] entities) { Add(entities); return Task.CompletedTask; }
         public IEnumerable<T> GetList(Func<IQueryable<T>, IQueryable<T>> criteria) => criteria(Items.AsQueryable()).ToList();
         public Task<IEnumerable<T>> GetListAsync(Func<IQueryable<T>, IQueryable<T>> criteria) => Task.FromResult(GetList(criteria));

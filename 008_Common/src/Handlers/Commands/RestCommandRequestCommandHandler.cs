@@ -59,7 +59,7 @@ namespace Common.Handlers.Commands
         /// With fromQueue true, this either allows the request or throws a ConnectFailure
         /// WebException when the API is offline, so nothing is queued a second time.
         /// </summary>
-        public async Task<RuleSet> EstablishRulesetAsync(object command, IRestApi api, string commandHash, bool fromQueue)
+        public async Task<RuleSet> EstablishRulesetAsync(object command, IRestApi api, string commandHash, bool fromQueue = false)
         {
             // Both lookups and the Any call have their results discarded, so they only cost a
             // repository round trip and do not affect the outcome.
