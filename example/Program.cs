@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Security.Claims;
 using System.Threading.Tasks;
 using Common;
 using Common.Collections;
@@ -13,8 +15,11 @@ using Common.Push.RestServices;
 using Common.Queries;
 using Common.Contracts.Commands;
 using Common.Contracts.Connectivity;
+using Common.Security.Claims;
 using Common.Services;
 using Microsoft.Extensions.DependencyInjection;
+using Plugin.NetStandardStorage;
+using Plugin.NetStandardStorage.Abstractions.Interfaces;
 using Stubs.BackEnd;
 
 namespace Example
@@ -46,6 +51,12 @@ namespace Example
         }
     }
 
+    /// <summary>No account is signed in in the example, so data goes to the "anonymous" folder.</summary>
+    public class NoUser : ICurrentUserProvider
+    {
+        public ClaimsPrincipal User => null;
+    }
+
     public static class Program
     {
         public static async Task Main()
@@ -55,8 +66,10 @@ namespace Example
                 .AddCommonServices()
                 .AddRestServices()
                 .AddServices(new[] { typeof(Program).Assembly })
-                .AddSingleton<IRepository<Note>, NoOpRepository<Note>>()
-                .AddSingleton<IRepository<RestCommandModel>, NoOpRepository<RestCommandModel>>()
+                .AddRepositoryFor<Note>(typeof(SqliteRepository<>))
+                .AddRepositoryFor<RestCommandModel>(typeof(SqliteRepository<>))
+                .AddSingleton<IFileSystem>(new FileSystem(Path.Combine(Path.GetTempPath(), "example-data")))
+                .AddSingleton<ICurrentUserProvider, NoUser>()
                 .AddSingleton<IRestApi>(new NotificationHubRestApi(new NotificationHubRestApiConfiguration { BaseUri = backEnd.BaseUri }));
             var provider = services.BuildServiceProvider();
             DependencyResolver.SetResolver(provider);
@@ -66,6 +79,8 @@ namespace Example
             var commands = provider.GetRequiredService<ICommandDispatcher>();
             var created = await commands.DispatchAsync<CreateCommand<Note>, int>(new CreateCommand<Note> { Entity = new Note { Id = 7, Title = "first" } });
             Console.WriteLine($"command: success={created.Success} id={created.Response}");
+            var stored = await provider.GetRequiredService<IReadRepository<Note>>().GetListAsync(q => q);
+            Console.WriteLine($"sqlite: notes stored = {string.Join(",", stored.Select(x => x.Id + " " + x.Title))}");
 
             var client = new CreateClientCommand { Name = "app", Path = "hub", ConnectionString = "Endpoint=sb://hub" };
             await commands.DispatchAsync(client);

@@ -8,7 +8,6 @@
  * implements IUniqueIdentityModel, otherwise in IdentityModelDocument<T>.
  */
 using Common.Collections;
-using Common.Contracts.Data;
 using Common.Data;
 using Common.Security.Claims;
 using Common.Threading.Tasks;

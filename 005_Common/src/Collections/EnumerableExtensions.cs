@@ -8,5 +8,9 @@ namespace Common.Collections
         public static bool AnyAndNotNull<T>(this IEnumerable<T> items) => items != null && items.Any();
 
         public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> items) => items ?? Enumerable.Empty<T>();
+
+        public static bool NullOrEmpty<T>(this IEnumerable<T> items) => !items.AnyAndNotNull();
+
+        public static int MaxIndex<T>(this ICollection<T> items) => items.Count - 1;
     }
 }
