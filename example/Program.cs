@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using System.Security.Claims;
 using System.Threading.Tasks;
 using Common;
@@ -15,6 +17,7 @@ using Common.Push.RestServices;
 using Common.Queries;
 using Common.Contracts.Commands;
 using Common.Contracts.Connectivity;
+using Common.Contracts.Sync;
 using Common.Security.Claims;
 using Common.Services;
 using Microsoft.Extensions.DependencyInjection;
@@ -57,6 +60,29 @@ namespace Example
         public ClaimsPrincipal User => null;
     }
 
+    /// <summary>The example's back-end API: notes are synced from its "notes" route.</summary>
+    public class NotesApi : RestApi
+    {
+        public NotesApi(Uri baseUri)
+        {
+            BaseUri = baseUri;
+            Configuration.OfflineScheduleFactory = command => Task.FromResult(new[]
+            {
+                new RestApiOfflineSchedule { Name = "Notes", RepositoryType = typeof(Note), ReturnType = typeof(Paged<Note>), QueryFactory = status => new PagedWithTextQuery() }
+            });
+        }
+
+        public override string Name => "Notes";
+        public override Uri BaseUri { get; }
+        public override bool IsOnline => true;
+
+        protected override Task CreateResourceMapAsync(IDictionary<Type, IRestOperationPartMapper> map)
+        {
+            map.MapGet<PagedWithTextQuery>(x => "notes");
+            return Task.CompletedTask;
+        }
+    }
+
     public static class Program
     {
         public static async Task Main()
@@ -68,6 +94,8 @@ namespace Example
                 .AddServices(new[] { typeof(Program).Assembly })
                 .AddRepositoryFor<Note>(typeof(SqliteRepository<>))
                 .AddRepositoryFor<RestCommandModel>(typeof(SqliteRepository<>))
+                .AddRepositoryFor<SyncStatus>(typeof(SqliteRepository<>))
+                .AddSingleton<IRestApi>(new NotesApi(backEnd.BaseUri))
                 .AddSingleton<IFileSystem>(new FileSystem(Path.Combine(Path.GetTempPath(), "example-data")))
                 .AddSingleton<ICurrentUserProvider, NoUser>()
                 .AddSingleton<IRestApi>(new NotificationHubRestApi(new NotificationHubRestApiConfiguration { BaseUri = backEnd.BaseUri }));
@@ -79,8 +107,11 @@ namespace Example
             var commands = provider.GetRequiredService<ICommandDispatcher>();
             var created = await commands.DispatchAsync<CreateCommand<Note>, int>(new CreateCommand<Note> { Entity = new Note { Id = 7, Title = "first" } });
             Console.WriteLine($"command: success={created.Success} id={created.Response}");
+            using (var http = new HttpClient())
+                await http.PostAsync(new Uri(backEnd.BaseUri, "notes"), new StringContent("{\"Id\":8,\"Title\":\"from the back end\"}", Encoding.UTF8, "application/json"));
+            await commands.DispatchAsync(new SyncCommand { PreExecuteScheduleDelay = TimeSpan.Zero });
             var stored = await provider.GetRequiredService<IReadRepository<Note>>().GetListAsync(q => q);
-            Console.WriteLine($"sqlite: notes stored = {string.Join(",", stored.Select(x => x.Id + " " + x.Title))}");
+            Console.WriteLine($"sqlite and sync: notes stored = {string.Join(",", stored.Select(x => x.Id + " " + x.Title))}");
 
             var client = new CreateClientCommand { Name = "app", Path = "hub", ConnectionString = "Endpoint=sb://hub" };
             await commands.DispatchAsync(client);

@@ -50,6 +50,10 @@ namespace Common {
             return Current.GetService<T>() ?? defaultInstance;
         }
 
+        // Without this exact overload, GetService(someType) binds to GetService<Type> above and
+        // throws.
+        public static object GetService(Type type) => GetService(type, null);
+
         public static object GetService(Type type, object defaultInstance = null) {
             IsResolverSet();
 

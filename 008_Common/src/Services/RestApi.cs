@@ -70,6 +70,8 @@ namespace Common.Services
         public static IDictionary<Type, IRestOperationPartMapper> MapCreateUpdateQuery<TCreate, TUpdate, TQuery, TModel>(this IDictionary<Type, IRestOperationPartMapper> map, string route) =>
             map.Map<TCreate>("POST", x => route).Map<TUpdate>("PUT", x => route).Map<TQuery>("GET", x => route);
 
+        public static IDictionary<Type, IRestOperationPartMapper> MapGet<T>(this IDictionary<Type, IRestOperationPartMapper> map, Func<T, string> path) => map.Map("GET", path);
+
         public static IDictionary<Type, IRestOperationPartMapper> MapPost<T>(this IDictionary<Type, IRestOperationPartMapper> map, Func<T, string> path) => map.Map("POST", path);
 
         public static IDictionary<Type, IRestOperationPartMapper> MapDelete<T>(this IDictionary<Type, IRestOperationPartMapper> map, Func<T, string> path) => map.Map("DELETE", path);
