@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
-using System.Security.Claims;
 using System.Threading.Tasks;
 using Common;
 using Common.Collections;
@@ -15,15 +14,25 @@ using Common.Push.Contracts.Clients;
 using Common.Push.Contracts.Pushing;
 using Common.Push.RestServices;
 using Common.Queries;
+using Common.Contracts.Accounts;
 using Common.Contracts.Commands;
 using Common.Contracts.Connectivity;
 using Common.Contracts.Sync;
 using Common.Security.Claims;
 using Common.Services;
+using Common.Xamarin.Forms.Authentication;
+using Common.Xamarin.Forms.Authentication.Contracts;
+using Common.Xamarin.Forms.Authentication.Contracts.SignIn;
+using Common.Xamarin.Forms.Authentication.Handlers.Queries;
+using IdentityModel.OidcClient.Browser;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
 using Plugin.NetStandardStorage;
 using Plugin.NetStandardStorage.Abstractions.Interfaces;
 using Stubs.BackEnd;
+using Stubs.SignInServer;
 
 namespace Example
 {
@@ -54,12 +63,6 @@ namespace Example
         }
     }
 
-    /// <summary>No account is signed in in the example, so data goes to the "anonymous" folder.</summary>
-    public class NoUser : ICurrentUserProvider
-    {
-        public ClaimsPrincipal User => null;
-    }
-
     /// <summary>The example's back-end API: notes are synced from its "notes" route.</summary>
     public class NotesApi : RestApi
     {
@@ -88,6 +91,14 @@ namespace Example
         public static async Task Main()
         {
             using var backEnd = new BackEndServer();
+            using var signInServer = new SignInServer("ann", "secret", "example");
+            var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
+            {
+                ["ServiceId"] = "example",
+                ["IdentityServer:BaseUri"] = signInServer.BaseUri.ToString(),
+                ["IdentityServer:Client"] = "example",
+                ["IdentityServer:RedirectUri"] = "example://signed-in",
+            }).Build();
             var services = new ServiceCollection()
                 .AddCommonServices()
                 .AddRestServices()
@@ -97,7 +108,12 @@ namespace Example
                 .AddRepositoryFor<SyncStatus>(typeof(SqliteRepository<>))
                 .AddSingleton<IRestApi>(new NotesApi(backEnd.BaseUri))
                 .AddSingleton<IFileSystem>(new FileSystem(Path.Combine(Path.GetTempPath(), "example-data")))
-                .AddSingleton<ICurrentUserProvider, NoUser>()
+                .AddServices(new[] { typeof(SecureStorageAccountStore).Assembly })
+                .AddSingleton<IConfiguration>(configuration)
+                .AddSingleton(configuration.GetSection("IdentityServer").Get<IdentityServerConfiguration>())
+                .AddSingleton(typeof(ILogger<>), typeof(NullLogger<>))
+                .AddSingleton<IBrowser, Browser>()
+                .AddTransient<ICurrentUserProvider, CurrentAccountQueryHandler>()
                 .AddSingleton<IRestApi>(new NotificationHubRestApi(new NotificationHubRestApiConfiguration { BaseUri = backEnd.BaseUri }));
             var provider = services.BuildServiceProvider();
             DependencyResolver.SetResolver(provider);
@@ -118,6 +134,10 @@ namespace Example
             await commands.DispatchAsync(new PushCommand { ClientId = client.Id, Platform = "fcm" });
             var clients = await commands.DispatchAsync<ClientQuery, Paged<ClientModel>>(new ClientQuery());
             Console.WriteLine($"rest: back end at {backEnd.BaseUri} has client {clients.Response.Items.Single().Name}; requests: {string.Join(", ", backEnd.Requests)}");
+
+            var signIn = await commands.DispatchAsync(new SignInWithPasswordCommand { Username = "ann", Password = "secret" });
+            var account = await provider.GetRequiredService<IQueryDispatcher>().DispatchAsync<CurrentAccountQuery, AccountModel>(new CurrentAccountQuery());
+            Console.WriteLine($"sign-in: success={signIn.Success} account={account.Username} email={account.Email()} at {signInServer.BaseUri}");
 
             var page = Enumerable.Range(1, 12).GetPaged(new PagedQuery { Page = 1, PageSize = 5 });
             Console.WriteLine($"paging: page 1 of 12 items = {string.Join(",", page)} (total {page.TotalItems})");

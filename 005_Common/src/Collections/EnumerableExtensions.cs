@@ -9,6 +9,11 @@ namespace Common.Collections
 
         public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> items) => items ?? Enumerable.Empty<T>();
 
+        public static void ForEach<T>(this IEnumerable<T> items, System.Action<T> action)
+        {
+            foreach (var item in items) action(item);
+        }
+
         public static bool NullOrEmpty<T>(this IEnumerable<T> items) => !items.AnyAndNotNull();
 
         public static int MaxIndex<T>(this ICollection<T> items) => items.Count - 1;

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Security.Claims;
 using System.Threading.Tasks;
 using Common.Contracts.Accounts;
+using Common.Push.Contracts.Users;
 using Common.Queries;
 using Common.Security.Claims;
 using Common.Xamarin.Forms.Authentication.Handlers.SignIn;

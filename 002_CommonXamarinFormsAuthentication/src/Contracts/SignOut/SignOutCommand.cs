@@ -1,0 +1,6 @@
+namespace Common.Xamarin.Forms.Authentication.Contracts.SignOut
+{
+    public class SignOutCommand
+    {
+    }
+}

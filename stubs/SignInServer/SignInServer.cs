@@ -1,0 +1,175 @@
+// Stand-in for the OpenID Connect sign-in server: a localhost HTTP server on a free port with a
+// discovery document, a token endpoint for the password and refresh-token grants, user info and
+// end session. It knows one user and one client, and issues random tokens.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace Stubs.SignInServer
+{
+    public class SignInServer : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly string _user, _password, _client;
+        private readonly Dictionary<string, string> _accessTokens = new Dictionary<string, string>();
+        private readonly Dictionary<string, string> _refreshTokens = new Dictionary<string, string>();
+
+        public SignInServer(string user, string password, string client)
+        {
+            _user = user;
+            _password = password;
+            _client = client;
+            var socket = new TcpListener(IPAddress.Loopback, 0);
+            socket.Start();
+            var port = ((IPEndPoint)socket.LocalEndpoint).Port;
+            socket.Stop();
+            BaseUri = new Uri($"http://localhost:{port}/");
+            _listener.Prefixes.Add(BaseUri.ToString());
+            _listener.Start();
+            Task.Run(ListenAsync);
+        }
+
+        public Uri BaseUri { get; }
+
+        /// <summary>Each request received, as "METHOD path".</summary>
+        public List<string> Requests { get; } = new List<string>();
+
+        /// <summary>Seconds an issued access token lasts.</summary>
+        public int ExpiresIn { get; set; } = 3600;
+
+        private string Issuer => BaseUri.ToString().TrimEnd('/');
+
+        private async Task ListenAsync()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = await _listener.GetContextAsync(); }
+                catch (Exception) { return; }
+                try { Handle(context); }
+                catch (Exception ex) { Write(context.Response, 500, new JObject { ["error"] = ex.Message }); }
+            }
+        }
+
+        private void Handle(HttpListenerContext context)
+        {
+            var request = context.Request;
+            var path = request.Url.AbsolutePath.Trim('/');
+            lock (Requests) Requests.Add(request.HttpMethod + " " + path);
+            switch (path)
+            {
+                case ".well-known/openid-configuration":
+                    Write(context.Response, 200, new JObject
+                    {
+                        ["issuer"] = Issuer,
+                        ["authorization_endpoint"] = Issuer + "/connect/authorize",
+                        ["token_endpoint"] = Issuer + "/connect/token",
+                        ["userinfo_endpoint"] = Issuer + "/connect/userinfo",
+                        ["end_session_endpoint"] = Issuer + "/connect/endsession",
+                        ["jwks_uri"] = Issuer + "/.well-known/jwks",
+                    });
+                    break;
+                case ".well-known/jwks":
+                    Write(context.Response, 200, new JObject { ["keys"] = new JArray() });
+                    break;
+                case "connect/token":
+                    Token(context, ReadForm(request));
+                    break;
+                case "connect/userinfo":
+                    var bearer = (request.Headers["Authorization"] ?? "").Replace("Bearer ", "");
+                    lock (_accessTokens)
+                    {
+                        if (!_accessTokens.TryGetValue(bearer, out var user)) { Write(context.Response, 401, new JObject { ["error"] = "invalid_token" }); return; }
+                        Write(context.Response, 200, new JObject { ["sub"] = user, ["given_name"] = user, ["family_name"] = "User", ["email"] = user + "@localhost", ["sid"] = "session-" + user });
+                    }
+                    break;
+                case "connect/endsession":
+                    var redirect = ReadForm(request).TryGetValue("post_logout_redirect_uri", out var uri) ? uri : null;
+                    context.Response.StatusCode = redirect == null ? 200 : 302;
+                    if (redirect != null) context.Response.RedirectLocation = redirect;
+                    context.Response.Close();
+                    break;
+                default:
+                    Write(context.Response, 404, new JObject { ["error"] = path + " not found" });
+                    break;
+            }
+        }
+
+        private void Token(HttpListenerContext context, Dictionary<string, string> form)
+        {
+            var client = form.TryGetValue("client_id", out var id) ? id : BasicClient(context.Request);
+            if (client != _client) { Write(context.Response, 400, new JObject { ["error"] = "invalid_client" }); return; }
+            form.TryGetValue("grant_type", out var grant);
+            string user = null;
+            if (grant == "password")
+            {
+                if (form.TryGetValue("username", out var name) && name == _user && form.TryGetValue("password", out var password) && password == _password) user = name;
+                else { Write(context.Response, 400, new JObject { ["error"] = "invalid_grant", ["error_description"] = "invalid_username_or_password" }); return; }
+            }
+            else if (grant == "refresh_token")
+            {
+                lock (_refreshTokens)
+                {
+                    if (!form.TryGetValue("refresh_token", out var refresh) || !_refreshTokens.TryGetValue(refresh, out user)) { Write(context.Response, 400, new JObject { ["error"] = "invalid_grant" }); return; }
+                    _refreshTokens.Remove(refresh);
+                }
+            }
+            else { Write(context.Response, 400, new JObject { ["error"] = "unsupported_grant_type" }); return; }
+
+            var access = Guid.NewGuid().ToString("N");
+            var refreshToken = Guid.NewGuid().ToString("N");
+            lock (_accessTokens) _accessTokens[access] = user;
+            lock (_refreshTokens) _refreshTokens[refreshToken] = user;
+            Write(context.Response, 200, new JObject
+            {
+                ["access_token"] = access,
+                ["refresh_token"] = refreshToken,
+                ["id_token"] = IdToken(user),
+                ["expires_in"] = ExpiresIn,
+                ["token_type"] = "Bearer",
+            });
+        }
+
+        /// <summary>An unsigned JWT that names the user.</summary>
+        private string IdToken(string user)
+        {
+            string Encode(JObject o) => Convert.ToBase64String(Encoding.UTF8.GetBytes(o.ToString(Formatting.None))).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            return Encode(new JObject { ["alg"] = "none" }) + "." + Encode(new JObject { ["iss"] = Issuer, ["sub"] = user, ["aud"] = _client }) + ".";
+        }
+
+        private static string BasicClient(HttpListenerRequest request)
+        {
+            var header = request.Headers["Authorization"];
+            if (header == null || !header.StartsWith("Basic ")) return null;
+            var pair = Encoding.UTF8.GetString(Convert.FromBase64String(header.Substring(6)));
+            return Uri.UnescapeDataString(pair.Split(':')[0]);
+        }
+
+        private static Dictionary<string, string> ReadForm(HttpListenerRequest request)
+        {
+            string text;
+            using (var reader = new StreamReader(request.InputStream, Encoding.UTF8)) text = reader.ReadToEnd();
+            if (string.IsNullOrEmpty(text)) text = request.Url.Query.TrimStart('?');
+            return text.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(new[] { '=' }, 2))
+                .ToDictionary(x => Uri.UnescapeDataString(x[0].Replace('+', ' ')), x => x.Length > 1 ? Uri.UnescapeDataString(x[1].Replace('+', ' ')) : "");
+        }
+
+        private static void Write(HttpListenerResponse response, int status, JObject body)
+        {
+            var bytes = Encoding.UTF8.GetBytes(body.ToString(Formatting.None));
+            response.StatusCode = status;
+            response.ContentType = "application/json";
+            response.OutputStream.Write(bytes, 0, bytes.Length);
+            response.Close();
+        }
+
+        public void Dispose() => _listener.Close();
+    }
+}

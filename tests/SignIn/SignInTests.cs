@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Common.Commands;
+using Common.Contracts.Accounts;
+using Common.Contracts.UI.Events;
+using Common.Events;
+using Common.Queries;
+using Common.Security.Claims;
+using Common.Xamarin.Forms.Authentication;
+using Common.Xamarin.Forms.Authentication.Contracts;
+using Common.Xamarin.Forms.Authentication.Contracts.Account;
+using Common.Xamarin.Forms.Authentication.Contracts.SignIn;
+using Common.Xamarin.Forms.Authentication.Contracts.SignOut;
+using Common.Xamarin.Forms.Authentication.Handlers.Queries;
+using IdentityModel.OidcClient.Browser;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Stubs.SignInServer;
+using Xunit;
+
+namespace Common.Tests.SignIn
+{
+    public sealed class SignInTests : IDisposable
+    {
+        private readonly SignInServer _server = new SignInServer("ann", "secret", "app");
+        private readonly ServiceProvider _provider;
+        private readonly ICommandDispatcher _commands;
+        private readonly IQueryDispatcher _queries;
+        private readonly List<object> _raised = new List<object>();
+
+        public SignInTests()
+        {
+            var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
+            {
+                ["ServiceId"] = "tests-" + Guid.NewGuid(),
+                ["IdentityServer:BaseUri"] = _server.BaseUri.ToString(),
+                ["IdentityServer:Client"] = "app",
+                ["IdentityServer:RedirectUri"] = "app://signed-in",
+                ["IdentityServer:Scopes:0"] = "openid",
+            }).Build();
+            _provider = new ServiceCollection().AddCommonServices()
+                .AddServices(new[] { typeof(SecureStorageAccountStore).Assembly })
+                .AddSingleton<IConfiguration>(configuration)
+                .AddSingleton(configuration.GetSection("IdentityServer").Get<IdentityServerConfiguration>())
+                .AddSingleton(typeof(ILogger<>), typeof(NullLogger<>))
+                .AddSingleton<IBrowser, Browser>()
+                .AddTransient<ICurrentUserProvider, CurrentAccountQueryHandler>()
+                .BuildServiceProvider();
+            _commands = _provider.GetRequiredService<ICommandDispatcher>();
+            _queries = _provider.GetRequiredService<IQueryDispatcher>();
+            var events = _provider.GetRequiredService<IEventAggregator>();
+            events.Subscribe<SignInEvent>(_raised.Add);
+            events.Subscribe<AccountStoredEvent>(_raised.Add);
+            events.Subscribe<SignOutEvent>(_raised.Add);
+        }
+
+        public void Dispose()
+        {
+            _provider.Dispose();
+            _server.Dispose();
+        }
+
+        private Task<AccountModel> CurrentAsync() => _queries.DispatchAsync<CurrentAccountQuery, AccountModel>(new CurrentAccountQuery());
+
+        [Fact]
+        public async Task A_wrong_password_is_refused_and_stores_nothing()
+        {
+            var response = await _commands.DispatchAsync(new SignInWithPasswordCommand { Username = "ann", Password = "wrong" });
+
+            Assert.False(response.Success);
+            Assert.Contains(response.Validation, x => x.Message == "invalid username or password");
+            Assert.Null(await CurrentAsync());
+            Assert.Empty(_raised);
+        }
+
+        [Fact]
+        public async Task Password_sign_in_stores_the_account_which_refresh_restore_and_sign_out_act_on()
+        {
+            Assert.True((await _commands.DispatchAsync(new SignInWithPasswordCommand { Username = "ann", Password = "secret" })).Success);
+            var account = await CurrentAsync();
+            Assert.Equal("ann", account.Username);
+            Assert.Equal("ann@localhost", account.Email());
+            Assert.False(account.IsExpired());
+            Assert.Equal("ann", _provider.GetRequiredService<ICurrentUserProvider>().User.GetUserId());
+            Assert.Contains(_raised, x => x is SignInEvent);
+            Assert.Contains(_raised, x => x is AccountStoredEvent);
+
+            Assert.True((await _commands.DispatchAsync(new RefreshTokenCommand())).Success);
+            var refreshed = await CurrentAsync();
+            Assert.NotEqual(account.AccessToken(), refreshed.AccessToken());
+            Assert.NotEqual(account.RefreshToken(), refreshed.RefreshToken());
+
+            _raised.Clear();
+            await _provider.GetRequiredService<IEventDispatcher>().RaiseEventAsync(new ApplicationOpenedEvent());
+            Assert.Equal("ann", Assert.IsType<SignInEvent>(Assert.Single(_raised)).Account.Username);
+
+            await _commands.DispatchAsync(new SignOutCommand());
+            Assert.Null(await CurrentAsync());
+            Assert.Contains(_raised, x => x is SignOutEvent);
+        }
+    }
+}
