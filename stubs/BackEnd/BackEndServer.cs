@@ -45,6 +45,11 @@ namespace Stubs.BackEnd
         /// </summary>
         public List<string> Requests { get; } = new List<string>();
 
+        /// <summary>
+        /// The Authorization header of each request received, null where it had none.
+        /// </summary>
+        public List<string> Authorizations { get; } = new List<string>();
+
         public List<JObject> Items(string route)
         {
             lock (_routes)
@@ -74,6 +79,7 @@ namespace Stubs.BackEnd
             lock (_routes)
             {
                 Requests.Add($"{request.HttpMethod} {route}{request.Url.Query}");
+                Authorizations.Add(request.Headers["Authorization"]);
                 var parent = route.Contains("/") ? route.Substring(0, route.LastIndexOf('/')) : "";
                 var key = route.Substring(route.LastIndexOf('/') + 1);
 

@@ -5,7 +5,14 @@ using System.Threading.Tasks;
 using Common.Commands;
 using Common.Contracts.Accounts;
 using Common.Contracts.UI.Events;
+using Common.Contracts.Commands;
+using Common.Contracts.Connectivity;
 using Common.Events;
+using Common.Services;
+using Common.Tests.Core;
+using Common.Tests.Rest;
+using Common.Xamarin.Services;
+using Contracts.Companies;
 using Common.Queries;
 using Common.Security.Claims;
 using Common.Xamarin.Forms.Authentication;
@@ -19,6 +26,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
+using Stubs.BackEnd;
 using Stubs.SignInServer;
 using Xunit;
 
@@ -27,6 +35,7 @@ namespace Common.Tests.SignIn
     public sealed class SignInTests : IDisposable
     {
         private readonly SignInServer _server = new SignInServer("ann", "secret", "app");
+        private readonly BackEndServer _backEnd = new BackEndServer();
         private readonly ServiceProvider _provider;
         private readonly ICommandDispatcher _commands;
         private readonly IQueryDispatcher _queries;
@@ -42,7 +51,11 @@ namespace Common.Tests.SignIn
                 ["IdentityServer:RedirectUri"] = "app://signed-in",
                 ["IdentityServer:Scopes:0"] = "openid",
             }).Build();
-            _provider = new ServiceCollection().AddCommonServices()
+            var api = new CompanyApi(_backEnd.BaseUri);
+            _provider = new ServiceCollection().AddCommonServices().AddRestServices()
+                .AddSingleton<IRestApi>(api)
+                .AddSingleton<IRestAuthenticatorMapper>(api)
+                .AddSingleton<IRepository<RestCommandModel>>(new ListRepository<RestCommandModel>())
                 .AddServices(new[] { typeof(SecureStorageAccountStore).Assembly })
                 .AddSingleton<IConfiguration>(configuration)
                 .AddSingleton(configuration.GetSection("IdentityServer").Get<IdentityServerConfiguration>())
@@ -50,6 +63,7 @@ namespace Common.Tests.SignIn
                 .AddSingleton<IBrowser, Browser>()
                 .AddTransient<ICurrentUserProvider, CurrentAccountQueryHandler>()
                 .BuildServiceProvider();
+            api.Authenticator = new CurrentAccountBearerTokenAuthenticator(_provider);
             _commands = _provider.GetRequiredService<ICommandDispatcher>();
             _queries = _provider.GetRequiredService<IQueryDispatcher>();
             var events = _provider.GetRequiredService<IEventAggregator>();
@@ -62,6 +76,7 @@ namespace Common.Tests.SignIn
         {
             _provider.Dispose();
             _server.Dispose();
+            _backEnd.Dispose();
         }
 
         private Task<AccountModel> CurrentAsync() => _queries.DispatchAsync<CurrentAccountQuery, AccountModel>(new CurrentAccountQuery());
@@ -88,6 +103,9 @@ namespace Common.Tests.SignIn
             Assert.Equal("ann", _provider.GetRequiredService<ICurrentUserProvider>().User.GetUserId());
             Assert.Contains(_raised, x => x is SignInEvent);
             Assert.Contains(_raised, x => x is AccountStoredEvent);
+
+            await _commands.DispatchAsync(new AddOrUpdateCompanyCommand { Name = "Acme" });
+            Assert.Equal("Bearer " + account.AccessToken(), Assert.Single(_backEnd.Authorizations));
 
             Assert.True((await _commands.DispatchAsync(new RefreshTokenCommand())).Success);
             var refreshed = await CurrentAsync();

@@ -17,4 +17,11 @@ namespace Common.Queries
     {
         Task<TResult> HandleAsync(TQuery query);
     }
+
+    public static class QueryDispatcherExtensions
+    {
+        /// <summary>Dispatches a new TQuery, for queries that carry nothing.</summary>
+        public static TResult Dispatch<TQuery, TResult>(this IQueryDispatcher dispatcher) where TQuery : new() =>
+            dispatcher.Dispatch<TQuery, TResult>(new TQuery());
+    }
 }

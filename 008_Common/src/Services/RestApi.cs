@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Common.Contracts.Connectivity;
+using RestSharp.Portable;
 
 namespace Common.Services
 {
@@ -9,7 +10,7 @@ namespace Common.Services
     /// Base of a REST API: the derived class fills the resource map once, on first use, and each
     /// mapped object resolves to a method and an address under BaseUri.
     /// </summary>
-    public abstract class RestApi : IRestApi
+    public abstract class RestApi : IRestApi, IRestAuthenticatorMapper
     {
         private RestApiConfiguration _configuration;
 
@@ -30,6 +31,15 @@ namespace Common.Services
                 return _configuration;
             }
         }
+
+        /// <summary>
+        /// Authenticates the requests of the objects this API maps; register the API as an
+        /// IRestAuthenticatorMapper too for the RestService to use it.
+        /// </summary>
+        public IAuthenticator Authenticator { get; set; }
+
+        public Task<IAuthenticator> GetAuthenticatorAsync(object obj) =>
+            Task.FromResult(obj != null && Configuration.ResourceMap.ContainsKey(obj as Type ?? obj.GetType()) ? Authenticator : null);
 
         protected abstract Task CreateResourceMapAsync(IDictionary<Type, IRestOperationPartMapper> map);
 
