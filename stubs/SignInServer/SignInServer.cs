@@ -1,12 +1,14 @@
 // Stand-in for the OpenID Connect sign-in server: a localhost HTTP server on a free port with a
-// discovery document, a token endpoint for the password and refresh-token grants, user info and
-// end session. It knows one user and one client, and issues random tokens.
+// discovery document, an authorize endpoint that signs the known user in at once, a token endpoint
+// for the password, refresh-token and authorization-code grants, user info and end session. It
+// knows one user and one client, issues random access tokens and RS256-signed identity tokens.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -20,6 +22,8 @@ namespace Stubs.SignInServer
         private readonly string _user, _password, _client;
         private readonly Dictionary<string, string> _accessTokens = new Dictionary<string, string>();
         private readonly Dictionary<string, string> _refreshTokens = new Dictionary<string, string>();
+        private readonly Dictionary<string, Dictionary<string, string>> _codes = new Dictionary<string, Dictionary<string, string>>();
+        private readonly RSA _key = RSA.Create();
 
         public SignInServer(string user, string password, string client)
         {
@@ -77,7 +81,20 @@ namespace Stubs.SignInServer
                     });
                     break;
                 case ".well-known/jwks":
-                    Write(context.Response, 200, new JObject { ["keys"] = new JArray() });
+                    var key = _key.ExportParameters(false);
+                    Write(context.Response, 200, new JObject { ["keys"] = new JArray(new JObject
+                    {
+                        ["kty"] = "RSA", ["use"] = "sig", ["alg"] = "RS256", ["kid"] = "stand-in", ["n"] = Base64Url(key.Modulus), ["e"] = Base64Url(key.Exponent),
+                    }) });
+                    break;
+                case "connect/authorize":
+                    var authorize = ReadForm(request);
+                    var code = Guid.NewGuid().ToString("N");
+                    authorize["user"] = _user;
+                    lock (_codes) _codes[code] = authorize;
+                    context.Response.StatusCode = 302;
+                    context.Response.RedirectLocation = authorize["redirect_uri"] + "?code=" + code + "&state=" + Uri.EscapeDataString(authorize["state"]);
+                    context.Response.Close();
                     break;
                 case "connect/token":
                     Token(context, ReadForm(request));
@@ -87,7 +104,7 @@ namespace Stubs.SignInServer
                     lock (_accessTokens)
                     {
                         if (!_accessTokens.TryGetValue(bearer, out var user)) { Write(context.Response, 401, new JObject { ["error"] = "invalid_token" }); return; }
-                        Write(context.Response, 200, new JObject { ["sub"] = user, ["given_name"] = user, ["family_name"] = "User", ["email"] = user + "@localhost", ["sid"] = "session-" + user });
+                        Write(context.Response, 200, new JObject { ["sub"] = user, ["given_name"] = user, ["family_name"] = "User", ["email"] = user + "@localhost", ["name"] = user, ["sid"] = "session-" + user });
                     }
                     break;
                 case "connect/endsession":
@@ -107,7 +124,7 @@ namespace Stubs.SignInServer
             var client = form.TryGetValue("client_id", out var id) ? id : BasicClient(context.Request);
             if (client != _client) { Write(context.Response, 400, new JObject { ["error"] = "invalid_client" }); return; }
             form.TryGetValue("grant_type", out var grant);
-            string user = null;
+            string user = null, nonce = null;
             if (grant == "password")
             {
                 if (form.TryGetValue("username", out var name) && name == _user && form.TryGetValue("password", out var password) && password == _password) user = name;
@@ -121,6 +138,23 @@ namespace Stubs.SignInServer
                     _refreshTokens.Remove(refresh);
                 }
             }
+            else if (grant == "authorization_code")
+            {
+                Dictionary<string, string> authorize;
+                lock (_codes)
+                {
+                    if (!form.TryGetValue("code", out var code) || !_codes.TryGetValue(code, out authorize)) { Write(context.Response, 400, new JObject { ["error"] = "invalid_grant" }); return; }
+                    _codes.Remove(code);
+                }
+                using (var sha = SHA256.Create())
+                {
+                    var verifier = form.TryGetValue("code_verifier", out var v) ? v : "";
+                    if (authorize.TryGetValue("code_challenge", out var challenge) && Base64Url(sha.ComputeHash(Encoding.ASCII.GetBytes(verifier))) != challenge)
+                    { Write(context.Response, 400, new JObject { ["error"] = "invalid_grant", ["error_description"] = "code_verifier" }); return; }
+                }
+                user = authorize["user"];
+                authorize.TryGetValue("nonce", out nonce);
+            }
             else { Write(context.Response, 400, new JObject { ["error"] = "unsupported_grant_type" }); return; }
 
             var access = Guid.NewGuid().ToString("N");
@@ -131,18 +165,24 @@ namespace Stubs.SignInServer
             {
                 ["access_token"] = access,
                 ["refresh_token"] = refreshToken,
-                ["id_token"] = IdToken(user),
+                ["id_token"] = IdToken(user, nonce),
                 ["expires_in"] = ExpiresIn,
                 ["token_type"] = "Bearer",
             });
         }
 
-        /// <summary>An unsigned JWT that names the user.</summary>
-        private string IdToken(string user)
+        /// <summary>A JWT that names the user, signed with the key the jwks document publishes.</summary>
+        private string IdToken(string user, string nonce)
         {
-            string Encode(JObject o) => Convert.ToBase64String(Encoding.UTF8.GetBytes(o.ToString(Formatting.None))).TrimEnd('=').Replace('+', '-').Replace('/', '_');
-            return Encode(new JObject { ["alg"] = "none" }) + "." + Encode(new JObject { ["iss"] = Issuer, ["sub"] = user, ["aud"] = _client }) + ".";
+            var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            var claims = new JObject { ["iss"] = Issuer, ["sub"] = user, ["name"] = user, ["aud"] = _client, ["iat"] = now, ["nbf"] = now, ["exp"] = now + ExpiresIn };
+            if (nonce != null) claims["nonce"] = nonce;
+            var unsigned = Base64Url(Encoding.UTF8.GetBytes(new JObject { ["alg"] = "RS256", ["typ"] = "JWT", ["kid"] = "stand-in" }.ToString(Formatting.None)))
+                + "." + Base64Url(Encoding.UTF8.GetBytes(claims.ToString(Formatting.None)));
+            return unsigned + "." + Base64Url(_key.SignData(Encoding.ASCII.GetBytes(unsigned), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
         }
+
+        private static string Base64Url(byte[] bytes) => Convert.ToBase64String(bytes).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 
         private static string BasicClient(HttpListenerRequest request)
         {

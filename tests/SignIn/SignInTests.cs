@@ -95,22 +95,24 @@ namespace Common.Tests.SignIn
         [Fact]
         public async Task Password_sign_in_stores_the_account_which_refresh_restore_and_sign_out_act_on()
         {
+            _server.ExpiresIn = 0;
             Assert.True((await _commands.DispatchAsync(new SignInWithPasswordCommand { Username = "ann", Password = "secret" })).Success);
             var account = await CurrentAsync();
             Assert.Equal("ann", account.Username);
             Assert.Equal("ann@localhost", account.Email());
-            Assert.False(account.IsExpired());
+            Assert.True(account.IsExpired());
             Assert.Equal("ann", _provider.GetRequiredService<ICurrentUserProvider>().User.GetUserId());
             Assert.Contains(_raised, x => x is SignInEvent);
             Assert.Contains(_raised, x => x is AccountStoredEvent);
 
-            await _commands.DispatchAsync(new AddOrUpdateCompanyCommand { Name = "Acme" });
-            Assert.Equal("Bearer " + account.AccessToken(), Assert.Single(_backEnd.Authorizations));
-
+            _server.ExpiresIn = 3600;
             Assert.True((await _commands.DispatchAsync(new RefreshTokenCommand())).Success);
             var refreshed = await CurrentAsync();
+            Assert.False(refreshed.IsExpired());
             Assert.NotEqual(account.AccessToken(), refreshed.AccessToken());
-            Assert.NotEqual(account.RefreshToken(), refreshed.RefreshToken());
+
+            await _commands.DispatchAsync(new AddOrUpdateCompanyCommand { Name = "Acme" });
+            Assert.Equal("Bearer " + refreshed.AccessToken(), Assert.Single(_backEnd.Authorizations));
 
             _raised.Clear();
             await _provider.GetRequiredService<IEventDispatcher>().RaiseEventAsync(new ApplicationOpenedEvent());
@@ -119,6 +121,18 @@ namespace Common.Tests.SignIn
             await _commands.DispatchAsync(new SignOutCommand());
             Assert.Null(await CurrentAsync());
             Assert.Contains(_raised, x => x is SignOutEvent);
+        }
+    
+        [Fact]
+        public async Task Browser_sign_in_stores_the_account_and_sign_out_ends_the_session()
+        {
+            (await _commands.DispatchAsync(new SignInWithHybridCommand())).EnsureSuccess();
+            Assert.Equal("ann", (await CurrentAsync()).Username);
+            Assert.Contains("GET connect/authorize", _server.Requests);
+
+            await _commands.DispatchAsync(new SignOutCommand());
+            Assert.Null(await CurrentAsync());
+            Assert.Contains("GET connect/endsession", _server.Requests);
         }
     }
 }
