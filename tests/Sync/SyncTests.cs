@@ -47,6 +47,11 @@ namespace Common.Tests.Sync
         }
     }
 
+    /// <summary>Sync looks repositories up through the process-wide DependencyResolver, so these tests run alone.</summary>
+    [CollectionDefinition(nameof(SyncTests), DisableParallelization = true)]
+    public class SyncCollection { }
+
+    [Collection(nameof(SyncTests))]
     public sealed class SyncTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "sync-" + Guid.NewGuid());
@@ -71,6 +76,7 @@ namespace Common.Tests.Sync
 
         public void Dispose()
         {
+            DependencyResolver.SetResolver(() => null);
             _provider.Dispose();
             _backEnd.Dispose();
             Directory.Delete(_folder, true);
