@@ -21,6 +21,7 @@ namespace Common.Push.RestServices
         public NotificationHubRestApi(NotificationHubRestApiConfiguration configuration)
         {
             _configuration = configuration;
+            Authenticator = configuration.Authenticator;
         }
 
         #region Overrides of RestApi
