@@ -1,0 +1,54 @@
+using System;
+using Common.Forms;
+using Common.Storage;
+using Common.ViewModels;
+using Xunit;
+
+namespace Common.Tests.UI
+{
+    public class Person : Observable
+    {
+        public string Name { get => Get<string>(); set => Set(value); }
+    }
+
+    public class UITests
+    {
+        [Fact]
+        public void Setting_an_observable_property_raises_PropertyChanged_with_both_values()
+        {
+            var person = new Person { Name = "Ann" };
+            Common.ViewModels.PropertyChangedEventArgs raised = null;
+            person.PropertyChanged += (o, e) => raised = (Common.ViewModels.PropertyChangedEventArgs)e;
+
+            person.Name = "Ben";
+
+            Assert.Equal(nameof(Person.Name), raised.PropertyName);
+            Assert.Equal("Ann", raised.OldValue);
+            Assert.Equal("Ben", raised.NewValue);
+        }
+
+        [Fact]
+        public void A_throttled_command_runs_once_for_two_quick_taps()
+        {
+            var runs = 0;
+            var command = new ThrottledCommand(() => { runs++; return System.Threading.Tasks.Task.CompletedTask; });
+
+            command.Execute(null);
+            command.Execute(null);
+
+            Assert.Equal(1, runs);
+            Assert.False(command.CanExecute(null));
+        }
+
+        [Fact]
+        public void Preferences_storage_reads_back_what_it_stored()
+        {
+            IKeyValueStorage storage = new PreferencesKeyValueStorage();
+            var key = "key-" + Guid.NewGuid();
+
+            Assert.Equal(5, storage.GetValue(key, 5));
+            storage.SetValue(key, new[] { "a", "b" });
+            Assert.Equal(new[] { "a", "b" }, storage.GetValue<string[]>(key));
+        }
+    }
+}
