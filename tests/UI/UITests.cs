@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using Common.Forms;
 using Common.Storage;
 using Common.ViewModels;
@@ -25,6 +27,19 @@ namespace Common.Tests.UI
             Assert.Equal(nameof(Person.Name), raised.PropertyName);
             Assert.Equal("Ann", raised.OldValue);
             Assert.Equal("Ben", raised.NewValue);
+        }
+
+        [Fact]
+        public void Updating_a_collection_merges_the_items_and_raises_only_resets()
+        {
+            var target = new ObservableCollectionEx<string> { "a", "c", "x" };
+            var changes = new List<NotifyCollectionChangedAction>();
+            target.CollectionChanged += (o, e) => changes.Add(e.Action);
+
+            target.UpdateItems(new[] { "a", "b", "c" }, (t, u) => t == u, u => u);
+
+            Assert.Equal(new[] { "a", "b", "c" }, target);
+            Assert.All(changes, x => Assert.Equal(NotifyCollectionChangedAction.Reset, x));
         }
 
         [Fact]

@@ -16,6 +16,8 @@ namespace Common.Collections
 
         public static bool NullOrEmpty<T>(this IEnumerable<T> items) => !items.AnyAndNotNull();
 
+        public static bool IndexExists<T>(this ICollection<T> items, int index) => index >= 0 && index < items.Count;
+
         public static int MaxIndex<T>(this ICollection<T> items) => items.Count - 1;
     }
 }
