@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -21,24 +20,13 @@ namespace Stubs.BackEnd
     /// removes the items of the route whose Id or a value is the key. A body that is no JSON
     /// object is a 400. Every stored item gets LastModifiedOn set to the time it was stored.
     /// </summary>
-    public class BackEndServer : IDisposable
+    public class BackEndServer : LocalHttpServer
     {
-        private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, List<JObject>> _routes = new Dictionary<string, List<JObject>>(StringComparer.OrdinalIgnoreCase);
 
-        public BackEndServer()
+        public BackEndServer() : base("message")
         {
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            var port = ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            BaseUri = new Uri($"http://localhost:{port}/");
-            _listener.Prefixes.Add(BaseUri.ToString());
-            _listener.Start();
-            Task.Run(ListenAsync);
         }
-
-        public Uri BaseUri { get; }
 
         /// <summary>
         /// Each request received, as "METHOD path?query".
@@ -56,19 +44,7 @@ namespace Stubs.BackEnd
                 return _routes.TryGetValue(route, out var items) ? items.ToList() : new List<JObject>();
         }
 
-        private async Task ListenAsync()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = await _listener.GetContextAsync(); }
-                catch (Exception) { return; }
-                try { Answer(context); }
-                catch (Exception ex) { Write(context.Response, 500, new JObject { ["message"] = ex.Message }); }
-            }
-        }
-
-        private void Answer(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             var request = context.Request;
             var route = request.Url.AbsolutePath.Trim('/');
@@ -140,17 +116,5 @@ namespace Stubs.BackEnd
                 }
             }
         }
-
-        private static void Write(HttpListenerResponse response, int status, JToken content)
-        {
-            var bytes = Encoding.UTF8.GetBytes(content.ToString(Formatting.None));
-            response.StatusCode = status;
-            response.ContentType = "application/json";
-            response.ContentLength64 = bytes.Length;
-            response.OutputStream.Write(bytes, 0, bytes.Length);
-            response.OutputStream.Close();
-        }
-
-        public void Dispose() => _listener.Close();
     }
 }

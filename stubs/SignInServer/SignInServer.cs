@@ -7,40 +7,29 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Stubs.BackEnd;
 
 namespace Stubs.SignInServer
 {
-    public class SignInServer : IDisposable
+    public class SignInServer : LocalHttpServer
     {
-        private readonly HttpListener _listener = new HttpListener();
         private readonly string _user, _password, _client;
         private readonly Dictionary<string, string> _accessTokens = new Dictionary<string, string>();
         private readonly Dictionary<string, string> _refreshTokens = new Dictionary<string, string>();
         private readonly Dictionary<string, Dictionary<string, string>> _codes = new Dictionary<string, Dictionary<string, string>>();
         private readonly RSA _key = RSA.Create();
 
-        public SignInServer(string user, string password, string client)
+        public SignInServer(string user, string password, string client) : base("error")
         {
             _user = user;
             _password = password;
             _client = client;
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            var port = ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            BaseUri = new Uri($"http://localhost:{port}/");
-            _listener.Prefixes.Add(BaseUri.ToString());
-            _listener.Start();
-            Task.Run(ListenAsync);
         }
-
-        public Uri BaseUri { get; }
 
         /// <summary>Each request received, as "METHOD path".</summary>
         public List<string> Requests { get; } = new List<string>();
@@ -50,19 +39,7 @@ namespace Stubs.SignInServer
 
         private string Issuer => BaseUri.ToString().TrimEnd('/');
 
-        private async Task ListenAsync()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = await _listener.GetContextAsync(); }
-                catch (Exception) { return; }
-                try { Handle(context); }
-                catch (Exception ex) { Write(context.Response, 500, new JObject { ["error"] = ex.Message }); }
-            }
-        }
-
-        private void Handle(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             var request = context.Request;
             var path = request.Url.AbsolutePath.Trim('/');
@@ -200,16 +177,5 @@ namespace Stubs.SignInServer
             return text.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(new[] { '=' }, 2))
                 .ToDictionary(x => Uri.UnescapeDataString(x[0].Replace('+', ' ')), x => x.Length > 1 ? Uri.UnescapeDataString(x[1].Replace('+', ' ')) : "");
         }
-
-        private static void Write(HttpListenerResponse response, int status, JObject body)
-        {
-            var bytes = Encoding.UTF8.GetBytes(body.ToString(Formatting.None));
-            response.StatusCode = status;
-            response.ContentType = "application/json";
-            response.OutputStream.Write(bytes, 0, bytes.Length);
-            response.Close();
-        }
-
-        public void Dispose() => _listener.Close();
     }
 }
