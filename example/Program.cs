@@ -18,12 +18,16 @@ using Common.Contracts.Accounts;
 using Common.Contracts.Commands;
 using Common.Contracts.Connectivity;
 using Common.Contracts.Sync;
+using Common.Contracts.UI;
+using Common.Contracts.UI.Commands;
+using Common.Contracts.UI.Queries;
 using Common.Security.Claims;
 using Common.Services;
 using Common.Xamarin.Forms.Authentication;
 using Common.Xamarin.Forms.Authentication.Contracts;
 using Common.Xamarin.Forms.Authentication.Contracts.SignIn;
 using Common.Xamarin.Forms.Authentication.Handlers.Queries;
+using Common.Xamarin.Services;
 using IdentityModel.OidcClient.Browser;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -33,6 +37,8 @@ using Plugin.NetStandardStorage;
 using Plugin.NetStandardStorage.Abstractions.Interfaces;
 using Stubs.BackEnd;
 using Stubs.SignInServer;
+using Stubs.XamarinFormsPlatform;
+using Xamarin.Forms;
 
 namespace Example
 {
@@ -86,6 +92,11 @@ namespace Example
         }
     }
 
+    /// <summary>The app, as it hands itself to the UI handlers.</summary>
+    public class ExampleApp : Application, IApplicationRoot
+    {
+    }
+
     public static class Program
     {
         public static async Task Main()
@@ -99,6 +110,9 @@ namespace Example
                 ["IdentityServer:Client"] = "example",
                 ["IdentityServer:RedirectUri"] = "example://signed-in",
             }).Build();
+            ConsolePlatform.Init();
+            var app = new ExampleApp { MainPage = new NavigationPage(new ContentPage { Title = "home" }) };
+            ConsolePlatform.LoadApplication(app);
             var services = new ServiceCollection()
                 .AddCommonServices()
                 .AddRestServices()
@@ -114,7 +128,11 @@ namespace Example
                 .AddSingleton(typeof(ILogger<>), typeof(NullLogger<>))
                 .AddSingleton<IBrowser, Browser>()
                 .AddTransient<ICurrentUserProvider, CurrentAccountQueryHandler>()
-                .AddSingleton<IRestApi>(new NotificationHubRestApi(new NotificationHubRestApiConfiguration { BaseUri = backEnd.BaseUri }));
+                .AddSingleton<IRestApi>(new NotificationHubRestApi(new NotificationHubRestApiConfiguration { BaseUri = backEnd.BaseUri }))
+                .AddServices(new[] { typeof(ApplicationRootViewAccessor).Assembly })
+                .AddSingleton<IApplicationRoot>(app)
+                .AddSingleton<IViewAccessor, ApplicationRootViewAccessor>()
+                .AddSingleton<IToaster, Toaster>();
             var provider = services.BuildServiceProvider();
             DependencyResolver.SetResolver(provider);
 
@@ -140,6 +158,11 @@ namespace Example
             Console.WriteLine($"sign-in: success={signIn.Success} account={account.Username} email={account.Email()} at {signInServer.BaseUri}");
 
             var page = Enumerable.Range(1, 12).GetPaged(new PagedQuery { Page = 1, PageSize = 5 });
+            await commands.DispatchAsync(new NavigationCommand(new ContentPage { Title = "details" }) { RecordHistory = true });
+            await commands.DispatchAsync(ToastMessageCommand.Success("saved"));
+            var answer = await provider.GetRequiredService<IQueryDispatcher>().DispatchAsync<AlertMessageQuery, bool>(new AlertMessageQuery { Title = "Leave", Message = "Sure?", Accept = "Yes", Cancel = "No" });
+            Console.WriteLine($"ui: pages = {string.Join(",", app.MainPage.Navigation.NavigationStack.Select(x => x.Title))}; toast = {Acr.UserDialogs.UserDialogs.Instance.Toasts.Last().Message}; alert {string.Join(",", Dialogs.Shown)} answered {answer}");
+
             Console.WriteLine($"paging: page 1 of 12 items = {string.Join(",", page)} (total {page.TotalItems})");
         }
     }

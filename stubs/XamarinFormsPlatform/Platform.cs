@@ -1,7 +1,9 @@
 // Stand-in for the device platform that Xamarin.Forms runs on (it is not rebuilt): the platform
 // services and system resources Forms asks for before an Application can be made. There is no
-// UI thread or screen, so work runs where it is asked for and nothing is measured or drawn.
+// UI thread or screen, so work runs where it is asked for and nothing is measured or drawn;
+// alerts and action sheets are answered with the choice set in Dialogs.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -21,7 +23,47 @@ namespace Stubs.XamarinFormsPlatform
         {
             Device.PlatformServices = new PlatformServices();
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(Dialogs.Shown, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(Dialogs.Shown, Page.ActionSheetSignalName);
+            MessagingCenter.Subscribe<Page, AlertArguments>(Dialogs.Shown, Page.AlertSignalName, (page, alert) =>
+            {
+                Dialogs.Shown.Add(alert.Title + ": " + alert.Message);
+                alert.SetResult(Dialogs.AlertAnswer);
+            });
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(Dialogs.Shown, Page.ActionSheetSignalName, (page, sheet) =>
+            {
+                Dialogs.Shown.Add(sheet.Title);
+                sheet.SetResult(Dialogs.ActionSheetAnswer);
+            });
         }
+
+        /// <summary>
+        /// Shows the application: each element under it counts as drawn, as a renderer would mark
+        /// it, so pages may show their alerts.
+        /// </summary>
+        public static void LoadApplication(Application application)
+        {
+            foreach (var element in application.Descendants())
+                Enable(element);
+            application.DescendantAdded += (sender, e) => Enable(e.Element);
+        }
+
+        private static void Enable(Element element)
+        {
+            if (element is VisualElement visual)
+                visual.IsPlatformEnabled = true;
+        }
+    }
+
+    /// <summary>
+    /// The device's dialogs: each alert or action sheet a page shows is kept here and answered
+    /// with the choice set here.
+    /// </summary>
+    public static class Dialogs
+    {
+        public static List<string> Shown { get; } = new List<string>();
+        public static bool AlertAnswer { get; set; } = true;
+        public static string ActionSheetAnswer { get; set; }
     }
 
     public class PlatformServices : IPlatformServices

@@ -30,6 +30,22 @@ namespace Common.ViewModels
         event EventHandler Disappearing;
         void SendAppearing();
     }
+
+    /// <summary>A view model, seen through the page it drives.</summary>
+    public interface IViewModel
+    {
+        IView View { get; }
+    }
+
+    public interface IViewModel<TView> where TView : IView
+    {
+        TView View { get; }
+    }
+
+    /// <summary>Marks the types that UIExtensions serve.</summary>
+    public interface IHasUIExtensions
+    {
+    }
 }
 
 namespace Common.Contracts.UI.Commands

@@ -8,9 +8,7 @@
  */
 using Common.Contracts.UI;
 using Common.Events;
-using Common.EventTypes;
 using Common.Forms;
-using Common.Navigation;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

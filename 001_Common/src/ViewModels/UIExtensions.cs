@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Common.Commands;
 using Common.Contracts.UI.Commands;
 using Common.Contracts.UI.Queries;
-using Common.Core;
 using Common.Events;
 using Common.Forms;
 using Common.Queries;

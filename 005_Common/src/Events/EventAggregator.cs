@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Linq;
 
 namespace Common.Events
 {
@@ -8,6 +9,7 @@ namespace Common.Events
     {
         void Publish(object raisedEvent);
         IDisposable Subscribe<TEvent>(Action<TEvent> handler);
+        IObservable<TEvent> Observe<TEvent>();
     }
 
     /// <summary>
@@ -38,6 +40,9 @@ namespace Common.Events
                 _subscribers.Add(subscriber);
             return new Subscription(() => { lock (_subscribers) _subscribers.Remove(subscriber); });
         }
+
+        /// <summary>The published events of one type as a stream; each observer is a subscriber.</summary>
+        public IObservable<TEvent> Observe<TEvent>() => Observable.Create<TEvent>(observer => Subscribe<TEvent>(observer.OnNext));
 
         private sealed class Subscription : IDisposable
         {
