@@ -87,6 +87,7 @@ namespace Common.Tests.UI
                 .AddSingleton<IApplicationRoot>(_app)
                 .AddSingleton<IViewAccessor, ApplicationRootViewAccessor>()
                 .AddSingleton<IToaster, Toaster>()
+                .AddSingleton<IDialogService, DialogService>()
                 .AddTransient<ICommandHandler<Todo>, NoteHandlers>()
                 .BuildServiceProvider();
         }
@@ -109,7 +110,7 @@ namespace Common.Tests.UI
         }
 
         [Fact]
-        public async Task Toasts_reach_the_device_dialogs_and_errors_come_as_alerts()
+        public async Task Toasts_and_the_loading_overlay_reach_the_device_dialogs_and_errors_come_as_alerts()
         {
             var commands = _provider.GetRequiredService<ICommandDispatcher>();
 
@@ -120,6 +121,12 @@ namespace Common.Tests.UI
             Assert.Equal("Saved", toast.Message);
             Assert.Equal(System.Drawing.Color.Green.ToArgb(), toast.BackgroundColor.Value.ToArgb());
             Assert.Equal("Failed", UserDialogs.Instance.Alerts.Last());
+
+            var loading = _provider.GetRequiredService<IDialogService>();
+            await loading.ShowLoadingAsync("Saving");
+            Assert.Equal("Saving", UserDialogs.Instance.LoadingText);
+            await loading.HideLoadingAsync();
+            Assert.False(UserDialogs.Instance.IsLoading);
         }
 
         [Fact]
