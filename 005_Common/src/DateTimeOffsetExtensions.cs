@@ -177,32 +177,28 @@ namespace Common {
             var diff = (7 + (dt.DayOfWeek - startOfWeek)) % 7;
             // Date drops the time but keeps the offset, giving midnight of the first day of the
             // week.
-            return dt.AddDays(-1 * diff).Date;
+            return new DateTimeOffset(dt.AddDays(-1 * diff).Date, dt.Offset);
         }
 
         public static DateTimeOffset EndOfWeek(this DateTimeOffset dt, DayOfWeek startOfWeek) =>
             EndOfDay(StartOfWeek(dt, startOfWeek).AddDays(6));
 
         public static DateTimeOffset BeginningOfMonth(this DateTimeOffset dt) =>
-            dt.AddDays(-(dt.Day - 1)).Date;
+            new DateTimeOffset(dt.AddDays(-(dt.Day - 1)).Date, dt.Offset);
 
         public static DateTimeOffset BeginningOfNextMonth(this DateTimeOffset dt) {
             var res = EndOfMonth(dt);
             res = res.AddDays(1);
-            return res.Date;
+            return new DateTimeOffset(res.Date, res.Offset);
         }
 
         /// <summary>
         /// Moves to the last day of the month, then to one millisecond before the next midnight.
-        /// The time of day of dt carries through, so this equals midnight minus 1 ms only when dt
-        /// is already at midnight.
         /// </summary>
         public static DateTimeOffset EndOfMonth(this DateTimeOffset dt) {
             var daysInMonth = DateTime.DaysInMonth(dt.Year, dt.Month);
 
-            var res = dt.AddDays(daysInMonth - dt.Day);
-            res = res.AddDays(1);
-            return res.AddMilliseconds(-1);
+            return EndOfDay(dt.AddDays(daysInMonth - dt.Day));
         }
 
         public static DateTimeOffset BeginningOfYear(this DateTimeOffset dt) => new DateTimeOffset(dt.Year, 1, 1, 0, 0, 0, dt.Offset);
@@ -221,12 +217,12 @@ namespace Common {
         /// Result is 23:59:59.999 of dt's date in dt's offset.
         /// </summary>
         public static DateTimeOffset EndOfDay(this DateTimeOffset dt) {
-            var res = dt.Date;
+            var res = new DateTimeOffset(dt.Date, dt.Offset);
             res = res.AddDays(1);
             return res.AddMilliseconds(-1);
         }
 
-        public static DateTimeOffset SetTime(this DateTimeOffset dt, TimeSpan time) => dt.Date.Add(time);
+        public static DateTimeOffset SetTime(this DateTimeOffset dt, TimeSpan time) => new DateTimeOffset(dt.Date.Add(time), dt.Offset);
 
         /// <summary>
         /// Signed result, d1 minus d2 in calendar months, with days ignored. For example, 2021-03
@@ -241,9 +237,9 @@ namespace Common {
         /// converted into timeZone. time is therefore a UTC time of day, not a local one.
         /// </summary>
         public static DateTimeOffset SetTime(this DateTimeOffset dt, TimeSpan time, TimeZoneInfo timeZone) =>
-            TimeZoneInfo.ConvertTimeFromUtc(SetTime(dt.ToUniversalTime(), time).DateTime, timeZone);
+            TimeZoneInfo.ConvertTime(SetTime(dt.ToUniversalTime(), time), timeZone);
 
         public static DateTimeOffset ForTimeZone(this DateTimeOffset dt, TimeZoneInfo timeZone) =>
-            TimeZoneInfo.ConvertTimeFromUtc(dt.ToUniversalTime().DateTime, timeZone);
+            TimeZoneInfo.ConvertTime(dt, timeZone);
     }
 }

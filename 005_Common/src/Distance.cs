@@ -63,9 +63,9 @@ namespace Common {
         }
 
         /// <summary>
-        /// 1 m = 1.09361 yd, so this divide gives metres per yard, not yards.
+        /// 1 m = 1.09361 yd.
         /// </summary>
-        public Number TotalYards => TotalMetres / 1.09361;
+        public Number TotalYards => TotalMetres * 1.09361;
         /// <summary>
         /// TotalMiles uses 0.62137 while FromMiles uses 0.621371, so converting to and from miles
         /// does not round-trip exactly.

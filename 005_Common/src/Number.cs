@@ -222,6 +222,21 @@ namespace Common
 
         #endregion;
 
+        #region Arithmetic and comparison, on the double value
+
+        public static Number operator +(Number a, Number b) => a.Value + b.Value;
+        public static Number operator -(Number a, Number b) => a.Value - b.Value;
+        public static Number operator *(Number a, Number b) => a.Value * b.Value;
+        public static Number operator /(Number a, Number b) => a.Value / b.Value;
+        public static bool operator <(Number a, Number b) => a.Value < b.Value;
+        public static bool operator >(Number a, Number b) => a.Value > b.Value;
+        public static bool operator <=(Number a, Number b) => a.Value <= b.Value;
+        public static bool operator >=(Number a, Number b) => a.Value >= b.Value;
+        public static bool operator ==(Number a, Number b) => a.Value == b.Value;
+        public static bool operator !=(Number a, Number b) => a.Value != b.Value;
+
+        #endregion
+
         #region INumeric Members
 
         /// <summary>

@@ -507,7 +507,7 @@ namespace Common
             var pairs = input.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var token in pairs)
             {
-                var pair = token.Trim().Split(new[] { "=" }, StringSplitOptions.RemoveEmptyEntries);
+                var pair = token.Trim().Split(new[] { "=" }, 2, StringSplitOptions.RemoveEmptyEntries);
                 if (pair.Length > 1)
                 {
                     dictionary[pair[0]] = pair[1];

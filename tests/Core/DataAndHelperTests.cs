@@ -104,5 +104,42 @@ namespace Common.Tests.Core
 
             DateTimeOffset now() => new DateTimeOffset(2026, 1, 1, 0, 0, 0, TimeSpan.Zero);
         }
+
+        [Fact]
+        public void Distance_keeps_fractions_of_its_units_and_converts_yards()
+        {
+            Assert.Equal("600 m", Distance.FromMetres(600).ToString());
+            Assert.Equal("25 cm", Distance.FromMillimetres(250).ToString());
+            Assert.False(Distance.FromMillimetres(0.4) == Distance.FromMillimetres(0.1));
+            Assert.Equal(0.8, (double)(Distance.FromMillimetres(0.4) + Distance.FromMillimetres(0.4)).TotalMillimetres, 6);
+            Assert.True(Distance.FromKilometres(3000) > Distance.FromKilometres(2500));
+            Assert.Equal(1.094, (double)Distance.FromMetres(1).TotalYards, 3);
+            Assert.Equal(100, (double)Distance.FromYards(100).TotalYards, 6);
+        }
+
+        [Fact]
+        public void Date_helpers_keep_the_value_offset_and_drop_the_time_of_day()
+        {
+            var plusFive = TimeSpan.FromHours(5);
+            var value = new DateTimeOffset(2026, 2, 15, 13, 0, 0, plusFive);
+            string o(DateTimeOffset x) => x.ToString("o");
+
+            Assert.Equal(o(new DateTimeOffset(2026, 2, 28, 23, 59, 59, 999, plusFive)), o(value.EndOfMonth()));
+            Assert.Equal(o(new DateTimeOffset(2026, 3, 1, 0, 0, 0, plusFive)), o(value.BeginningOfNextMonth()));
+            Assert.Equal(o(new DateTimeOffset(2026, 2, 9, 0, 0, 0, plusFive)), o(value.StartOfWeek(DayOfWeek.Monday)));
+            Assert.Equal(o(new DateTimeOffset(2026, 2, 15, 8, 30, 0, plusFive)), o(value.SetTime(new TimeSpan(8, 30, 0))));
+
+            var johannesburg = TimeZoneInfo.FindSystemTimeZoneById("Africa/Johannesburg");
+            var utc = new DateTimeOffset(2026, 2, 15, 15, 30, 0, TimeSpan.Zero);
+            Assert.Equal(o(new DateTimeOffset(2026, 2, 15, 17, 30, 0, TimeSpan.FromHours(2))), o(utc.ForTimeZone(johannesburg)));
+        }
+
+        [Fact]
+        public void Connection_string_values_keep_their_equals_signs()
+        {
+            var values = "Endpoint=sb://hub;SharedAccessKey=abc==".FromConnectionString();
+            Assert.Equal("abc==", values["SharedAccessKey"]);
+            Assert.Equal("sb://hub", values["Endpoint"]);
+        }
     }
 }
