@@ -47,6 +47,20 @@ namespace Common.Tests.Core
         public Task<Note> HandleAsync(NoteQuery query) => Task.FromResult(new Note { Title = query.Title + "!" });
     }
 
+    public class Ping { }
+
+    public class Pong { }
+
+    /// <summary>Handles two commands of different kinds, one of them through an explicit implementation.</summary>
+    public class PingPongHandlers : ICommandHandlerAsync<Ping, string>, ICommandHandler<Ping, Guid?>, ICommandHandler<Pong>
+    {
+        public static readonly Guid Stamp = Guid.NewGuid();
+        public static int Pongs;
+        Task<string> ICommandHandlerAsync<Ping, string>.ExecuteAsync(Ping command) => Task.FromResult("pong");
+        public Guid? Execute(Ping command) => Stamp;
+        public void Execute(Pong command) => Pongs++;
+    }
+
     public class NoteAddedHandlers : IEventHandler<NoteAdded>, IEventHandlerAsync<NoteAdded>
     {
         public static readonly List<string> Seen = new List<string>();
@@ -117,6 +131,39 @@ namespace Common.Tests.Core
             Assert.Contains("a", NoteHandlers.Saved);
             Assert.Single(response.Validation);
             Assert.False(response.Success);
+        }
+
+        [Fact]
+        public async Task Async_bulk_command_keeps_the_errors_of_its_items()
+        {
+            var dispatcher = (DependencyResolverCommandDispatcher)Build().GetRequiredService<ICommandDispatcher>();
+            dispatcher.ThrowExceptions = false;
+
+            var response = await dispatcher.DispatchAsync(new BulkCommand { Commands = new object[] { new Todo { Title = "b" }, new Boom() } });
+
+            Assert.False(response.Success);
+            Assert.IsType<DispatchException>(Assert.Single(response.Exceptions));
+            Assert.Contains("b", NoteHandlers.Saved);
+        }
+
+        [Fact]
+        public async Task The_method_of_the_interface_for_the_dispatched_command_runs()
+        {
+            var dispatcher = Build().GetRequiredService<ICommandDispatcher>();
+
+            Assert.Equal("pong", (await dispatcher.DispatchAsync<Ping, string>(new Ping())).Response);
+
+            var before = PingPongHandlers.Pongs;
+            Assert.True((await dispatcher.DispatchAsync(new Pong())).Success);
+            Assert.Equal(before + 1, PingPongHandlers.Pongs);
+        }
+
+        [Fact]
+        public void Sync_typed_dispatch_answers_with_the_declared_response_type()
+        {
+            var response = Build().GetRequiredService<ICommandDispatcher>().Dispatch<Ping, Guid?>(new Ping());
+
+            Assert.Equal(PingPongHandlers.Stamp, response.Response);
         }
 
         [Fact]

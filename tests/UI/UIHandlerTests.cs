@@ -139,6 +139,10 @@ namespace Common.Tests.UI
             Assert.False(await queries.DispatchAsync<AlertMessageQuery, bool>(new AlertMessageQuery { Title = "Leave", Message = "Sure?", Accept = "Yes", Cancel = "No" }));
             Assert.Equal("Call", await queries.DispatchAsync<ActionSheetQuery, string>(new ActionSheetQuery { Title = "Contact", CancelAction = "Cancel", Actions = new[] { "Call", "Mail" } }));
             Assert.Contains("Leave: Sure?", Dialogs.Shown);
+
+            Dialogs.AlertAnswer = true;
+            var asCommand = await _provider.GetRequiredService<ICommandDispatcher>().DispatchAsync<AlertMessageQuery, bool>(new AlertMessageQuery { Title = "Stay", Message = "Sure?", Accept = "Yes", Cancel = "No" });
+            Assert.True(asCommand.Response);
         }
 
         [Fact]

@@ -110,7 +110,7 @@ namespace Common.Commands
         /// validation already failed, nothing is invoked.
         /// </summary>
         private ICommandResponse ExecuteCommandHandler(object handler, object command,
-            CommandResponse response)
+            CommandResponse response, Type customResponseType = null)
         {
             var handlerType = handler.GetType();
 
@@ -122,48 +122,40 @@ namespace Common.Commands
 
             var canExecute = !response.IsInvalid();
             var executed = false;
+            Type handlerInterface;
 
-            // handlerType is narrowed to the matched interface even when execution is skipped.
-            // Later checks then test that interface, and the error message below names it.
-            if (handlerType.IsAssignableToGenericType(typeof(ICommandHandler<,>)) && !executed)
+            // Each branch takes the interface that the handler implements for this command, and
+            // its method runs even when the handler implements it explicitly.
+            if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<,>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerType.GetTypeInfo()
-                        .ImplementedInterfaces
-                    .First(x => x.IsAssignableToGenericType(typeof(ICommandHandler<,>)));
+                handlerType = handlerInterface;
 
                 if (canExecute)
                 {
-                    // The Execute method is looked up on the concrete type by the command's
-                    // runtime type. If no overload takes exactly that type, the lookup returns
-                    // null and the invoke throws.
-                    handlerResult = handler.GetType().GetRuntimeMethod("Execute", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                    handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
                     executed = true;
                 }
                 
             }
 
-            if (handlerType.IsAssignableToGenericType(typeof(ICommandHandler<>)) && !executed)
+            if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerType.GetTypeInfo()
-                    .ImplementedInterfaces
-                    .First(x => x.IsAssignableToGenericType(typeof(ICommandHandler<>)));
+                handlerType = handlerInterface;
 
                 if (canExecute)
                 {
-                    handlerResult = handler.GetType().GetRuntimeMethod("Execute", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                    handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
                     executed = true;
                 }
             }
 
-            if (handlerType.IsAssignableToGenericType(typeof(ICommandHandlerAsync<,>)) && !executed)
+            if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<,>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerType.GetTypeInfo()
-                    .ImplementedInterfaces
-                    .First(x => x.IsAssignableToGenericType(typeof(ICommandHandlerAsync<,>)));
+                handlerType = handlerInterface;
 
                 if (canExecute)
                 {
-                    var task = (Task)handler.GetType().GetRuntimeMethod("ExecuteAsync", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                    var task = (Task)handlerInterface.GetMethod("ExecuteAsync").Invoke(handler, new[] { command });
                     // Blocks until the task finishes. A faulted task surfaces here as an
                     // exception, which the dispatch methods catch.
                     AsyncHelper.RunSynchronously(() => task);
@@ -175,15 +167,13 @@ namespace Common.Commands
                 }
             }
 
-            if (handlerType.IsAssignableToGenericType(typeof(ICommandHandlerAsync<>)) && !executed)
+            if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerType.GetTypeInfo()
-                    .ImplementedInterfaces
-                    .First(x => x.IsAssignableToGenericType(typeof(ICommandHandlerAsync<>)));
+                handlerType = handlerInterface;
                 if (canExecute)
                 {
 
-                    var task = (Task)handler.GetType().GetRuntimeMethod("ExecuteAsync", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                    var task = (Task)handlerInterface.GetMethod("ExecuteAsync").Invoke(handler, new[] { command });
                     AsyncHelper.RunSynchronously(() => task);
                     executed = true;
                 }
@@ -211,7 +201,7 @@ namespace Common.Commands
             }
             else
             {
-                return response.WithCustom(handlerResult);
+                return response.WithCustom(handlerResult, customResponseType);
             }
 
             return response;
@@ -231,18 +221,17 @@ namespace Common.Commands
 
             var canExecute = !response.IsInvalid();
             var executed = false;
+            Type handlerInterface;
 
             if (handlerType is not null)
             {
-                if (handlerType.IsAssignableToGenericType(typeof(ICommandHandlerAsync<,>)) && !executed)
+                if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<,>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerType.GetTypeInfo()
-                        .ImplementedInterfaces
-                        .First(x => x.IsAssignableToGenericType(typeof(ICommandHandlerAsync<,>)));
+                    handlerType = handlerInterface;
 
                     if (canExecute)
                     {
-                        var task = (Task)handler.GetType().GetRuntimeMethod("ExecuteAsync", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                        var task = (Task)handlerInterface.GetMethod("ExecuteAsync").Invoke(handler, new[] { command });
                         await task.ConfigureAwait(false);
 
                         handlerResult = task.GetType().GetProperty("Result")?.GetValue(task);
@@ -250,43 +239,37 @@ namespace Common.Commands
                     }
                 }
 
-                if (handlerType.IsAssignableToGenericType(typeof(ICommandHandlerAsync<>)) && !executed)
+                if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerType.GetTypeInfo()
-                        .ImplementedInterfaces
-                        .First(x => x.IsAssignableToGenericType(typeof(ICommandHandlerAsync<>)));
+                    handlerType = handlerInterface;
                     if (canExecute)
                     {
 
-                        var task = (Task)handler.GetType().GetRuntimeMethod("ExecuteAsync", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                        var task = (Task)handlerInterface.GetMethod("ExecuteAsync").Invoke(handler, new[] { command });
                         await task.ConfigureAwait(false);
                         executed = true;
                     }
                 }
 
-                if (handlerType.IsAssignableToGenericType(typeof(ICommandHandler<,>)) && !executed)
+                if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<,>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerType.GetTypeInfo()
-                        .ImplementedInterfaces
-                        .First(x => x.IsAssignableToGenericType(typeof(ICommandHandler<,>)));
+                    handlerType = handlerInterface;
 
                     if (canExecute)
                     {
-                        handlerResult = handler.GetType().GetRuntimeMethod("Execute", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                        handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
                         executed = true;
                     }
 
                 }
 
-                if (handlerType.IsAssignableToGenericType(typeof(ICommandHandler<>)) && !executed)
+                if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerType.GetTypeInfo()
-                        .ImplementedInterfaces
-                        .First(x => x.IsAssignableToGenericType(typeof(ICommandHandler<>)));
+                    handlerType = handlerInterface;
 
                     if (canExecute)
                     {
-                        handlerResult = handler.GetType().GetRuntimeMethod("Execute", new[] { command.GetType() }).Invoke(handler, new[] { command });
+                        handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
                         executed = true;
                     }
                 }
@@ -318,6 +301,16 @@ namespace Common.Commands
 
             return response;
         }
+
+        /// <summary>
+        /// The interface of the given kind that the handler implements for the command and, where
+        /// it has one, for the response type asked for or a command response, or null.
+        /// </summary>
+        private static Type HandlerInterface(object handler, Type genericType, object command, Type responseType) =>
+            handler.GetType().GetTypeInfo().ImplementedInterfaces.FirstOrDefault(x => x.IsGenericType &&
+                x.GetGenericTypeDefinition() == genericType && x.GenericTypeArguments[0].IsInstanceOfType(command) &&
+                (x.GenericTypeArguments.Length == 1 || x.GenericTypeArguments[1] == responseType ||
+                 typeof(ICommandResponse).IsAssignableFrom(x.GenericTypeArguments[1])));
 
         private Exception HandlerNotFoundException(object command) =>
             new InvalidOperationException($"No ICommandHandlerAsync or ICommandHandler found for {command?.GetType()}");
@@ -445,9 +438,8 @@ namespace Common.Commands
                 {
                     if (commandHandler is not null)
                     {
-                        // The cast relies on the typed response passed in coming back through
-                        // ExecuteCommandHandler.
-                        return (ICommandResponse<TResponse>)ExecuteCommandHandler(commandHandler, command, response);
+                        // TResponse is passed on so the payload is typed to the caller's TResponse.
+                        return (ICommandResponse<TResponse>)ExecuteCommandHandler(commandHandler, command, response, typeof(TResponse));
                     }
                 }
                 catch (Exception ex)
@@ -605,13 +597,13 @@ namespace Common.Commands
             var response = new CommandResponse();
             var validation = new List<IValidationResult>();
 
-            // Only validation results are kept from each item. Item errors are dropped from the
-            // combined response, unlike the sync bulk path.
+            // Each item's errors and validation results are kept, as in the sync bulk path.
             if (command is IBulkCommand bulkCommand)
             {
                 foreach (var bulkItem in bulkCommand.GetCommands())
                 {
                     var bulkResponse = await this.DispatchAsync(bulkItem);
+                    AddExceptions(response, bulkResponse.Exceptions.ToArray());
                     validation.AddRange(bulkResponse.Validation);
                 }
 
