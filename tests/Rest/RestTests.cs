@@ -7,6 +7,7 @@ using Common.Commands;
 using Common.Contracts.Commands;
 using Contracts.Companies;
 using Common.Contracts.Connectivity;
+using Common.Handlers.Commands;
 using Common.Push.Contracts.Clients;
 using Common.Push.Contracts.Pushing;
 using Common.Push.Contracts.Subscribing;
@@ -44,11 +45,12 @@ namespace Common.Tests.Rest
         private readonly CompanyApi _api;
         private readonly ListRepository<RestCommandModel> _queue = new ListRepository<RestCommandModel>();
         private readonly ICommandDispatcher _dispatcher;
+        private readonly ServiceProvider _provider;
 
         public RestTests()
         {
             _api = new CompanyApi(_backEnd.BaseUri);
-            var provider = new ServiceCollection().AddCommonServices().AddRestServices()
+            var provider = _provider = new ServiceCollection().AddCommonServices().AddRestServices()
                 .AddSingleton<IRestApi>(_api)
                 .AddSingleton<IRestApi>(new NotificationHubRestApi(new NotificationHubRestApiConfiguration { BaseUri = _backEnd.BaseUri }))
                 .AddSingleton<IRepository<RestCommandModel>>(_queue)
@@ -56,7 +58,11 @@ namespace Common.Tests.Rest
             _dispatcher = provider.GetRequiredService<ICommandDispatcher>();
         }
 
-        public void Dispose() => _backEnd.Dispose();
+        public void Dispose()
+        {
+            _provider.Dispose();
+            _backEnd.Dispose();
+        }
 
         [Fact]
         public async Task Commands_and_queries_go_to_the_mapped_routes_of_the_back_end()
@@ -102,10 +108,49 @@ namespace Common.Tests.Rest
             var queued = Assert.Single(_queue.Items);
             Assert.Empty(_backEnd.Items("company"));
 
+            var failed = new List<RestCommandFailedEvent>();
+            using (_provider.GetRequiredService<Common.Events.IEventAggregator>().Subscribe<RestCommandFailedEvent>(failed.Add))
+            {
+                var offline = await Assert.ThrowsAnyAsync<Exception>(() => _dispatcher.DispatchAsync(queued));
+                Assert.True(offline.IsConnectivityProblem());
+            }
+            Assert.Same(queued, Assert.Single(failed, x => x.RestCommand == queued).RestCommand);
+            Assert.Contains("Unable to connect", queued.Error);
+            Assert.Equal(0, queued.ErrorCount);
+            Assert.False(queued.IsDispatched);
+
             _api.Online = true;
             Assert.True((await _dispatcher.DispatchAsync(queued)).Success);
             Assert.Equal("Queued", (string)Assert.Single(_backEnd.Items("company"))["Name"]);
             Assert.True(Assert.Single(_queue.Items).IsDispatched);
+        }
+
+        [Fact]
+        public async Task A_stored_request_is_saved_once_and_replayed_as_it_was_saved()
+        {
+            var save = new RestCommandSaveCommand { Id = Guid.NewGuid(), BaseUri = _backEnd.BaseUri, Path = "notes", Method = "POST",
+                Headers = new Dictionary<string, string> { ["Authorization"] = "Bearer stored" }, Content = "{\"Name\":\"first\"}" };
+            (await _dispatcher.DispatchAsync(save)).EnsureSuccess();
+            save.Content = "{\"Name\":\"second\"}";
+            (await _dispatcher.DispatchAsync(save)).EnsureSuccess();
+            var stored = Assert.Single(_queue.Items);
+
+            Assert.True((await _dispatcher.DispatchAsync(stored)).Success);
+
+            Assert.Equal("second", (string)Assert.Single(_backEnd.Items("notes"))["Name"]);
+            Assert.Contains("Bearer stored", _backEnd.Authorizations);
+            Assert.True(stored.IsDispatched);
+        }
+
+        [Fact]
+        public async Task A_search_text_with_an_ampersand_reaches_the_back_end_whole()
+        {
+            await _dispatcher.DispatchAsync(new AddOrUpdateCompanyCommand { Name = "Nuts & Bolts" });
+            await _dispatcher.DispatchAsync(new AddOrUpdateCompanyCommand { Name = "Nuts Inc" });
+
+            var page = await _dispatcher.DispatchAsync<CompanyQuery, Paged<Company>>(new CompanyQuery { Text = "nuts & bolts" });
+
+            Assert.Equal("Nuts & Bolts", Assert.Single(page.Response.Items).Name);
         }
 
         [Fact]
@@ -116,6 +161,8 @@ namespace Common.Tests.Rest
             await _dispatcher.DispatchAsync(new UpdateClientCommand { Id = create.Id, Name = "app 2", Path = "hub", ConnectionString = "Endpoint=sb://hub" });
             var clients = await _dispatcher.DispatchAsync<ClientQuery, Paged<ClientModel>>(new ClientQuery());
             Assert.Equal("app 2", Assert.Single(clients.Response.Items).Name);
+            var queried = await _provider.GetRequiredService<Common.Queries.IQueryDispatcher>().DispatchAsync<ClientQuery, Paged<ClientModel>>(new ClientQuery());
+            Assert.Equal("app 2", Assert.Single(queried.Items).Name);
 
             await _dispatcher.DispatchAsync(new SubscribeCommand { ClientId = create.Id, RegistrationId = "r1", Handle = "h", Platform = "fcm" });
             Assert.Equal("r1", (string)Assert.Single(_backEnd.Items("subscribe/" + create.Id))["RegistrationId"]);

@@ -8,6 +8,7 @@ using Common.Commands;
 using Common.Contracts.Commands;
 using Common.Contracts.Connectivity;
 using Common.Contracts.Sync;
+using Common.Events;
 using Common.Queries;
 using Common.Security.Claims;
 using Common.Services;
@@ -38,7 +39,8 @@ namespace Common.Tests.Sync
         }
         public override string Name => "Admin";
         public override Uri BaseUri { get; }
-        public override bool IsOnline => true;
+        public bool Online { get; set; } = true;
+        public override bool IsOnline => Online;
 
         protected override Task CreateResourceMapAsync(System.Collections.Generic.IDictionary<Type, IRestOperationPartMapper> map)
         {
@@ -58,6 +60,7 @@ namespace Common.Tests.Sync
         private readonly BackEndServer _backEnd = new BackEndServer();
         private readonly ServiceProvider _provider;
         private readonly ICommandDispatcher _commands;
+        private readonly AdminApi _api;
 
         public SyncTests()
         {
@@ -68,7 +71,7 @@ namespace Common.Tests.Sync
                 .AddRepositoryFor<RestCommandModel>(typeof(SqliteRepository<>))
                 .AddSingleton<IFileSystem>(new FileSystem(_folder))
                 .AddSingleton<ICurrentUserProvider, NoUser>()
-                .AddSingleton<IRestApi>(new AdminApi(_backEnd.BaseUri))
+                .AddSingleton<IRestApi>(_api = new AdminApi(_backEnd.BaseUri))
                 .BuildServiceProvider();
             DependencyResolver.SetResolver(_provider);
             _commands = _provider.GetRequiredService<ICommandDispatcher>();
@@ -139,6 +142,29 @@ namespace Common.Tests.Sync
             var count = _backEnd.Requests.Count;
             await Task.Delay(400);
             Assert.Equal(count, _backEnd.Requests.Count);
+        }
+
+        [Fact]
+        public async Task Continuous_sync_pauses_while_the_api_is_offline_and_resumes_when_it_is_back()
+        {
+            var start = new SyncContinuouslyCommand { StartIn = TimeSpan.Zero, Interval = TimeSpan.FromMilliseconds(100) };
+            start.Data.PreExecuteScheduleDelay = TimeSpan.Zero;
+            (await _commands.DispatchAsync(start)).EnsureSuccess();
+            var events = _provider.GetRequiredService<IEventDispatcher>();
+
+            _api.Online = false;
+            await events.RaiseEventAsync(new ApiConnectivityChangedEvent { RestApi = _api });
+            await Task.Delay(300);
+            var count = _backEnd.Requests.Count;
+            await Task.Delay(400);
+            Assert.Equal(count, _backEnd.Requests.Count);
+
+            _api.Online = true;
+            await events.RaiseEventAsync(new ApiConnectivityChangedEvent { RestApi = _api });
+            for (var i = 0; i < 50 && _backEnd.Requests.Count == count; i++) await Task.Delay(100);
+            (await _commands.DispatchAsync(new SyncContinuouslyStopCommand())).EnsureSuccess();
+            await _commands.DispatchAsync(new SyncStopCommand());
+            Assert.True(_backEnd.Requests.Count > count);
         }
     }
 }

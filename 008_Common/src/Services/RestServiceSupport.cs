@@ -42,14 +42,16 @@ namespace Common.Services
     }
 
     /// <summary>
-    /// Writes the query's properties as ObjectExtensions.ToQueryString does, one item a pair.
+    /// Writes the query's properties as ObjectExtensions.ToQueryString does, one item a pair; the
+    /// values are escaped while joined, so a '&amp;' or '=' in them stays in the value.
     /// </summary>
     public class DefaultRestServiceQueryStringSerializer : IRestServiceQueryStringSerializer
     {
         public IEnumerable<QueryStringItem> SerializeQueryString(object query) =>
-            query.ToQueryString().Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
+            query.ToQueryString(o => o.OnValue = v => Uri.EscapeDataString(v is IFormattable date && (v is DateTime || v is DateTimeOffset) ? date.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : v.ToString()))
+                .Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(x => x.Split(new[] { '=' }, 2))
-                .Select(x => new QueryStringItem { Key = x[0], Value = x.Length > 1 ? x[1] : "" })
+                .Select(x => new QueryStringItem { Key = x[0], Value = x.Length > 1 ? Uri.UnescapeDataString(x[1]) : "" })
                 .ToList();
     }
 

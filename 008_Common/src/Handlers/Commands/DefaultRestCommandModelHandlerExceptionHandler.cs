@@ -49,7 +49,7 @@ namespace Common.Handlers.Commands
             // exception is still treated as transient.
             var exceptions = ex.GetAllExceptions();
             var exTypes = exceptions.Select(t => new {type = t.GetType(), exception = t});
-            var handledScenario = ExceptionTypeHandlers.Keys.Intersect(exTypes.Select(et => et.type)).Any(exType => exTypes.Any(et => ExceptionTypeHandlers[exType](et.exception)));
+            var handledScenario = ExceptionTypeHandlers.Keys.Intersect(exTypes.Select(et => et.type)).Any(exType => exTypes.Any(et => et.type == exType && ExceptionTypeHandlers[exType](et.exception)));
             command.Error = ex.ToFriendlyString();
             if(!handledScenario)
             {

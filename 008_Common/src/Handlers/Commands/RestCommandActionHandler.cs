@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Common.Contracts.Commands;
@@ -32,6 +33,8 @@ namespace Common.Handlers.Commands
                     .WithTimeOut(command.Timeout)
                     .WithScheduleType(command.ScheduleType)
                     .WithSchedulingOptions(command.ScheduleCronExpression, command.ScheduleHhMmSs, command.ScheduleRecurrenceTimespan);
+                // The request keeps the Id it is saved under, so the next save with it updates it.
+                if (command.Id != Guid.Empty) model.Id = command.Id;
                 
                 await _restCommandRepository.AddAsync(model);
             }

@@ -321,9 +321,37 @@ namespace Common.Handlers.Commands
             return new CommandResponse<TResponse>(defaultValue, validationResults);
         }
         
+        /// <summary>
+        /// Sends a stored request with its own method, headers and JSON content; a failing status
+        /// throws.
+        /// </summary>
+        private static async Task<ICommandResponse<TResponse>> SendStoredRequestAsync(RestCommandModel model)
+        {
+            using (var client = new RestSharp.Portable.HttpClient.RestClient(model.BaseUri) { Timeout = model.Timeout })
+            {
+                var request = new RestSharp.Portable.RestRequest(model.Path, (RestSharp.Portable.Method)Enum.Parse(typeof(RestSharp.Portable.Method), model.Method, true));
+                foreach (var header in model.Headers.EmptyIfNull())
+                {
+                    request.AddHeader(header.Key, header.Value);
+                }
+                if (model.Content != null)
+                {
+                    request.AddBody(JToken.Parse(model.Content));
+                }
+                await client.Execute<object>(request);
+            }
+            return new CommandResponse<TResponse>();
+        }
+
         public async Task<ICommandResponse<TResponse>> ExecuteAsync(RestCommandRequestCommand command)
         {
             var cmd = command.Model.GetCommandInstance();
+
+            // A stored request has no command object: it goes to its own address as it was saved.
+            if (cmd == null)
+            {
+                return await SendStoredRequestAsync(command.Model);
+            }
 
             var api = _restApis.FirstOrDefault(x => x.CanHandle(cmd));
 

@@ -57,7 +57,7 @@ namespace Common.Handlers.Sync
             {
                 if (!raisedEvent.RestApi.IsOnline)
                 {
-                    RestCommandSyncTimer.Instance?.Stop();
+                    RestCommandSyncTimer.Instance?.Pause();
                 }
                 else
                 {
@@ -68,7 +68,7 @@ namespace Common.Handlers.Sync
             {
                 if (!raisedEvent.RestApi.IsOnline)
                 {
-                    ContinuousSync.Instance?.Stop();
+                    ContinuousSync.Instance?.Pause();
                 }
                 else
                 {

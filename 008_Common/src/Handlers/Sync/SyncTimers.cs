@@ -49,9 +49,20 @@ namespace Common.Handlers.Sync
         {
             lock (_lock)
             {
+                Pause();
+                Enabled = false;
+            }
+        }
+
+        /// <summary>
+        /// Halts the ticks but stays enabled, so Start() resumes them.
+        /// </summary>
+        public void Pause()
+        {
+            lock (_lock)
+            {
                 _timer?.Dispose();
                 _timer = null;
-                Enabled = false;
             }
         }
 
