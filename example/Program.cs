@@ -159,9 +159,11 @@ namespace Example
 
             var page = Enumerable.Range(1, 12).GetPaged(new PagedQuery { Page = 1, PageSize = 5 });
             await commands.DispatchAsync(new NavigationCommand(new ContentPage { Title = "details" }) { RecordHistory = true });
+            await commands.DispatchAsync(new ModalCommand { ViewInstance = new ContentPage { Title = "modal" } });
+            (await commands.DispatchAsync(new NavigateBackCommand())).EnsureSuccess();
             await commands.DispatchAsync(ToastMessageCommand.Success("saved"));
             var answer = await provider.GetRequiredService<IQueryDispatcher>().DispatchAsync<AlertMessageQuery, bool>(new AlertMessageQuery { Title = "Leave", Message = "Sure?", Accept = "Yes", Cancel = "No" });
-            Console.WriteLine($"ui: pages = {string.Join(",", app.MainPage.Navigation.NavigationStack.Select(x => x.Title))}; toast = {Acr.UserDialogs.UserDialogs.Instance.Toasts.Last().Message}; alert {string.Join(",", Dialogs.Shown)} answered {answer}");
+            Console.WriteLine($"ui: pages = {string.Join(",", app.MainPage.Navigation.NavigationStack.Select(x => x.Title))}; modals open = {app.MainPage.Navigation.ModalStack.Count}; toast = {Acr.UserDialogs.UserDialogs.Instance.Toasts.Last().Message}; alert {string.Join(",", Dialogs.Shown)} answered {answer}");
 
             Console.WriteLine($"paging: page 1 of 12 items = {string.Join(",", page)} (total {page.TotalItems})");
         }

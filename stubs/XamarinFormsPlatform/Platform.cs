@@ -1,10 +1,12 @@
 // Stand-in for the device platform that Xamarin.Forms runs on (it is not rebuilt): the platform
 // services and system resources Forms asks for before an Application can be made. There is no
 // UI thread or screen, so work runs where it is asked for and nothing is measured or drawn;
-// alerts and action sheets are answered with the choice set in Dialogs.
+// pages appear and disappear as they are shown and hidden, and alerts and action sheets are
+// answered with the choice set in Dialogs.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -18,9 +20,13 @@ namespace Stubs.XamarinFormsPlatform
 {
     public static class ConsolePlatform
     {
-        /// <summary>Gives Forms the stand-in services; call once before making the Application.</summary>
+        /// <summary>
+        /// Gives Forms the stand-in services and the calling thread the main thread's
+        /// synchronization context; call once before making the Application.
+        /// </summary>
         public static void Init()
         {
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             Device.PlatformServices = new PlatformServices();
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             MessagingCenter.Unsubscribe<Page, AlertArguments>(Dialogs.Shown, Page.AlertSignalName);
@@ -39,20 +45,58 @@ namespace Stubs.XamarinFormsPlatform
 
         /// <summary>
         /// Shows the application: each element under it counts as drawn, as a renderer would mark
-        /// it, so pages may show their alerts.
+        /// it, so pages may show their alerts; the page on show gets Appearing, and Disappearing
+        /// when a navigation or modal push or pop hides it.
         /// </summary>
         public static void LoadApplication(Application application)
         {
+            Page shown = null;
+            void Show()
+            {
+                var page = application.MainPage?.Navigation.ModalStack.LastOrDefault() ?? application.MainPage;
+                while (page is IPageContainer<Page> container && container.CurrentPage != null)
+                    page = container.CurrentPage;
+                if (page == shown) return;
+                shown?.SendDisappearing();
+                shown = page;
+                page?.SendAppearing();
+            }
+            void Enable(Element element)
+            {
+                if (element is VisualElement visual)
+                    visual.IsPlatformEnabled = true;
+                if (element is NavigationPage navigation)
+                {
+                    navigation.Pushed += (sender, e) => Show();
+                    navigation.Popped += (sender, e) => Show();
+                    navigation.PoppedToRoot += (sender, e) => Show();
+                }
+            }
+
             foreach (var element in application.Descendants())
                 Enable(element);
             application.DescendantAdded += (sender, e) => Enable(e.Element);
+            application.ModalPushed += (sender, e) => Show();
+            application.ModalPopped += (sender, e) => Show();
+            Show();
         }
+    }
 
-        private static void Enable(Element element)
-        {
-            if (element is VisualElement visual)
-                visual.IsPlatformEnabled = true;
-        }
+    /// <summary>
+    /// The main thread's synchronization context: what is posted to it runs on the pool with this
+    /// context set, so work that starts under it stays under it across awaits.
+    /// </summary>
+    public class MainThreadContext : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object state) =>
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                SetSynchronizationContext(this);
+                try { d(state); }
+                finally { SetSynchronizationContext(null); }
+            });
+
+        public override SynchronizationContext CreateCopy() => this;
     }
 
     /// <summary>

@@ -107,6 +107,16 @@ namespace Common.Tests.UI
 
             (await commands.DispatchAsync(new ModalCommand { ViewType = typeof(DetailPage) })).EnsureSuccess();
             Assert.IsType<DetailPage>(Assert.Single(navigation.ModalStack));
+
+            // from a console host's main thread, with no test runner's context standing in
+            var back = Task.Run(() =>
+            {
+                ConsolePlatform.Init();
+                try { return commands.DispatchAsync(new NavigateBackCommand()); }
+                finally { System.Threading.SynchronizationContext.SetSynchronizationContext(null); }
+            });
+            (await back).EnsureSuccess();
+            Assert.Empty(navigation.ModalStack);
         }
 
         [Fact]
@@ -152,6 +162,7 @@ namespace Common.Tests.UI
             (await commands.DispatchAsync(new NavigationCommand(typeof(TodoPage)))).EnsureSuccess();
             var page = (TodoPage)_app.MainPage.Navigation.NavigationStack.Last();
 
+            await commands.DispatchAsync(new Todo());
             var response = await commands.DispatchAsync(new Todo());
 
             var message = Assert.Single(response.Validation).Message;
@@ -163,18 +174,24 @@ namespace Common.Tests.UI
         [Fact]
         public async Task A_view_model_shows_with_its_page_and_reports_in_place_changes()
         {
+            var commands = _provider.GetRequiredService<ICommandDispatcher>();
             var page = new ItemsPage();
             var model = new ItemsViewModel(page);
             var changed = new List<string>();
             model.PropertyChanged += (o, e) => { lock (changed) changed.Add(e.PropertyName); };
 
-            page.SendAppearing();
+            (await commands.DispatchAsync(new NavigationCommand(page) { RecordHistory = true })).EnsureSuccess();
             model.Items.Add("milk");
             for (var i = 0; i < 60 && !changed.Contains(nameof(model.Items)); i++)
                 await Task.Delay(50);
 
             Assert.True(model.IsShowing);
             Assert.Contains(nameof(model.Items), changed);
+
+            (await commands.DispatchAsync(new NavigateBackCommand())).EnsureSuccess();
+            for (var i = 0; i < 60 && model.IsShowing; i++)
+                await Task.Delay(50);
+            Assert.False(model.IsShowing);
         }
 
         [Fact]

@@ -3,8 +3,8 @@
  * names a member, it looks up the element of that name, attaches a resolved error effect to it,
  * and appends the message to a label named member plus "Validation", making that label visible.
  * Every result that is not a warning is also joined into one alert. The elements, labels and
- * effects it touched are kept in instance collections so that Clean can undo exactly those
- * changes. Clean runs at the start of each event and again when the page disappears, and then
+ * effects it touched are kept in static collections, shared by every binder the container makes,
+ * so that Clean can undo exactly those changes. Clean runs at the start of each event and again when the page disappears, and then
  * unsubscribes itself.
  */
 using Common.Events;
@@ -21,13 +21,13 @@ namespace Common.Handlers.UI.Events
     public class ValidationBinder : IEventHandlerAsync<CommandValidationError>
     {
         private readonly IViewAccessor _viewAccessor;
-        private readonly IList<Element> _elementsInError = new List<Element>();
-        private readonly IList<Label> _labels = new List<Label>();
+        private static readonly IList<Element> _elementsInError = new List<Element>();
+        private static readonly IList<Label> _labels = new List<Label>();
         /// <summary>
         /// Each element gets one cached effect instance, so Clean removes the same object that was
         /// added rather than a newly resolved one.
         /// </summary>
-        private readonly IDictionary<Element, Effect> _Effects = new Dictionary<Element, Effect>();
+        private static readonly IDictionary<Element, Effect> _Effects = new Dictionary<Element, Effect>();
 
         public ValidationBinder(IViewAccessor viewAccessor)
         {
