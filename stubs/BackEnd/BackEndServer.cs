@@ -29,6 +29,11 @@ namespace Stubs.BackEnd
         }
 
         /// <summary>
+        /// When set, a request that carries no bearer token is answered 401.
+        /// </summary>
+        public bool RequireBearerToken { get; set; }
+
+        /// <summary>
         /// Each request received, as "METHOD path?query".
         /// </summary>
         public List<string> Requests { get; } = new List<string>();
@@ -56,6 +61,11 @@ namespace Stubs.BackEnd
             {
                 Requests.Add($"{request.HttpMethod} {route}{request.Url.Query}");
                 Authorizations.Add(request.Headers["Authorization"]);
+                if (RequireBearerToken && request.Headers["Authorization"]?.StartsWith("Bearer ") != true)
+                {
+                    Write(context.Response, 401, new JObject { ["message"] = "A bearer token is required" });
+                    return;
+                }
                 var parent = route.Contains("/") ? route.Substring(0, route.LastIndexOf('/')) : "";
                 var key = route.Substring(route.LastIndexOf('/') + 1);
 

@@ -56,7 +56,29 @@ namespace RestSharp.Portable.HttpClient
                 ?? _handlers.FirstOrDefault(x => x.Key == "*").Value;
         }
 
+        /// <summary>
+        /// A 401 or 403 answer that the authenticator can handle is handed to it, then the request
+        /// is sent once more.
+        /// </summary>
         public async Task<IRestResponse<T>> Execute<T>(IRestRequest request)
+        {
+            var response = await Send<T>(request);
+            if (Authenticator != null && (response.StatusCode == HttpStatusCode.Unauthorized || response.StatusCode == HttpStatusCode.Forbidden))
+            {
+                var challenge = new Challenge(BaseUrl, request, response.StatusCode);
+                if (Authenticator.CanHandleChallenge(challenge, challenge, null, challenge))
+                {
+                    await Authenticator.HandleChallenge(challenge, challenge, null, challenge);
+                    response = await Send<T>(request);
+                }
+            }
+
+            if (!response.IsSuccess && !IgnoreResponseStatusCode)
+                throw new HttpRequestException($"{(int)response.StatusCode} {response.StatusDescription}");
+            return response;
+        }
+
+        private async Task<RestResponse<T>> Send<T>(IRestRequest request)
         {
             if (Authenticator != null && Authenticator.CanPreAuthenticate(this, request, null))
                 await Authenticator.PreAuthenticate(this, request, null);
@@ -91,9 +113,6 @@ namespace RestSharp.Portable.HttpClient
                             .GroupBy(x => x.Key).ToDictionary(x => x.Key, x => x.SelectMany(y => y.Value))
                     };
 
-                    if (!response.IsSuccess && !IgnoreResponseStatusCode)
-                        throw new HttpRequestException($"{(int)response.StatusCode} {response.StatusDescription}");
-
                     if (response.IsSuccess && response.Content != null)
                         response.Data = GetHandler(response.ContentType).Deserialize<T>(response);
 
@@ -115,6 +134,27 @@ namespace RestSharp.Portable.HttpClient
 
         public void Dispose()
         {
+        }
+
+        /// <summary>
+        /// The client, request and answer of a challenge, as the authenticator reads them.
+        /// </summary>
+        private class Challenge : IHttpClient, IHttpRequestMessage, IHttpResponseMessage
+        {
+            private readonly IRestRequest _request;
+
+            public Challenge(Uri baseAddress, IRestRequest request, HttpStatusCode statusCode)
+            {
+                BaseAddress = baseAddress;
+                _request = request;
+                StatusCode = statusCode;
+            }
+
+            public Uri BaseAddress { get; }
+            public HttpStatusCode StatusCode { get; }
+
+            public void SetAuthorizationHeader(AuthHeader header, string value) =>
+                _request.AddHeader(header == AuthHeader.Proxy ? "Proxy-Authorization" : "Authorization", value);
         }
 
         private class RestResponse<T> : IRestResponse<T>

@@ -58,12 +58,17 @@ namespace RestSharp.Portable
     }
 
     /// <summary>
-    /// Adds credentials to a request before it is sent.
+    /// Adds credentials to a request before it is sent, and answers a 401 or 403 challenge before
+    /// the request is sent once more.
     /// </summary>
     public interface IAuthenticator
     {
         bool CanPreAuthenticate(IRestClient client, IRestRequest request, ICredentials credentials);
         Task PreAuthenticate(IRestClient client, IRestRequest request, ICredentials credentials);
+        bool CanPreAuthenticate(IHttpClient client, IHttpRequestMessage request, ICredentials credentials);
+        Task PreAuthenticate(IHttpClient client, IHttpRequestMessage request, ICredentials credentials);
+        bool CanHandleChallenge(IHttpClient client, IHttpRequestMessage request, ICredentials credentials, IHttpResponseMessage response);
+        Task HandleChallenge(IHttpClient client, IHttpRequestMessage request, ICredentials credentials, IHttpResponseMessage response);
     }
 
     public interface IHttpClient

@@ -23,6 +23,8 @@ namespace Stubs.SignInServer
         private readonly Dictionary<string, string> _refreshTokens = new Dictionary<string, string>();
         private readonly Dictionary<string, Dictionary<string, string>> _codes = new Dictionary<string, Dictionary<string, string>>();
         private readonly RSA _key = RSA.Create();
+        /// <summary>Each server's own key id, so a client that caches keys by id never mixes two servers' keys.</summary>
+        private readonly string _keyId = Guid.NewGuid().ToString("N");
 
         public SignInServer(string user, string password, string client) : base("error")
         {
@@ -36,6 +38,12 @@ namespace Stubs.SignInServer
 
         /// <summary>Seconds an issued access token lasts.</summary>
         public int ExpiresIn { get; set; } = 3600;
+
+        /// <summary>Makes every refresh token issued so far invalid, as a server ending the sessions would.</summary>
+        public void RevokeRefreshTokens()
+        {
+            lock (_refreshTokens) _refreshTokens.Clear();
+        }
 
         private string Issuer => BaseUri.ToString().TrimEnd('/');
 
@@ -61,7 +69,7 @@ namespace Stubs.SignInServer
                     var key = _key.ExportParameters(false);
                     Write(context.Response, 200, new JObject { ["keys"] = new JArray(new JObject
                     {
-                        ["kty"] = "RSA", ["use"] = "sig", ["alg"] = "RS256", ["kid"] = "stand-in", ["n"] = Base64Url(key.Modulus), ["e"] = Base64Url(key.Exponent),
+                        ["kty"] = "RSA", ["use"] = "sig", ["alg"] = "RS256", ["kid"] = _keyId, ["n"] = Base64Url(key.Modulus), ["e"] = Base64Url(key.Exponent),
                     }) });
                     break;
                 case "connect/authorize":
@@ -154,7 +162,7 @@ namespace Stubs.SignInServer
             var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             var claims = new JObject { ["iss"] = Issuer, ["sub"] = user, ["name"] = user, ["aud"] = _client, ["iat"] = now, ["nbf"] = now, ["exp"] = now + ExpiresIn };
             if (nonce != null) claims["nonce"] = nonce;
-            var unsigned = Base64Url(Encoding.UTF8.GetBytes(new JObject { ["alg"] = "RS256", ["typ"] = "JWT", ["kid"] = "stand-in" }.ToString(Formatting.None)))
+            var unsigned = Base64Url(Encoding.UTF8.GetBytes(new JObject { ["alg"] = "RS256", ["typ"] = "JWT", ["kid"] = _keyId }.ToString(Formatting.None)))
                 + "." + Base64Url(Encoding.UTF8.GetBytes(claims.ToString(Formatting.None)));
             return unsigned + "." + Base64Url(_key.SignData(Encoding.ASCII.GetBytes(unsigned), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
         }

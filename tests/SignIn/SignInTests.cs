@@ -134,5 +134,25 @@ namespace Common.Tests.SignIn
             Assert.Null(await CurrentAsync());
             Assert.Contains("GET connect/endsession", _server.Requests);
         }
+
+        [Fact]
+        public async Task A_401_signs_in_through_the_browser_and_the_request_goes_again_with_the_new_token()
+        {
+            _backEnd.RequireBearerToken = true;
+            for (var i = 1; i <= 2; i++)
+            {
+                _server.ExpiresIn = 0;
+                (await _commands.DispatchAsync(new SignInWithPasswordCommand { Username = "ann", Password = "secret" })).EnsureSuccess();
+                _server.ExpiresIn = 3600;
+                _server.RevokeRefreshTokens();
+
+                Assert.True((await _commands.DispatchAsync(new AddOrUpdateCompanyCommand { Name = "Acme " + i })).Success);
+
+                Assert.Equal(i, _backEnd.Items("company").Count);
+                Assert.Null(_backEnd.Authorizations[^2]);
+                Assert.Equal("Bearer " + (await CurrentAsync()).AccessToken(), _backEnd.Authorizations[^1]);
+                Assert.Equal(i, _server.Requests.Count(x => x == "GET connect/authorize"));
+            }
+        }
     }
 }

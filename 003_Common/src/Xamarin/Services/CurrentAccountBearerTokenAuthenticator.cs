@@ -122,13 +122,14 @@ namespace Common.Xamarin.Services
         _challengeTask = new TaskCompletionSource<ICommandResponse>();
         _serviceProvider
          .GetRequiredService<ICommandDispatcher>()
-         .DispatchAsync(new SignInCommand())
+         .DispatchAsync(new SignInWithHybridCommand())
          .ContinueWith((x) =>
           {
             // Runs once the sign-in command finishes; the flag is cleared only here, or in the
-            // catch when dispatch throws synchronously.
-            _challengeTask.SetResult(x.Result);
+            // catch when dispatch throws synchronously. A failed sign-in fails the returned task.
             _challenging = false;
+            if (x.IsFaulted) _challengeTask.SetException(x.Exception.InnerExceptions);
+            else _challengeTask.SetResult(x.Result);
           });
 
         return _challengeTask.Task;
