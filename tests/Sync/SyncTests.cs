@@ -163,6 +163,7 @@ namespace Common.Tests.Sync
             await events.RaiseEventAsync(new ApiConnectivityChangedEvent { RestApi = _api });
             for (var i = 0; i < 50 && _backEnd.Requests.Count == count; i++) await Task.Delay(100);
             (await _commands.DispatchAsync(new SyncContinuouslyStopCommand())).EnsureSuccess();
+            await Task.Delay(300);
             await _commands.DispatchAsync(new SyncStopCommand());
             Assert.True(_backEnd.Requests.Count > count);
         }
