@@ -4,8 +4,8 @@
  * and appends the message to a label named member plus "Validation", making that label visible.
  * Every result that is not a warning is also joined into one alert. The elements, labels and
  * effects it touched are kept in static collections, shared by every binder the container makes,
- * so that Clean can undo exactly those changes. Clean runs at the start of each event and again when the page disappears, and then
- * unsubscribes itself.
+ * so that Clean can undo exactly those changes. Clean runs at the start of each event and again
+ * when the page disappears, and then unsubscribes itself.
  */
 using Common.Events;
 using Common.Forms;
