@@ -128,8 +128,6 @@ namespace Common.Commands
             // its method runs even when the handler implements it explicitly.
             if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<,>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerInterface;
-
                 if (canExecute)
                 {
                     handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
@@ -140,8 +138,6 @@ namespace Common.Commands
 
             if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerInterface;
-
                 if (canExecute)
                 {
                     handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
@@ -151,8 +147,6 @@ namespace Common.Commands
 
             if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<,>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerInterface;
-
                 if (canExecute)
                 {
                     var task = (Task)handlerInterface.GetMethod("ExecuteAsync").Invoke(handler, new[] { command });
@@ -169,7 +163,6 @@ namespace Common.Commands
 
             if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<>), command, customResponseType)) is not null && !executed)
             {
-                handlerType = handlerInterface;
                 if (canExecute)
                 {
 
@@ -227,8 +220,6 @@ namespace Common.Commands
             {
                 if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<,>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerInterface;
-
                     if (canExecute)
                     {
                         var task = (Task)handlerInterface.GetMethod("ExecuteAsync").Invoke(handler, new[] { command });
@@ -241,7 +232,6 @@ namespace Common.Commands
 
                 if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandlerAsync<>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerInterface;
                     if (canExecute)
                     {
 
@@ -253,8 +243,6 @@ namespace Common.Commands
 
                 if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<,>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerInterface;
-
                     if (canExecute)
                     {
                         handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
@@ -265,8 +253,6 @@ namespace Common.Commands
 
                 if ((handlerInterface = HandlerInterface(handler, typeof(ICommandHandler<>), command, customResponseType)) is not null && !executed)
                 {
-                    handlerType = handlerInterface;
-
                     if (canExecute)
                     {
                         handlerResult = handlerInterface.GetMethod("Execute").Invoke(handler, new[] { command });
