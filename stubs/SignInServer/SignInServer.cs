@@ -1,7 +1,8 @@
 // Stand-in for the OpenID Connect sign-in server: a localhost HTTP server on a free port with a
 // discovery document, an authorize endpoint that signs the known user in at once, a token endpoint
 // for the password, refresh-token and authorization-code grants, user info and end session. It
-// knows one user and one client, issues random access tokens and RS256-signed identity tokens.
+// knows one user and one client (with a secret when ClientSecret is set), issues random access
+// tokens and RS256-signed identity tokens; user info needs a token granted the openid scope.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,6 +36,9 @@ namespace Stubs.SignInServer
 
         /// <summary>Each request received, as "METHOD path".</summary>
         public List<string> Requests { get; } = new List<string>();
+
+        /// <summary>The client's secret; when set, the token endpoint refuses a request without it.</summary>
+        public string ClientSecret { get; set; }
 
         /// <summary>Seconds an issued access token lasts.</summary>
         public int ExpiresIn { get; set; } = 3600;
@@ -106,8 +110,9 @@ namespace Stubs.SignInServer
 
         private void Token(HttpListenerContext context, Dictionary<string, string> form)
         {
-            var client = form.TryGetValue("client_id", out var id) ? id : BasicClient(context.Request);
-            if (client != _client) { Write(context.Response, 400, new JObject { ["error"] = "invalid_client" }); return; }
+            var client = form.TryGetValue("client_id", out var id) ? id : BasicClient(context.Request, 0);
+            var secret = form.TryGetValue("client_secret", out var s) ? s : BasicClient(context.Request, 1);
+            if (client != _client || (ClientSecret != null && secret != ClientSecret)) { Write(context.Response, 400, new JObject { ["error"] = "invalid_client" }); return; }
             form.TryGetValue("grant_type", out var grant);
             string user = null, nonce = null;
             if (grant == "password")
@@ -144,16 +149,13 @@ namespace Stubs.SignInServer
 
             var access = Guid.NewGuid().ToString("N");
             var refreshToken = Guid.NewGuid().ToString("N");
-            lock (_accessTokens) _accessTokens[access] = user;
+            // user info answers only a token granted the openid scope
+            if (!form.TryGetValue("scope", out var scope) || scope.Split(' ').Contains("openid")) lock (_accessTokens) _accessTokens[access] = user;
             lock (_refreshTokens) _refreshTokens[refreshToken] = user;
-            Write(context.Response, 200, new JObject
-            {
-                ["access_token"] = access,
-                ["refresh_token"] = refreshToken,
-                ["id_token"] = IdToken(user, nonce),
-                ["expires_in"] = ExpiresIn,
-                ["token_type"] = "Bearer",
-            });
+            var answer = new JObject { ["access_token"] = access, ["refresh_token"] = refreshToken, ["expires_in"] = ExpiresIn, ["token_type"] = "Bearer" };
+            // as many servers do, a refresh brings no new identity token
+            if (grant != "refresh_token") answer["id_token"] = IdToken(user, nonce);
+            Write(context.Response, 200, answer);
         }
 
         /// <summary>A JWT that names the user, signed with the key the jwks document publishes.</summary>
@@ -169,12 +171,13 @@ namespace Stubs.SignInServer
 
         private static string Base64Url(byte[] bytes) => Convert.ToBase64String(bytes).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 
-        private static string BasicClient(HttpListenerRequest request)
+        /// <summary>Part 0 (client id) or 1 (secret) of a Basic authorization header.</summary>
+        private static string BasicClient(HttpListenerRequest request, int part)
         {
             var header = request.Headers["Authorization"];
             if (header == null || !header.StartsWith("Basic ")) return null;
-            var pair = Encoding.UTF8.GetString(Convert.FromBase64String(header.Substring(6)));
-            return Uri.UnescapeDataString(pair.Split(':')[0]);
+            var pair = Encoding.UTF8.GetString(Convert.FromBase64String(header.Substring(6))).Split(':');
+            return pair.Length > part ? Uri.UnescapeDataString(pair[part].Replace('+', ' ')) : null;
         }
 
         private static Dictionary<string, string> ReadForm(HttpListenerRequest request)

@@ -32,10 +32,24 @@ using Xunit;
 
 namespace Common.Tests.SignIn
 {
+    /// <summary>The browser stand-in, kept at the sign-in page while Release is set and not completed.</summary>
+    public sealed class HeldBrowser : IBrowser
+    {
+        public TaskCompletionSource<bool> Release { get; set; }
+
+        public async Task<BrowserResult> InvokeAsync(BrowserOptions options, System.Threading.CancellationToken cancellationToken = default)
+        {
+            if (Release != null) await Release.Task;
+            return await new Browser().InvokeAsync(options, cancellationToken);
+        }
+    }
+
     public sealed class SignInTests : IDisposable
     {
         private readonly SignInServer _server = new SignInServer("ann", "secret", "app");
         private readonly BackEndServer _backEnd = new BackEndServer();
+        private readonly HeldBrowser _browser = new HeldBrowser();
+        private readonly IConfigurationRoot _configuration;
         private readonly ServiceProvider _provider;
         private readonly ICommandDispatcher _commands;
         private readonly IQueryDispatcher _queries;
@@ -43,7 +57,7 @@ namespace Common.Tests.SignIn
 
         public SignInTests()
         {
-            var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
+            var configuration = _configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
             {
                 ["ServiceId"] = "tests-" + Guid.NewGuid(),
                 ["IdentityServer:BaseUri"] = _server.BaseUri.ToString(),
@@ -60,7 +74,7 @@ namespace Common.Tests.SignIn
                 .AddSingleton<IConfiguration>(configuration)
                 .AddSingleton(configuration.GetSection("IdentityServer").Get<IdentityServerConfiguration>())
                 .AddSingleton(typeof(ILogger<>), typeof(NullLogger<>))
-                .AddSingleton<IBrowser, Browser>()
+                .AddSingleton<IBrowser>(_browser)
                 .AddTransient<ICurrentUserProvider, CurrentAccountQueryHandler>()
                 .BuildServiceProvider();
             api.Authenticator = new CurrentAccountBearerTokenAuthenticator(_provider);
@@ -82,12 +96,15 @@ namespace Common.Tests.SignIn
         private Task<AccountModel> CurrentAsync() => _queries.DispatchAsync<CurrentAccountQuery, AccountModel>(new CurrentAccountQuery());
 
         [Fact]
-        public async Task A_wrong_password_is_refused_and_stores_nothing()
+        public async Task A_wrong_password_or_a_refused_user_info_call_stores_nothing()
         {
             var response = await _commands.DispatchAsync(new SignInWithPasswordCommand { Username = "ann", Password = "wrong" });
 
             Assert.False(response.Success);
             Assert.Contains(response.Validation, x => x.Message == "invalid username or password");
+
+            _configuration["IdentityServer:Scopes:0"] = "profile";
+            Assert.False((await _commands.DispatchAsync(new SignInWithPasswordCommand { Username = "ann", Password = "secret" })).Success);
             Assert.Null(await CurrentAsync());
             Assert.Empty(_raised);
         }
@@ -110,6 +127,7 @@ namespace Common.Tests.SignIn
             var refreshed = await CurrentAsync();
             Assert.False(refreshed.IsExpired());
             Assert.NotEqual(account.AccessToken(), refreshed.AccessToken());
+            Assert.Equal(account.IdToken(), refreshed.IdToken());
 
             await _commands.DispatchAsync(new AddOrUpdateCompanyCommand { Name = "Acme" });
             Assert.Equal("Bearer " + refreshed.AccessToken(), Assert.Single(_backEnd.Authorizations));
@@ -126,13 +144,33 @@ namespace Common.Tests.SignIn
         [Fact]
         public async Task Browser_sign_in_stores_the_account_and_sign_out_ends_the_session()
         {
+            _server.ClientSecret = _provider.GetRequiredService<IdentityServerConfiguration>().Secret = "app-secret";
             (await _commands.DispatchAsync(new SignInWithHybridCommand())).EnsureSuccess();
             Assert.Equal("ann", (await CurrentAsync()).Username);
             Assert.Contains("GET connect/authorize", _server.Requests);
+            Assert.True((await _commands.DispatchAsync(new RefreshTokenCommand())).Success);
 
             await _commands.DispatchAsync(new SignOutCommand());
             Assert.Null(await CurrentAsync());
             Assert.Contains("GET connect/endsession", _server.Requests);
+        }
+
+        [Fact]
+        public async Task A_browser_sign_in_asked_for_during_another_waits_for_that_one()
+        {
+            (await _commands.DispatchAsync(new SignInWithHybridCommand())).EnsureSuccess();
+            await _commands.DispatchAsync(new SignOutCommand());
+
+            _browser.Release = new TaskCompletionSource<bool>();
+            var running = _commands.DispatchAsync(new SignInWithHybridCommand());
+            await Task.Delay(200);
+            var asked = _commands.DispatchAsync(new SignInWithHybridCommand());
+            Assert.NotSame(asked, await Task.WhenAny(asked, Task.Delay(2500)));
+
+            _browser.Release.SetResult(true);
+            (await asked).EnsureSuccess();
+            Assert.True(running.IsCompleted);
+            Assert.Equal("ann", (await CurrentAsync()).Username);
         }
 
         [Fact]

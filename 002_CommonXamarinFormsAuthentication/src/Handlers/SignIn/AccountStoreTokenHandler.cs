@@ -27,13 +27,14 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
             var accounts = await SecureStorageAccountStore.FindAccountsForServiceAsync(serviceId).ConfigureAwait(false);
             var currentAccount = accounts.FirstOrDefault();
 
-            foreach(var acc in accounts)
-            {
-                await SecureStorageAccountStore.DeleteAsync(acc, serviceId).ConfigureAwait(false);
-            }
-
+            // An account re-raised from storage is kept as it is stored.
             if (!_raisingSignIn)
             {
+                foreach(var acc in accounts)
+                {
+                    await SecureStorageAccountStore.DeleteAsync(acc, serviceId).ConfigureAwait(false);
+                }
+
                 await SecureStorageAccountStore.SaveAsync(raisedEvent.Account.ToAccount(), serviceId).ConfigureAwait(false);
             }
 

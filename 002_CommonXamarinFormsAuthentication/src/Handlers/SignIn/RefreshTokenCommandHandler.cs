@@ -69,7 +69,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                     discoveryDocumentResponse = await client.GetDiscoveryDocumentAsync(new DiscoveryDocumentRequest
                     {
                         Address = _identityServerConfiguration.BaseUri.ToString(),
-                        Policy = new DiscoveryPolicy() { RequireHttps = false, ValidateEndpoints = false, ValidateIssuerName = false }
+                        Policy = new DiscoveryPolicy()
 
                     }).ConfigureAwait(false);
                     tryCountDiscoveryDocumentResponse++;
@@ -106,6 +106,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                     {
                         Address = discoveryDocumentResponse.TokenEndpoint,
                         ClientId = _identityServerConfiguration.Client,
+                        ClientSecret = _identityServerConfiguration.Secret,
                         RefreshToken = currentAccount.Claims.GetValue("refresh_token", string.Empty),
                         ClientCredentialStyle = ClientCredentialStyle.AuthorizationHeader,
                         GrantType = "refresh_token",
@@ -136,14 +137,18 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                     return new CommandResponse();
                 }
 
+                // A server that sends no new refresh or identity token leaves the stored ones valid.
+                var refreshToken = tokenResponse.RefreshToken ?? currentAccount.Claims.GetValue("refresh_token", string.Empty);
+                var idToken = tokenResponse.IdentityToken ?? currentAccount.Claims.GetValue("id_token", string.Empty);
+
                 currentAccount.Claims.Remove(currentAccount.Claims.FirstOrDefault(x => x.Type == "access_token"));
                 currentAccount.Claims.Add(new Claim("access_token", tokenResponse.AccessToken));
 
                 currentAccount.Claims.Remove(currentAccount.Claims.FirstOrDefault(x => x.Type == "refresh_token"));
-                currentAccount.Claims.Add(new Claim("refresh_token", tokenResponse.RefreshToken));
+                currentAccount.Claims.Add(new Claim("refresh_token", refreshToken));
 
                 currentAccount.Claims.Remove(currentAccount.Claims.FirstOrDefault(x => x.Type == "id_token"));
-                currentAccount.Claims.Add(new Claim("id_token", tokenResponse.IdentityToken));
+                currentAccount.Claims.Add(new Claim("id_token", idToken));
 
                 var expiryTimeSpan = TimeSpan.FromSeconds(tokenResponse.ExpiresIn);
                 var expiryDate = DateTimeOffset.UtcNow.Add(expiryTimeSpan);

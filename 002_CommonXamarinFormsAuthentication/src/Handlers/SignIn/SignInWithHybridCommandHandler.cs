@@ -2,7 +2,7 @@
  * Signs a user in through the identity server's browser-based authorization-code flow. It first
  * tries a token refresh and opens the browser only when that fails. ExecuteAsync uses static flags
  * so that a call made during a sign-in returns instead of starting another, after waiting on the
- * earlier task when one is recorded. The work runs on a background task whose continuation resets
+ * running sign-in's task. The work runs on a background task whose continuation resets
  * the flags and rethrows any failure. A completed login goes to ProcessResultAsync, which builds
  * an AccountModel from tokens and profile claims, adds provider claims, passes it to the store
  * handler and then raises SignInEvent.
@@ -52,8 +52,8 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
         private static bool _busySigningIn;
         private static bool _completingSignIn;
         /// <summary>
-        /// This task is assigned only when the awaited continuation hands back its inner task,
-        /// which happens after the background run has finished.
+        /// The running sign-in, assigned when it starts, so a call arriving during it waits for this
+        /// run and not an earlier one.
         /// </summary>
         private static Task LoggingInTask;
         /// <summary>
@@ -110,10 +110,10 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
             Exception toThrow = null;
             LoggingInTaskCancellationTokenSource = new CancellationTokenSource();
 
-            // Task.Run followed by an async ContinueWith yields a Task<Task>; awaiting it gives
-            // the continuation's inner task, which is stored and awaited again at the end to
+            // Task.Run followed by an async ContinueWith yields a Task<Task>; Unwrap gives the
+            // continuation's inner task, which is stored at once and awaited at the end to
             // surface its exception.
-            LoggingInTask = await Task.Run(async () =>
+            LoggingInTask = Task.Run(async () =>
             {
                 // A successful refresh of the stored tokens means no browser round trip is needed,
                 // so the run ends here and the continuation still resets the flags.
@@ -185,7 +185,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                     {
                         throw toThrow;
                     }
-                });
+                }).Unwrap();
 
             await LoggingInTask;
         }

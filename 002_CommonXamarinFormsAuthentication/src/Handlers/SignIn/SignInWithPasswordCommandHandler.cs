@@ -3,8 +3,8 @@
  * document, requests tokens with the user's credentials and, on success, loads user-info claims
  * for the new access token. Those claims, the tokens and the command's extra properties become an
  * AccountModel, and registered claims providers add more. The account then goes to the store
- * handler before SignInEvent is raised. A token error comes back as a validation failure in the
- * command response instead of an exception; success returns an empty response.
+ * handler before SignInEvent is raised. A token or user-info error comes back as a validation
+ * failure in the command response instead of an exception; success returns an empty response.
  */
 using System;
 using System.Collections.Generic;
@@ -89,6 +89,16 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                 Token = response.AccessToken,
                 Content = null,
             });
+
+            // Without the user's claims there is no account to store, so a failed call is refused
+            // like a token error.
+            if (userInfoResponse.IsError)
+            {
+                return new CommandResponse(new List<IValidationResult>
+                {
+                    new ValidationResult(userInfoResponse.Error),
+                });
+            }
 
             var firstName = userInfoResponse.Claims.FirstOrDefault(x => x.Type == "given_name")?.Value ??
                             string.Empty;

@@ -31,6 +31,9 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignOut
 
         public async Task ExecuteAsync(SignOutCommand command)
         {
+            // A sign-out already running raises the event and clears the flag itself.
+            if (_busySigningOut) return;
+
             try
             {
                 if (!_busySigningOut)
@@ -47,12 +50,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignOut
                         {
                             Policy = new Policy
                             {
-                                Discovery = new IdentityModel.Client.DiscoveryPolicy
-                                {
-                                    RequireHttps = false,
-                                    ValidateEndpoints = false,
-                                    ValidateIssuerName = false
-                                }
+                                Discovery = new IdentityModel.Client.DiscoveryPolicy()
                             }
                         };
 
@@ -83,12 +81,12 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignOut
                             _configuration.GetValue<string>("ServiceId", string.Empty))
                                 .ConfigureAwait(false);
 
-                        accounts.ForEach(async acc =>
+                        foreach (var acc in accounts)
                         {
                             await SecureStorageAccountStore.DeleteAsync(acc,
                                 _configuration.GetValue<string>("ServiceId", string.Empty)
                             ).ConfigureAwait(false);
-                        });
+                        }
                     }
                 }
             }
