@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -56,6 +57,19 @@ namespace Common.Tests.UI
     {
     }
 
+    /// <summary>A page that counts how often the handlers tell it that it is appearing again.</summary>
+    public class CountingPage : ContentPage, IView
+    {
+        public int Appearings;
+        void IView.SendAppearing() => Appearings++;
+    }
+
+    /// <summary>A modal page that leaves the back button to the app.</summary>
+    public class CachedModalPage : ContentPage
+    {
+        protected override bool OnBackButtonPressed() => false;
+    }
+
     public class ItemsViewModel : BaseViewModel<ItemsPage>
     {
         public ItemsViewModel(ItemsPage page) : base(page)
@@ -65,6 +79,9 @@ namespace Common.Tests.UI
         public List<string> Items { get; } = new List<string>();
 
         protected override void Initialize() => WhenPropertyChanged(nameof(Items), () => { });
+
+        /// <summary>What a hide does once its three seconds are up.</summary>
+        public void Hide() => CleanUp();
     }
 
     /// <summary>Forms and the UI extensions share process-wide state, so these tests run alone.</summary>
@@ -117,6 +134,32 @@ namespace Common.Tests.UI
             });
             (await back).EnsureSuccess();
             Assert.Empty(navigation.ModalStack);
+        }
+
+        [Fact]
+        public async Task Back_closes_one_level_and_going_to_the_root_type_cuts_back_to_the_root()
+        {
+            var commands = _provider.GetRequiredService<ICommandDispatcher>();
+            var navigation = _app.MainPage.Navigation;
+            var under = new CountingPage();
+            (await commands.DispatchAsync(new NavigationCommand(under) { RecordHistory = true })).EnsureSuccess();
+
+            for (var i = 0; i < 2; i++)
+            {
+                (await commands.DispatchAsync(new ModalCommand { ViewType = typeof(CachedModalPage) })).EnsureSuccess();
+                (await commands.DispatchAsync(new NavigateBackCommand())).EnsureSuccess();
+            }
+            Assert.Equal(2, under.Appearings);
+
+            (await commands.DispatchAsync(new ModalCommand { ViewInstance = new Rg.Plugins.Popup.Pages.PopupPage() })).EnsureSuccess();
+            (await commands.DispatchAsync(new NavigateBackCommand())).EnsureSuccess();
+            Assert.Empty(Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack);
+            Assert.Same(under, navigation.NavigationStack.Last());
+
+            (await commands.DispatchAsync(new NavigationCommand(typeof(DetailPage)) { RecordHistory = true })).EnsureSuccess();
+            (await commands.DispatchAsync(new NavigationCommand(typeof(ContentPage)))).EnsureSuccess();
+            Assert.Equal(2, navigation.NavigationStack.Count);
+            Assert.All(navigation.NavigationStack, x => Assert.IsType<ContentPage>(x));
         }
 
         [Fact]
@@ -207,6 +250,16 @@ namespace Common.Tests.UI
 
                 var failed = await model.DispatchCommandAsync(new Boom());
                 Assert.Equal("Critical Failure", Assert.Single(failed.Validation).Message);
+
+                var events = _provider.GetRequiredService<Common.Events.IEventAggregator>();
+                var seen = new List<string>();
+                model.OnEventOnce<NoteAdded>(x => seen.Add("once " + x.Title), x => x.Title == "b");
+                foreach (var title in new[] { "a", "b", "b" })
+                    events.Publish(new NoteAdded { Title = title });
+                model.OnObserve<NoteAdded>(o => o.Subscribe(x => seen.Add("alive " + x.Title)), onlyWhileShowing: false);
+                model.Hide();
+                events.Publish(new NoteAdded { Title = "c" });
+                Assert.Equal(new[] { "once b", "alive c" }, seen);
             }
             finally
             {

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.IO;
+using Common.IO;
 using Common.Forms;
 using Common.Storage;
 using Common.ViewModels;
@@ -40,6 +43,19 @@ namespace Common.Tests.UI
 
             Assert.Equal(new[] { "a", "b", "c" }, target);
             Assert.All(changes, x => Assert.Equal(NotifyCollectionChangedAction.Reset, x));
+
+            var numbers = new Collection<string> { "1", "2", "9" };
+            numbers.UpdateItems(new[] { 0, 1 }, (t, u) => t.TrimStart('#') == u.ToString(), u => "#" + u, null, t => true, t => t == "2");
+            Assert.Equal(new[] { "#0", "#1", "2" }, numbers);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task A_stream_is_read_from_its_position_to_its_end()
+        {
+            var stream = new MemoryStream(new byte[] { 1, 2, 3 }) { Position = 1 };
+            Assert.Equal(new byte[] { 2, 3 }, stream.ReadAsBytes());
+            stream.Position = 2;
+            Assert.Equal(new byte[] { 3 }, await stream.ReadAsBytesAsync());
         }
 
         [Fact]

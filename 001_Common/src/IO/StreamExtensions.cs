@@ -11,18 +11,18 @@ namespace Common.IO
     {
         public static async Task<byte[]> ReadAsBytesAsync(this Stream stream)
         {
-            // The buffer is sized from stream.Length, so the stream must report a length; bytes
-            // are read from the current position with a single read call.
-            var bytes = new byte[stream.Length];
-            await stream.ReadAsync(bytes, 0, bytes.Length);
-            return bytes;
+            // Bytes are read from the current position to the end, over as many reads as the
+            // stream needs, as ToBase64 does.
+            using var ms = new MemoryStream();
+            await stream.CopyToAsync(ms);
+            return ms.ToArray();
         }
 
         public static byte[] ReadAsBytes(this System.IO.Stream stream)
         {
-            var bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
-            return bytes;
+            using var ms = new MemoryStream();
+            stream.CopyTo(ms);
+            return ms.ToArray();
         }
 
         public static string ToBase64(this Stream stream)

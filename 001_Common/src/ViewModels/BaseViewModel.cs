@@ -151,20 +151,23 @@ namespace Common.ViewModels
 
         #region Event Subscriptions
         /// <summary>
-        /// The caller builds its own subscription on the aggregator's stream of T. The subscription
-        /// is added to the show-lifetime list, and the returned handle disposes it and drops it
-        /// from that list.
+        /// The caller builds its own subscription on the aggregator's stream of T. As with OnEvent,
+        /// onlyWhileShowing picks the list it is added to, and the returned handle disposes it and
+        /// drops it from that list.
         /// </summary>
         public IDisposable OnObserve<T>(Func<IObservable<T>, IDisposable> onObserve, bool onlyWhileShowing = true)
         {
             var observable = onObserve(this.GetService<IEventAggregator>().Observe<T>());
 
-            _eventSubscriptionWhileShowing.Add(observable);
+            if (onlyWhileShowing)
+                _eventSubscriptionWhileShowing.Add(observable);
+            else
+                _eventSubscriptionWhileAlive.Add(observable);
 
             return new CompositeDisposable(new IDisposable[] {
                 observable,
 
-                new DisposableAction(() => _eventSubscriptionWhileShowing.Remove(observable))
+                new DisposableAction(() => { if (onlyWhileShowing) _eventSubscriptionWhileShowing.Remove(observable); else _eventSubscriptionWhileAlive.Remove(observable); })
             });
         }
 
@@ -196,9 +199,9 @@ namespace Common.ViewModels
 
         public IDisposable OnEventOnce<T>(Action<T> onEvent, Func<T, bool> filter = null, bool onlyWhileShowing = true)
         {
-            // Both subscriptions use the default onlyWhileShowing. The second has no filter, so
-            // the first T event of any kind disposes both, even an event the filter rejects.
-            var initial = OnEvent<T>(onEvent, filter);
+            // Both subscriptions take the filter and onlyWhileShowing, so the first T event that
+            // passes the filter runs onEvent and then disposes both.
+            var initial = OnEvent<T>(onEvent, filter, onlyWhileShowing);
 
             IDisposable cleanup = null;
             // The lambda captures the variable cleanup, not its value, so it sees the assigned
@@ -207,7 +210,7 @@ namespace Common.ViewModels
             {
                 initial?.Dispose();
                 cleanup?.Dispose();
-            });
+            }, filter, onlyWhileShowing);
 
             return new CompositeDisposable(new [] { initial, cleanup });
         }

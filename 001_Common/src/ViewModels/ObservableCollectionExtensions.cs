@@ -80,7 +80,7 @@ namespace Common.ViewModels
                 {
                     using (bulkObserable.BeginBulkOperation())
                     {
-                        UpdateExistingItemsAndIdentifyRemovedItems(targetCollection, updateCollection, comparer, updater, itemsToRemove, targetFilter, ignoreItem);
+                        UpdateExistingItemsAndIdentifyRemovedItems(targetCollection, updateCollection, comparer, mapper, updater, itemsToRemove, targetFilter, ignoreItem);
 
                         RemoveOldItemsFromTarget(targetCollection, itemsToRemove);
 
@@ -93,7 +93,7 @@ namespace Common.ViewModels
                 // Each of the three steps runs in its own DelayNotifications scope.
                 using (noEventsCollection.DelayNotifications())
                 {
-                    UpdateExistingItemsAndIdentifyRemovedItems(targetCollection, updateCollection, comparer, updater, itemsToRemove, targetFilter, ignoreItem);
+                    UpdateExistingItemsAndIdentifyRemovedItems(targetCollection, updateCollection, comparer, mapper, updater, itemsToRemove, targetFilter, ignoreItem);
                 }
 
                 using (noEventsCollection.DelayNotifications())
@@ -108,7 +108,7 @@ namespace Common.ViewModels
             }
             else
             {
-                UpdateExistingItemsAndIdentifyRemovedItems(targetCollection, updateCollection, comparer, updater, itemsToRemove, targetFilter, ignoreItem);
+                UpdateExistingItemsAndIdentifyRemovedItems(targetCollection, updateCollection, comparer, mapper, updater, itemsToRemove, targetFilter, ignoreItem);
 
                 RemoveOldItemsFromTarget(targetCollection, itemsToRemove);
 
@@ -116,7 +116,7 @@ namespace Common.ViewModels
             }
         }
 
-        private static void UpdateExistingItemsAndIdentifyRemovedItems<T1, T2>(Collection<T1> targetCollection, IEnumerable<T2> updateCollection, Func<T1, T2, bool> comparer, Action<T1, T2> updater, List<T1> itemsToRemove, Func<T1, bool> targetFilter, Func<T1, bool> ignoreItem)
+        private static void UpdateExistingItemsAndIdentifyRemovedItems<T1, T2>(Collection<T1> targetCollection, IEnumerable<T2> updateCollection, Func<T1, T2, bool> comparer, Func<T2, T1> mapper, Action<T1, T2> updater, List<T1> itemsToRemove, Func<T1, bool> targetFilter, Func<T1, bool> ignoreItem)
         {
             // Filtered items are copied first because replacing slots below changes the collection
             // being walked.
@@ -127,20 +127,25 @@ namespace Common.ViewModels
                 var targetItem = targetItems[i];
 
                 // updateCollection is scanned once per target item, so the cost is target count
-                // times update count, and a lazy sequence is re-evaluated on each scan.
-                var updateItem = updateCollection.FirstOrDefault(u => comparer(targetItem, u));
+                // times update count, and a lazy sequence is re-evaluated on each scan. The match
+                // is kept as a list, so a default value such as 0 still counts as a match.
+                var matches = updateCollection.Where(u => comparer(targetItem, u)).Take(1).ToList();
+                var updateItem = matches.FirstOrDefault();
 
-                // In the other case, when a match was found or the item is ignored, the updater
-                // runs; without an updater, the target slot is overwritten with the update item
-                // converted by CastTo.
-                if (updateItem == null && !ignoreItem(targetItem))
-                    itemsToRemove.Add(targetItem);
+                // An unmatched item is removed unless it is ignored, and then it is left as it is.
+                // A match runs the updater; without an updater, the target slot is overwritten
+                // with the update item converted by mapper.
+                if (!matches.Any())
+                {
+                    if (!ignoreItem(targetItem))
+                        itemsToRemove.Add(targetItem);
+                }
                 else if (updater != null)
                     updater?.Invoke(targetItem, updateItem);
                 else
                 {
                     var targetIndex = targetCollection.IndexOf(targetItem);
-                    targetCollection[targetIndex] = updateItem.CastTo<T1>();
+                    targetCollection[targetIndex] = mapper(updateItem);
                 }
             }
         }

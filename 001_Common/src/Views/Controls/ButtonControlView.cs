@@ -220,7 +220,7 @@ namespace Common.Views.Controls
 
     /// <summary>
     /// OnPropertyChanged reacts only to changes, so the constructor applies the inactive style and
-    /// colour and the default image width itself, because IsActive starts false.
+    /// colour and the default image width and text size itself, because IsActive starts false.
     /// </summary>
     public ButtonControlView()
     {
@@ -232,11 +232,12 @@ namespace Common.Views.Controls
       // name matches no case there, so the child fields are not touched.
       Style = StyleInactive;
 
-      // The label starts hidden. It appears once Text is non-empty. Its FontSize is set only when
-      // TextSize changes.
+      // The label starts hidden. It appears once Text is non-empty. Its FontSize starts at
+      // TextSize and follows it when it changes.
       _label = new LabelControl
       {
         IsVisible = false,
+        FontSize = TextSize,
         TextColor = TextColorInactive,
         FontAttributes = FontAttributes.Bold
       };

@@ -1,7 +1,7 @@
 /*
  * Performs one back step on the main thread, trying each option in a fixed order. First the page
  * gets the back press; if it reports that it handled it, nothing else happens. Next any open popup
- * is popped. With no CurrentPage it then pops the top modal, or the navigation stack, or falls
+ * is popped, which ends the step. With no CurrentPage it then pops the top modal, or the navigation stack, or falls
  * back to Shell's root, or finally asks whether to exit. With a CurrentPage it pops whichever
  * stacks contain that page.
  */
@@ -43,11 +43,11 @@ namespace Common.Handlers.UI.Commands
                 return;
             }
 
-            // Popping a popup does not return, so a modal or navigation page is also popped in the
-            // same call.
+            // An open popup is the one level this back step closes.
             if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Any())
             {
                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+                return;
             }
 
             if (command.CurrentPage == null)
@@ -56,10 +56,17 @@ namespace Common.Handlers.UI.Commands
                 {
                     // When the last modal is about to close, the page left on top of the
                     // navigation stack is told it is appearing again, if it implements IView; the
-                    // handler is attached before the pop so it fires on that pop.
+                    // handler is attached before the pop so it fires on that pop, and detaches
+                    // itself so a modal page shown again does not send it twice.
                     if (_navigation.ModalStack.Count == 1)
                     {
-                        _navigation.ModalStack.LastOrDefault().Disappearing += (object o, System.EventArgs s) => (_navigation.NavigationStack.LastOrDefault() as ViewModels.IView)?.SendAppearing();
+                        var modal = _navigation.ModalStack.LastOrDefault();
+                        void OnDisappearing(object o, System.EventArgs s)
+                        {
+                            modal.Disappearing -= OnDisappearing;
+                            (_navigation.NavigationStack.LastOrDefault() as ViewModels.IView)?.SendAppearing();
+                        }
+                        modal.Disappearing += OnDisappearing;
                     }
 
                     await _navigation.PopModalAsync(true);

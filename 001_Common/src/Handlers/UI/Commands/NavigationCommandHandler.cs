@@ -110,8 +110,8 @@ namespace Common.Handlers.UI.Commands
             await _navigation.PushAsync(command.ViewInstance);
 
             // The page that was current before navigation is dropped after the push, so the new
-            // page replaces it and Back skips over it.
-            if (!command.RecordHistory && currentPage != null)
+            // page replaces it and Back skips over it; a pop to the root may have dropped it already.
+            if (!command.RecordHistory && currentPage != null && _navigation.NavigationStack.Contains(currentPage))
             {
                 _navigation.RemovePage(currentPage);
             }
