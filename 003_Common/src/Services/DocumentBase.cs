@@ -79,6 +79,8 @@ namespace Common.Services
                 // such as a GUID string makes int.Parse throw before _id changes.
                 if(Item is Data.IIdentityModel<int> imi) imi.Id = int.Parse(value);
                 else if(Item is Data.IIdentityModel im) im.Id = value;
+                // Content follows the item's new identity.
+                if(Item != null) base.Item = Item;
                 _id = value;
             }
         }
@@ -110,7 +112,8 @@ namespace Common.Services
             }
             set
             {
-                if(Item is Data.IUniqueIdentityModel im) im.Identifier = value;
+                // Content is written again so it keeps the new Identifier.
+                if(Item is Data.IUniqueIdentityModel im) { im.Identifier = value; base.Item = Item; }
                 _Id = value;
             }
         }

@@ -126,9 +126,11 @@ namespace Common.Xamarin.Services
          .ContinueWith((x) =>
           {
             // Runs once the sign-in command finishes; the flag is cleared only here, or in the
-            // catch when dispatch throws synchronously. A failed sign-in fails the returned task.
+            // catch when dispatch throws synchronously. A failed or cancelled sign-in fails or
+            // cancels the returned task.
             _challenging = false;
             if (x.IsFaulted) _challengeTask.SetException(x.Exception.InnerExceptions);
+            else if (x.IsCanceled) _challengeTask.SetCanceled();
             else _challengeTask.SetResult(x.Result);
           });
 
