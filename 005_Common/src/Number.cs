@@ -37,7 +37,8 @@ namespace Common
 
         public override string ToString()
         {
-            return this._Value.ToString();
+            // A default Number holds nothing and formats as 0, as Value reads it.
+            return this._Value?.ToString() ?? this.Value.ToString();
         }
 
         /// <summary>

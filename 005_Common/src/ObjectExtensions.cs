@@ -360,10 +360,11 @@ namespace Common
         public static T ChangeToType<T>(this object value, T defaultValue)
         {
             // A null value is not castable, so it falls through to CanChangeToType and returns
-            // defaultValue.
+            // defaultValue. An integral value castable to an enum is converted, since unboxing
+            // needs the enum's own underlying type.
             if (value.IsCastableTo<T>())
             {
-                return (T)value;
+                return typeof(T).GetTypeInfo().IsEnum ? (T)Enum.ToObject(typeof(T), value) : (T)value;
             }
 
             if (!value.CanChangeToType<T>())
@@ -464,7 +465,7 @@ namespace Common
                         return ((DateTime)s).ToString("o", CultureInfo.InvariantCulture);
                     }
 
-                    return s.ToString();
+                    return s?.ToString();
                 };
             }
 
@@ -517,10 +518,11 @@ namespace Common
                 foreach (var subobj in itr)
                 {
                     // Sequence elements get indexed keys such as "Items[0]", recursing so elements
-                    // can be scalars or objects.
-                    parameters.AddRange(
-                        ToQueryStringItems(subobj, options, processedObjects, $"{prefix}[{i}]")
-                    );
+                    // can be scalars or objects; a null element is skipped like a null property.
+                    if (subobj != null)
+                        parameters.AddRange(
+                            ToQueryStringItems(subobj, options, processedObjects, $"{prefix}[{i}]")
+                        );
                     i++;
                 }
             }
@@ -560,9 +562,9 @@ namespace Common
                     var subType = val.GetType();
                     if (val is System.Collections.ICollection)
                     {
-                        // Collections append the property name without a dot, so indices follow
-                        // directly as in "Parent.Items[0]"... "ParentItems[0]".
-                        parameters.AddRange(ToQueryStringItems(val, options, processedObjects, prefix + p.Name));
+                        // Collections join the property name with a dot like other nested
+                        // properties, and indices follow directly, as in "Parent.Items[0]".
+                        parameters.AddRange(ToQueryStringItems(val, options, processedObjects, (string.IsNullOrWhiteSpace(prefix) ? "" : prefix + ".") + p.Name));
                     }
                     else
                     {

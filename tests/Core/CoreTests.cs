@@ -61,10 +61,11 @@ namespace Common.Tests.Core
         public void Execute(Pong command) => Pongs++;
     }
 
-    public class NoteAddedHandlers : IEventHandler<NoteAdded>, IEventHandlerAsync<NoteAdded>
+    public class NoteAddedHandlers : IEventHandler<NoteAdded>, IEventHandlerAsync<NoteAdded>, IEventHandler<EventDispatched>
     {
         public static readonly List<string> Seen = new List<string>();
         public void Handle(NoteAdded raisedEvent) => Seen.Add("sync " + raisedEvent.Title);
+        public void Handle(EventDispatched raisedEvent) => Seen.Add("dispatched " + (raisedEvent.Event as NoteAdded)?.Title);
         public Task HandleAsync(NoteAdded raisedEvent)
         {
             Seen.Add("async " + raisedEvent.Title);
@@ -199,6 +200,9 @@ namespace Common.Tests.Core
             Assert.Contains("sync e1", NoteAddedHandlers.Seen);
             Assert.Contains("async e1", NoteAddedHandlers.Seen);
             Assert.Single(published);
+
+            provider.GetRequiredService<IEventDispatcher>().RaiseEvent(new NoteAdded { Title = "e2" });
+            Assert.Contains("dispatched e2", NoteAddedHandlers.Seen);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Common.Collections;
 using Common.Commands;
@@ -62,7 +63,7 @@ namespace Common.Tests.Core
         }
 
         [Fact]
-        public void Paging_last_modified_and_extended_field_filters_select_the_right_rows()
+        public async Task Paging_last_modified_and_extended_field_filters_select_the_right_rows()
         {
             var repository = new ListRepository<Item>();
             var now = DateTimeOffset.UtcNow;
@@ -70,13 +71,23 @@ namespace Common.Tests.Core
 
             var page = repository.GetPagedCriteria(new PagedQuery { Page = 1, PageSize = 3 }, q => q.OrderBy(x => x.Id));
             Assert.Equal(new[] { 4, 5, 6 }, page.Select(x => x.Id));
+            var dated = new PagedQuery { PageSize = 3 };
+            Func<IQueryable<Item>, IQueryable<int>> datedIds = q => q.Where(x => x.LastModifiedOn != null).Select(x => x.Id);
+            Assert.Equal(4, repository.GetPagedCriteriaProjection(dated, datedIds).TotalItems);
+            Assert.Equal(4, (await repository.GetPagedCriteriaProjectionAsync(dated, datedIds)).TotalItems);
 
             var recent = repository.Items.FilterLastModifiedOn(now.AddDays(-3)).Select(x => x.Id);
             Assert.Equal(new[] { 1, 3 }, recent);
+            Expression<Func<Item, bool>> all = x => true;
+            Assert.Equal(7, repository.Items.Count(all.FilterLastModifiedOn((ILastUpdatedSince)null).Compile()));
+            Assert.Same(repository.Items[1], repository.Items[0].GetOldest(repository.Items[1]));
 
             var fields = new[] { new ExtendedFieldValue("colour", "dark red"), new ExtendedFieldValue("colour", "blue"), new ExtendedFieldValue("size", 4) };
             Assert.Equal(4, fields.GetValueByKey<int>("size"));
             Assert.True(fields.ContainsKey("colour"));
+            var set = new HashSet<ExtendedFieldValue>();
+            set.SetValueByKey("size", 5);
+            Assert.Equal(5, set.GetValueByKey<int>("size"));
         }
 
         [Fact]
@@ -101,6 +112,11 @@ namespace Common.Tests.Core
             var values = new Dictionary<string, object> { ["a"] = 1 };
             Assert.Equal(1, values.GetValueOrDefault<string, int>("a", 0));
             Assert.Equal(5, values.GetValueOrDefault<string, int>("b", 5));
+
+            Assert.Equal("0", new Number().ToString());
+            Assert.Equal(DayOfWeek.Monday, 1L.ChangeToType<DayOfWeek>());
+            var query = new { Tags = new List<string> { "a", null, "b" }, Parent = new { Items = new[] { 1 } }, Extra = new Dictionary<string, object> { ["k"] = null } }.ToQueryString();
+            Assert.Equal("Tags[0]=a&Tags[2]=b&Parent.Items[0]=1&k=", query);
 
             DateTimeOffset now() => new DateTimeOffset(2026, 1, 1, 0, 0, 0, TimeSpan.Zero);
         }

@@ -417,13 +417,14 @@ namespace Common.Collections
 
       var list = repository.GetProjectedList<TDestination>(q =>
       {
-        // The count is taken on the unfiltered source, before `criteria` runs.
-        totalCount = q.Count();
+        // The count is taken after `criteria` filters and projects, before paging.
+        var projected = criteria(q);
+        totalCount = projected.Count();
 
-        return criteria(q).ApplyPaging(query).AsQueryable();
+        return projected.ApplyPaging(query).AsQueryable();
       });
 
-      return list.AsPaged(query);
+      return list.AsPaged(query, totalCount);
     }
     [Obsolete("Please use GetPagedTailCriteriaProjection")]
     public static Paged<TDestination> GetPagedTailProjection<TSource, TDestination>(
@@ -543,13 +544,14 @@ namespace Common.Collections
 
       var list = await repository.GetProjectedListAsync(q =>
       {
-        // The count is taken before `criteria` runs, so it is not restricted by the filter.
-        totalCount = q.Count();
+        // The count is taken after `criteria` runs, so it covers the filtered rows.
+        var projected = criteria(q);
+        totalCount = projected.Count();
 
-        return criteria(q).ApplyPaging(query).AsQueryable();
+        return projected.ApplyPaging(query).AsQueryable();
       });
 
-      return list.AsPaged(query);
+      return list.AsPaged(query, totalCount);
     }
 
     [Obsolete("Please use GetPagedTailCriteriaProjectionAsync")]

@@ -51,6 +51,8 @@ namespace Common.Data
                 item.Key = key;
                 if (source is IList list)
                     list.Add(item);
+                else if (source is ICollection<TExtendedFieldValue> collection)
+                    collection.Add(item);
             }
 
             // If the input is an extended *property* value, copy the indexed value to the correct column

@@ -39,9 +39,9 @@ namespace Common.Data
 		public static Expression<Func<T, bool>> FilterLastModifiedOn<T>(this Expression<Func<T, bool>> queryable, ILastModifiedOn lastUpdatedSince) where T : class, ILastModifiedOn
 			=> queryable.And(HasBeenModifiedSince<T>(lastUpdatedSince));
 		public static Expression<Func<T, bool>> HasBeenModifiedSince<T>(ILastUpdatedSince since) where T : class, ILastModifiedOn
-			=> HasBeenModifiedSince<T>(since.LastUpdatedSince);
+			=> HasBeenModifiedSince<T>(since?.LastUpdatedSince);
 		public static Expression<Func<T, bool>> HasBeenModifiedSince<T>(ILastModifiedOn since) where T : class, ILastModifiedOn
-			=> HasBeenModifiedSince<T>(since.LastModifiedOn);
+			=> HasBeenModifiedSince<T>(since?.LastModifiedOn);
 		/// <summary>
 		/// A null cutoff gives an always-true predicate. Otherwise a null LastModifiedOn compares
 		/// false under lifted comparison and is excluded.
@@ -132,8 +132,7 @@ namespace Common.Data
 				{
 					retVal = check;
 				}
-
-				if (retVal == null || check.LastModifiedOn.Value < retVal.LastModifiedOn.Value)
+				else if (retVal == null || check.LastModifiedOn.Value < retVal.LastModifiedOn.Value)
 				{
 					retVal = check;
 				}

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
 
 namespace Common.Events
@@ -81,7 +82,7 @@ namespace Common.Events
                 if (exceptions.Count() > 1)
                     throw new AggregateException(exceptions);
                 else
-                    throw exceptions.FirstOrDefault();
+                    ExceptionDispatchInfo.Capture(exceptions.First()).Throw();
         }
 
         private async Task _RaiseEventAsync(object domainEvent)
@@ -121,7 +122,7 @@ namespace Common.Events
                 if (exceptions.Count() > 1)
                     throw new AggregateException(exceptions);
                 else
-                    throw exceptions.FirstOrDefault();
+                    ExceptionDispatchInfo.Capture(exceptions.First()).Throw();
         }
 
         private async Task SaveUnitOfWorkAsync()
@@ -146,6 +147,7 @@ namespace Common.Events
             _RaiseEvent(domainEvent);
             AsyncHelper.RunSynchronously(() => _RaiseEventAsync(domainEvent));
 
+            _RaiseEvent(new EventDispatched(domainEvent));
             AsyncHelper.RunSynchronously(()=>_RaiseEventAsync(new EventDispatched(domainEvent)));
             
             Aggregator.Publish(domainEvent);
