@@ -39,6 +39,14 @@ namespace Common.Tests.Rest
         }
     }
 
+    /// <summary>The app's own handlers for a command and a query that its back-end API maps too.</summary>
+    public class LocalCompanies : ICommandHandler<DeleteCompanyCommand>, ICommandHandlerAsync<CompanyQuery, Paged<Company>>
+    {
+        public void Execute(DeleteCompanyCommand command) { }
+        public Task<Paged<Company>> ExecuteAsync(CompanyQuery command) =>
+            Task.FromResult(new Paged<Company>(new[] { new Company { Name = "local" } }, 1, 10, 0));
+    }
+
     public sealed class RestTests : IDisposable
     {
         private readonly BackEndServer _backEnd = new BackEndServer();
@@ -83,6 +91,24 @@ namespace Common.Tests.Rest
 
             await _dispatcher.DispatchAsync(new DeleteCompanyCommand { Id = company.Id });
             Assert.Empty(_backEnd.Items("company"));
+        }
+
+        [Fact]
+        public async Task What_a_local_handler_answers_does_not_go_to_the_back_end()
+        {
+            using var provider = new ServiceCollection().AddCommonServices().AddRestServices()
+                .AddSingleton<IRestApi>(_api)
+                .AddSingleton<IRepository<RestCommandModel>>(_queue)
+                .AddTransient<ICommandHandler<DeleteCompanyCommand>, LocalCompanies>()
+                .AddTransient<ICommandHandlerAsync<CompanyQuery, Paged<Company>>, LocalCompanies>()
+                .BuildServiceProvider();
+            var dispatcher = provider.GetRequiredService<ICommandDispatcher>();
+
+            Assert.True(dispatcher.Dispatch(new DeleteCompanyCommand { Id = "c1" }).Success);
+            Assert.True((await dispatcher.DispatchAsync(new DeleteCompanyCommand { Id = "c1" })).Success);
+            Assert.Equal("local", Assert.Single(dispatcher.Dispatch<CompanyQuery, Paged<Company>>(new CompanyQuery()).Response.Items).Name);
+            Assert.Equal("local", Assert.Single((await dispatcher.DispatchAsync<CompanyQuery, Paged<Company>>(new CompanyQuery())).Response.Items).Name);
+            Assert.Empty(_backEnd.Requests);
         }
 
         [Fact]

@@ -124,6 +124,25 @@ namespace Common.Tests.Sync
         }
 
         [Fact]
+        public async Task A_stop_lets_the_schedules_already_started_finish_before_the_sync_completes()
+        {
+            var schedules = await _api.Configuration.OfflineScheduleFactory(new SyncCommand());
+            _api.Configuration.OfflineScheduleFactory = command => Task.FromResult(schedules.Concat(schedules).ToArray());
+            var seen = new System.Collections.Generic.List<string>();
+            var events = _provider.GetRequiredService<IEventAggregator>();
+            using (events.Subscribe<SyncTypeStatusEvent>(x => { lock (seen) seen.Add(x.Text); }))
+            using (events.Subscribe<SyncCompleted>(x => { lock (seen) seen.Add("completed"); }))
+            {
+                var sync = _commands.DispatchAsync(new SyncCommand { Silent = false, MaxDegreeOfParallelism = 2, PreExecuteScheduleDelay = TimeSpan.FromMilliseconds(500) });
+                await Task.Delay(150);
+                await _commands.DispatchAsync(new SyncStopCommand());
+                await sync;
+                await Task.Delay(800);
+            }
+            Assert.Equal("completed", seen.Last());
+        }
+
+        [Fact]
         public async Task Continuous_sync_repeats_until_stopped()
         {
             var start = new SyncContinuouslyCommand { StartIn = TimeSpan.Zero, Interval = TimeSpan.FromMilliseconds(100) };

@@ -17,12 +17,12 @@ namespace Common.Push.Contracts.Pushing
         public bool? Success { get; set; } = true;
 
         /// <summary>
-        /// Null text, or text that fails to read, yields a new Exception rather than null.
+        /// Null text reads back as no exception; text that fails to read yields a new Exception.
         /// </summary>
         private string _Exception
         {
             get => this.GetSerialized(() => Exception);
-            set => this.SetSerialized<Exception>(value, v => Exception = v);
+            set => this.SetSerialized<Exception>(value, v => Exception = value is null ? null : v);
         }
 
         public Exception Exception { get; set; }

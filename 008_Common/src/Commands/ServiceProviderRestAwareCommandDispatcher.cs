@@ -55,14 +55,13 @@ namespace Common.Commands
             var hasRestOp =  hasApi(this._restApis, command);
             var typeName = typeof(T).FullName;
             response = this._commandDispatcher.Dispatch(command);
-            // The local response is kept when no API can take the command, when it is invalid, or
-            // when any exception is not a missing-handler error. Only a response whose exceptions
-            // all say "No ICommandHandlerAsync" goes on to the remote API. A response with no
-            // exceptions also gets through, so a command a local handler has already run can be
-            // sent again.
+            // The local response is kept when no API can take the command, when it is invalid, when
+            // it has no exceptions, because a local handler has run the command, or when any
+            // exception is not a missing-handler error. Only a response whose exceptions all say
+            // "No ICommandHandlerAsync" goes on to the remote API.
             if (!hasRestOp || (response.IsInvalid(false) 
-                || (response.HasExceptions()
-                    && response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
+                || (!response.HasExceptions()
+                    || response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
             {
                 response.EnsureSuccess();
                 return response;
@@ -92,8 +91,8 @@ namespace Common.Commands
             // Same routing rule as the command overload: only missing-handler exceptions lead to
             // the remote call.
             if (!hasRestOp || (response.IsInvalid(false)
-                || (response.HasExceptions()
-                    && response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
+                || (!response.HasExceptions()
+                    || response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
             {
                 response.EnsureSuccess();
                 return response;
@@ -120,8 +119,8 @@ namespace Common.Commands
             // Same routing rule as the synchronous overload, applied after the local handler has
             // been awaited.
             if (!hasRestOp || (response.IsInvalid(false)
-                || (response.HasExceptions()
-                    && response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
+                || (!response.HasExceptions()
+                    || response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
             {
                 response.EnsureSuccess();
                 return response;
@@ -149,8 +148,8 @@ namespace Common.Commands
             response = await this._commandDispatcher.DispatchAsync<T, TResponse>(command);
             // Same routing rule, applied to an awaited query response.
             if (!hasRestOp || (response.IsInvalid(false)
-                || (response.HasExceptions()
-                    && response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
+                || (!response.HasExceptions()
+                    || response.Exceptions.All(x => x.Message.Contains("No ICommandHandlerAsync")) == false)))
             {
                 response.EnsureSuccess();
                 return response;

@@ -48,7 +48,7 @@ namespace Common.Services
     public class DefaultRestServiceQueryStringSerializer : IRestServiceQueryStringSerializer
     {
         public IEnumerable<QueryStringItem> SerializeQueryString(object query) =>
-            query.ToQueryString(o => o.OnValue = v => Uri.EscapeDataString(v is IFormattable date && (v is DateTime || v is DateTimeOffset) ? date.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : v.ToString()))
+            query.ToQueryString(o => o.OnValue = v => Uri.EscapeDataString(v is IFormattable date && (v is DateTime || v is DateTimeOffset) ? date.ToString("o", System.Globalization.CultureInfo.InvariantCulture) : v?.ToString() ?? ""))
                 .Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(x => x.Split(new[] { '=' }, 2))
                 .Select(x => new QueryStringItem { Key = x[0], Value = x.Length > 1 ? Uri.UnescapeDataString(x[1]) : "" })

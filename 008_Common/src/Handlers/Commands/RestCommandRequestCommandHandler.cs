@@ -299,7 +299,7 @@ namespace Common.Handlers.Commands
                                 }
                                 else
                                 {
-                                    validationResults.Add(new ValidationResult(item.Key, item.ToString()));
+                                    validationResults.Add(new ValidationResult(item.Key, item.Value?.ToString()));
                                 }
                             }
                         }

@@ -144,7 +144,7 @@ namespace Common.Handlers.Sync
             {
                 if (_stopSync)
                 {
-                    return;
+                    break;
                 }
                 // A slot is taken before the schedule starts and freed by WrapSchedule, so at most
                 // "parallelism" schedules run at once.
