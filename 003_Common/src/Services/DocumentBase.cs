@@ -112,8 +112,8 @@ namespace Common.Services
             }
             set
             {
-                // Content is written again so it keeps the new Identifier.
-                if(Item is Data.IUniqueIdentityModel im) { im.Identifier = value; base.Item = Item; }
+                // A new Identifier is written into Content too, so the stored JSON keeps it.
+                if(Item is Data.IUniqueIdentityModel im && im.Identifier != value) { im.Identifier = value; base.Item = Item; }
                 _Id = value;
             }
         }

@@ -2,9 +2,9 @@
  * Signs a user in through the identity server's browser-based authorization-code flow. It first
  * tries a token refresh and opens the browser only when that fails. ExecuteAsync uses static flags
  * so that a call made during a sign-in returns instead of starting another, after waiting on the
- * running sign-in's task. The work runs on a background task whose continuation resets
- * the flags and rethrows any failure. A completed login goes to ProcessResultAsync, which builds
- * an AccountModel from tokens and profile claims, adds provider claims, passes it to the store
+ * running sign-in's task. The work runs on a background task whose continuation resets the flags
+ * and rethrows any failure. A completed login goes to ProcessResultAsync, which builds an
+ * AccountModel from tokens and profile claims, adds provider claims, passes it to the store
  * handler and then raises SignInEvent.
  */
 using System;

@@ -1,9 +1,9 @@
 /*
  * Performs one back step on the main thread, trying each option in a fixed order. First the page
  * gets the back press; if it reports that it handled it, nothing else happens. Next any open popup
- * is popped, which ends the step. With no CurrentPage it then pops the top modal, or the navigation stack, or falls
- * back to Shell's root, or finally asks whether to exit. With a CurrentPage it pops whichever
- * stacks contain that page.
+ * is popped, which ends the step. With no CurrentPage it then pops the top modal, or the
+ * navigation stack, or falls back to Shell's root, or finally asks whether to exit. With a
+ * CurrentPage it pops whichever stacks contain that page.
  */
 using Common.Commands;
 using Common.Contracts.UI;
