@@ -148,6 +148,8 @@ namespace Common.Tests.Core
             var johannesburg = TimeZoneInfo.FindSystemTimeZoneById("Africa/Johannesburg");
             var utc = new DateTimeOffset(2026, 2, 15, 15, 30, 0, TimeSpan.Zero);
             Assert.Equal(o(new DateTimeOffset(2026, 2, 15, 17, 30, 0, TimeSpan.FromHours(2))), o(utc.ForTimeZone(johannesburg)));
+            Assert.Equal(o(new DateTimeOffset(2026, 2, 15, 10, 0, 0, TimeSpan.FromHours(2))), o(utc.SetTime(new TimeSpan(8, 0, 0), johannesburg)));
+            Assert.Equal(o(new DateTimeOffset(2026, 2, 1, 0, 0, 0, plusFive)), o(value.BeginningOfMonth()));
         }
 
         [Fact]
