@@ -560,24 +560,16 @@ namespace Common
                     }
 
                     var subType = val.GetType();
-                    if (val is System.Collections.ICollection)
-                    {
-                        // Collections join the property name with a dot like other nested
-                        // properties, and indices follow directly, as in "Parent.Items[0]".
-                        parameters.AddRange(ToQueryStringItems(val, options, processedObjects, (string.IsNullOrWhiteSpace(prefix) ? "" : prefix + ".") + p.Name));
-                    }
-                    else
-                    {
-                        // Nested properties join with a dot, such as "Address.City"; top-level
-                        // names get no leading dot.
-                        var newPrefix = prefix;
-                        if (!string.IsNullOrWhiteSpace(newPrefix))
-                        {
-                            newPrefix += ".";
-                        }
 
-                        parameters.AddRange(ToQueryStringItems(val, options, processedObjects, newPrefix + p.Name));
+                    // Nested properties, collections among them, join with a dot, such as
+                    // "Address.City" or "Parent.Items[0]"; top-level names get no leading dot.
+                    var newPrefix = prefix;
+                    if (!string.IsNullOrWhiteSpace(newPrefix))
+                    {
+                        newPrefix += ".";
                     }
+
+                    parameters.AddRange(ToQueryStringItems(val, options, processedObjects, newPrefix + p.Name));
                 }
             }
 

@@ -12,7 +12,7 @@ namespace Common.IO
         public static async Task<byte[]> ReadAsBytesAsync(this Stream stream)
         {
             // Bytes are read from the current position to the end, over as many reads as the
-            // stream needs, as ToBase64 does.
+            // stream needs, without needing the stream's length.
             using var ms = new MemoryStream();
             await stream.CopyToAsync(ms);
             return ms.ToArray();
@@ -29,11 +29,7 @@ namespace Common.IO
         {
             if(stream == null)
                 return null;
-            using  var ms = new MemoryStream();
-            // Copying into a MemoryStream reads from the current position to the end without
-            // needing the stream's length.
-            stream.CopyTo(ms);
-            return Convert.ToBase64String(ms.ToArray());
+            return Convert.ToBase64String(stream.ReadAsBytes());
         }
     }
 }

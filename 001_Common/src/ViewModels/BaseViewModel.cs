@@ -158,16 +158,14 @@ namespace Common.ViewModels
         public IDisposable OnObserve<T>(Func<IObservable<T>, IDisposable> onObserve, bool onlyWhileShowing = true)
         {
             var observable = onObserve(this.GetService<IEventAggregator>().Observe<T>());
+            var subscriptions = onlyWhileShowing ? _eventSubscriptionWhileShowing : _eventSubscriptionWhileAlive;
 
-            if (onlyWhileShowing)
-                _eventSubscriptionWhileShowing.Add(observable);
-            else
-                _eventSubscriptionWhileAlive.Add(observable);
+            subscriptions.Add(observable);
 
             return new CompositeDisposable(new IDisposable[] {
                 observable,
 
-                new DisposableAction(() => { if (onlyWhileShowing) _eventSubscriptionWhileShowing.Remove(observable); else _eventSubscriptionWhileAlive.Remove(observable); })
+                new DisposableAction(() => subscriptions.Remove(observable))
             });
         }
 

@@ -93,6 +93,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                 }
 
                 // request token
+                var storedRefreshToken = currentAccount.Claims.GetValue("refresh_token", string.Empty);
                 int tryCountTokenResponse = 0;
                 TokenResponse tokenResponse = null;
                 do
@@ -107,7 +108,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                         Address = discoveryDocumentResponse.TokenEndpoint,
                         ClientId = _identityServerConfiguration.Client,
                         ClientSecret = _identityServerConfiguration.Secret,
-                        RefreshToken = currentAccount.Claims.GetValue("refresh_token", string.Empty),
+                        RefreshToken = storedRefreshToken,
                         ClientCredentialStyle = ClientCredentialStyle.AuthorizationHeader,
                         GrantType = "refresh_token",
                         Scope = string.Join(" ", _identityServerConfiguration.Scopes.ToArray())
@@ -138,7 +139,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                 }
 
                 // A server that sends no new refresh or identity token leaves the stored ones valid.
-                var refreshToken = tokenResponse.RefreshToken ?? currentAccount.Claims.GetValue("refresh_token", string.Empty);
+                var refreshToken = tokenResponse.RefreshToken ?? storedRefreshToken;
                 var idToken = tokenResponse.IdentityToken ?? currentAccount.Claims.GetValue("id_token", string.Empty);
 
                 currentAccount.Claims.Remove(currentAccount.Claims.FirstOrDefault(x => x.Type == "access_token"));

@@ -36,57 +36,54 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignOut
 
             try
             {
-                if (!_busySigningOut)
+                _busySigningOut = true;
+                var currentAccount = await _queryDispatcher.DispatchAsync<CurrentAccountQuery, AccountModel>(new CurrentAccountQuery())
+                    .ConfigureAwait(false);
+
+                if (currentAccount != null)
                 {
-                    _busySigningOut = true;
-                    var currentAccount = await _queryDispatcher.DispatchAsync<CurrentAccountQuery, AccountModel>(new CurrentAccountQuery())
-                        .ConfigureAwait(false);
+                    var idToken = currentAccount.IdToken();
 
-                    if (currentAccount != null)
+                    var options = new OidcClientOptions
                     {
-                        var idToken = currentAccount.IdToken();
-
-                        var options = new OidcClientOptions
+                        Policy = new Policy
                         {
-                            Policy = new Policy
-                            {
-                                Discovery = new IdentityModel.Client.DiscoveryPolicy()
-                            }
-                        };
-
-                        var flow = currentAccount.Claims.GetValue<string>("flow", string.Empty);
-                        if (flow != "password")
-                        {
-                            var configuration = _configuration.GetSection("IdentityServer").Get<IdentityServerConfiguration>();
-
-                            options.ResponseMode = OidcClientOptions.AuthorizeResponseMode.Redirect;
-                            options.Flow = OidcClientOptions.AuthenticationFlow.AuthorizationCode;
-                            options.Authority = configuration.BaseUri.ToString();
-                            options.ClientId = configuration.Client;
-                            options.ClientSecret = configuration.Secret;
-                            options.Scope = string.Join(" ", configuration.Scopes.ToArray());
-                            options.Browser = _browser;
-                            options.PostLogoutRedirectUri = configuration.RedirectUri.ToString();
-
-                            var client = new OidcClient(options);
-
-                            await client.LogoutAsync(new LogoutRequest()
-                            {
-                                IdTokenHint = idToken,
-                                BrowserDisplayMode = DisplayMode.Hidden
-                            });
+                            Discovery = new IdentityModel.Client.DiscoveryPolicy()
                         }
+                    };
 
-                        var accounts = await SecureStorageAccountStore.FindAccountsForServiceAsync(
-                            _configuration.GetValue<string>("ServiceId", string.Empty))
-                                .ConfigureAwait(false);
+                    var flow = currentAccount.Claims.GetValue<string>("flow", string.Empty);
+                    if (flow != "password")
+                    {
+                        var configuration = _configuration.GetSection("IdentityServer").Get<IdentityServerConfiguration>();
 
-                        foreach (var acc in accounts)
+                        options.ResponseMode = OidcClientOptions.AuthorizeResponseMode.Redirect;
+                        options.Flow = OidcClientOptions.AuthenticationFlow.AuthorizationCode;
+                        options.Authority = configuration.BaseUri.ToString();
+                        options.ClientId = configuration.Client;
+                        options.ClientSecret = configuration.Secret;
+                        options.Scope = string.Join(" ", configuration.Scopes.ToArray());
+                        options.Browser = _browser;
+                        options.PostLogoutRedirectUri = configuration.RedirectUri.ToString();
+
+                        var client = new OidcClient(options);
+
+                        await client.LogoutAsync(new LogoutRequest()
                         {
-                            await SecureStorageAccountStore.DeleteAsync(acc,
-                                _configuration.GetValue<string>("ServiceId", string.Empty)
-                            ).ConfigureAwait(false);
-                        }
+                            IdTokenHint = idToken,
+                            BrowserDisplayMode = DisplayMode.Hidden
+                        });
+                    }
+
+                    var accounts = await SecureStorageAccountStore.FindAccountsForServiceAsync(
+                        _configuration.GetValue<string>("ServiceId", string.Empty))
+                            .ConfigureAwait(false);
+
+                    foreach (var acc in accounts)
+                    {
+                        await SecureStorageAccountStore.DeleteAsync(acc,
+                            _configuration.GetValue<string>("ServiceId", string.Empty)
+                        ).ConfigureAwait(false);
                     }
                 }
             }
