@@ -53,8 +53,8 @@ namespace Common.GestureRecognizers
         public static readonly BindableProperty TapHoldCommandParameterProperty = BindableProperty.Create("TapHoldCommandParameter", typeof(object), typeof(AllGestureRecognizer), null, BindingMode.TwoWay);
         public object TapHoldCommandParameter
         {
-            get { return (object)GetValue(TapHoldCommandParameterProperty); }
-            set { SetValue(TapHoldCommandParameterProperty, (object)value);}
+            get { return GetValue(TapHoldCommandParameterProperty); }
+            set { SetValue(TapHoldCommandParameterProperty, value); }
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Common.IO
             return ms.ToArray();
         }
 
-        public static byte[] ReadAsBytes(this System.IO.Stream stream)
+        public static byte[] ReadAsBytes(this Stream stream)
         {
             using var ms = new MemoryStream();
             stream.CopyTo(ms);

@@ -11,18 +11,18 @@ namespace Common.Services
 {
     public class ApplicationNavigationWrapper : INavigation
     {
-        private Application _viewAccessor;
+        private Application _application;
 
-        public ApplicationNavigationWrapper(Application viewAccessor)
+        public ApplicationNavigationWrapper(Application application)
         {
-            _viewAccessor = viewAccessor;
+            _application = application;
         }
 
         /// <summary>
         /// Evaluated on every access rather than cached; a null MainPage makes each member throw
         /// NullReferenceException.
         /// </summary>
-        private INavigation ViewNavigation => _viewAccessor.MainPage.Navigation;
+        private INavigation ViewNavigation => _application.MainPage.Navigation;
 
         /// <summary>
         /// Both stack properties return the lists of whichever MainPage is current at the time of

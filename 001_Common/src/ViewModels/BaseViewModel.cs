@@ -452,8 +452,8 @@ namespace Common.ViewModels
 
             if (propName.Contains("."))//complex property
             {
-                var temp = propName.Split(new char[] { '.' }, 2);
-                return GetPropertyValue(GetPropertyValue(src, temp[0]), temp[1]);
+                var parts = propName.Split(new char[] { '.' }, 2);
+                return GetPropertyValue(GetPropertyValue(src, parts[0]), parts[1]);
             }
             else
             {
@@ -483,7 +483,7 @@ namespace Common.ViewModels
         {
             if (IsShowing)
             {
-                var task = Task.Run(async () =>
+                Task.Run(async () =>
                 {
                     await OnHide();
                 });
@@ -494,7 +494,7 @@ namespace Common.ViewModels
         {
             if (!IsShowing)
             {
-                var task = Task.Run(async () =>
+                Task.Run(async () =>
                 {
                     await OnShow();
                 });

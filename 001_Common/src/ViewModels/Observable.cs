@@ -138,8 +138,8 @@ namespace Common.ViewModels
         public virtual void Dispose()
         {
             foreach (var kvp in _propertyBag)
-                if (kvp.Value is IDisposable dspsble)
-                    dspsble?.Dispose();
+                if (kvp.Value is IDisposable disposable)
+                    disposable.Dispose();
 
             _propertyBag.Clear();
         }

@@ -72,13 +72,13 @@ namespace Common.ViewModels
             
             var itemsToRemove = new List<T1>();
 
-            if (targetCollection is BulkObservableCollection<T1> bulkObserable)
+            if (targetCollection is BulkObservableCollection<T1> bulkObservable)
             {   
                 // Queued to the main thread and not awaited, so the method returns before this
                 // merge runs and updateCollection is enumerated later.
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    using (bulkObserable.BeginBulkOperation())
+                    using (bulkObservable.BeginBulkOperation())
                     {
                         UpdateExistingItemsAndIdentifyRemovedItems(targetCollection, updateCollection, comparer, mapper, updater, itemsToRemove, targetFilter, ignoreItem);
 
@@ -141,7 +141,7 @@ namespace Common.ViewModels
                         itemsToRemove.Add(targetItem);
                 }
                 else if (updater != null)
-                    updater?.Invoke(targetItem, updateItem);
+                    updater(targetItem, updateItem);
                 else
                 {
                     var targetIndex = targetCollection.IndexOf(targetItem);
@@ -163,7 +163,7 @@ namespace Common.ViewModels
             // Materialised before any insert, so the Any checks do not see items added in this
             // loop.
             var itemsToAdd = updateCollection
-                                .Where(updateItem => !targetCollection.Any(existingITem => comparer(existingITem, updateItem)))
+                                .Where(updateItem => !targetCollection.Any(existingItem => comparer(existingItem, updateItem)))
                                 .ToList();
 
             foreach (var addData in itemsToAdd)
@@ -175,9 +175,7 @@ namespace Common.ViewModels
                 int indexToInsert = updateCollection.IndexOf(addData);
                 if (targetCollection.IndexExists(indexToInsert))
                 {
-                    var objectToAdd = mapper(addData);
-
-                    targetCollection.Insert(indexToInsert, objectToAdd);
+                    targetCollection.Insert(indexToInsert, mapper(addData));
                 }
                 else
                 {
@@ -194,14 +192,14 @@ namespace Common.ViewModels
         /// </summary>
         static int IndexOf<TSource>(this IEnumerable<TSource> list, TSource value, IEqualityComparer<TSource> comparer)
         {
-            int num = 0;
+            int index = 0;
             foreach (TSource y in list)
             {
                 if (comparer.Equals(y, value))
                 {
-                    return num;
+                    return index;
                 }
-                num++;
+                index++;
             }
             return -1;
         }

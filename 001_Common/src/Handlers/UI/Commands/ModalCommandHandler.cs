@@ -58,7 +58,7 @@ namespace Common.Handlers.UI.Commands
 
             if (command.ViewInstance is Rg.Plugins.Popup.Pages.PopupPage popupPage)
             {
-                await navigation.PushPopupAsync(command.ViewInstance as Rg.Plugins.Popup.Pages.PopupPage, true);
+                await navigation.PushPopupAsync(popupPage, true);
             }
             else
             {

@@ -34,7 +34,7 @@ namespace Common.Handlers.UI.Commands
 
         private async Task Navigate(NavigateBackCommand command)
         {
-            var _navigation = _applicationRoot.MainPage.Navigation;
+            var navigation = _applicationRoot.MainPage.Navigation;
 
             // SendBackButtonPressed returns true when the page's own back handling consumed the
             // press, which ends the back step here.
@@ -52,28 +52,28 @@ namespace Common.Handlers.UI.Commands
 
             if (command.CurrentPage == null)
             {
-                if (_navigation.ModalStack.Any())
+                if (navigation.ModalStack.Any())
                 {
                     // When the last modal is about to close, the page left on top of the
                     // navigation stack is told it is appearing again, if it implements IView; the
                     // handler is attached before the pop so it fires on that pop, and detaches
                     // itself so a modal page shown again does not send it twice.
-                    if (_navigation.ModalStack.Count == 1)
+                    if (navigation.ModalStack.Count == 1)
                     {
-                        var modal = _navigation.ModalStack.LastOrDefault();
+                        var modal = navigation.ModalStack.LastOrDefault();
                         void OnDisappearing(object o, System.EventArgs s)
                         {
                             modal.Disappearing -= OnDisappearing;
-                            (_navigation.NavigationStack.LastOrDefault() as ViewModels.IView)?.SendAppearing();
+                            (navigation.NavigationStack.LastOrDefault() as ViewModels.IView)?.SendAppearing();
                         }
                         modal.Disappearing += OnDisappearing;
                     }
 
-                    await _navigation.PopModalAsync(true);
+                    await navigation.PopModalAsync(true);
                 }
-                else if (_navigation.NavigationStack.Count > 1)
+                else if (navigation.NavigationStack.Count > 1)
                 {
-                    await _navigation.PopAsync();
+                    await navigation.PopAsync();
                 }
                 else
                 {
@@ -84,8 +84,8 @@ namespace Common.Handlers.UI.Commands
                     {
                         await Shell.Current.GoToAsync(NavigationCommand.Root);
                     }
-                    else if (_navigation.ModalStack.Count == 0 && _navigation.NavigationStack.Count == 0 ||
-                        (_navigation.NavigationStack.Count == 1 && _navigation.NavigationStack[0] == null))
+                    else if (navigation.ModalStack.Count == 0 && navigation.NavigationStack.Count == 0 ||
+                        (navigation.NavigationStack.Count == 1 && navigation.NavigationStack[0] == null))
                     {
                         // The exit question is only asked when both stacks are empty or the only
                         // navigation entry is null.
@@ -113,16 +113,16 @@ namespace Common.Handlers.UI.Commands
             {
                 // Each stacked NavigationPage is compared by the page it currently shows, so a
                 // CurrentPage wrapped in a modal NavigationPage still matches.
-                if (_navigation.ModalStack.Select(x => (x as NavigationPage)?.CurrentPage ?? x).Contains(command.CurrentPage))
+                if (navigation.ModalStack.Select(x => (x as NavigationPage)?.CurrentPage ?? x).Contains(command.CurrentPage))
                 {
-                    await _navigation.PopModalAsync(true);
+                    await navigation.PopModalAsync(true);
                 }
 
                 // This check runs even after a modal pop, so a page found in both stacks causes
                 // two pops.
-                if (_navigation.NavigationStack.Select(x => (x as NavigationPage)?.CurrentPage ?? x).Contains(command.CurrentPage))
+                if (navigation.NavigationStack.Select(x => (x as NavigationPage)?.CurrentPage ?? x).Contains(command.CurrentPage))
                 {
-                    await _navigation.PopAsync(true);
+                    await navigation.PopAsync(true);
                 }
             }
         }

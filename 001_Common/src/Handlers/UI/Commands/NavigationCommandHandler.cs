@@ -28,26 +28,25 @@ namespace Common.Handlers.UI.Commands
 
         private async Task Navigate(NavigationCommand command)
         {
-            var _navigation = _applicationRoot.MainPage.Navigation;
+            var navigation = _applicationRoot.MainPage.Navigation;
 
             if (_applicationRoot.MainPage is MasterDetailPage master)
             {
-                _navigation = master.Detail.Navigation;
+                navigation = master.Detail.Navigation;
             }
 
             if(!string.IsNullOrWhiteSpace(command.Route))
             {
                 // parameterized
                 var parametersPrefix = command.Route.Contains("?") ? "&" : "?";
-                var parameters = new System.Collections.Generic.Dictionary<string, object>(command.Parameters)
-                                 .Select(s => s.Key + "=" + s.Value.ToString());
+                var parameters = command.Parameters.Select(s => s.Key + "=" + s.Value.ToString());
                 var parametersString = string.Join("&", parameters);
 
                 // in case this is called from another 'root'
                 if(command.Route == NavigationCommand.Root)
                 {
                     // The local navigation stack is unwound before Shell goes to the root route.
-                    await _navigation.PopToRootAsync();
+                    await navigation.PopToRootAsync();
                 }
 
                 if (Shell.Current != null)
@@ -61,10 +60,10 @@ namespace Common.Handlers.UI.Commands
                 }
             }
 
-            var currentPage = _navigation.NavigationStack.LastOrDefault();
+            var currentPage = navigation.NavigationStack.LastOrDefault();
             // Except drops every entry equal to the current page, so this is the last other page
             // below it.
-            var parentPage = _navigation.NavigationStack.Except(new[] { currentPage }).LastOrDefault();
+            var parentPage = navigation.NavigationStack.Except(new[] { currentPage }).LastOrDefault();
 
             // The comparison uses ViewType, not the type of a supplied ViewInstance.
             if (currentPage != null && currentPage.GetType() == command.ViewType)
@@ -74,7 +73,7 @@ namespace Common.Handlers.UI.Commands
 
             if (parentPage != null && parentPage.GetType() == command.ViewType)
             {
-                await _navigation.PopAsync();
+                await navigation.PopAsync();
                 return;
             }
 
@@ -91,29 +90,29 @@ namespace Common.Handlers.UI.Commands
                 command.ViewInstance = (Page)System.Activator.CreateInstance(command.ViewType, command.Parameters.Select(x => x.Value).ToArray());
             }
 
-            var firstPage = _navigation.NavigationStack.FirstOrDefault();
+            var firstPage = navigation.NavigationStack.FirstOrDefault();
 
             // When the target has the root page's type, the stack is cut back to the root first,
             // which leaves the root with the new page on top of it.
             if (firstPage != null && command.ViewInstance.GetType() == firstPage.GetType())
             {
-                await _navigation.PopToRootAsync();
+                await navigation.PopToRootAsync();
             }
 
             // Removing an existing copy first keeps the same instance from appearing twice in the
             // stack.
-            if (_navigation.NavigationStack.Contains(command.ViewInstance))
+            if (navigation.NavigationStack.Contains(command.ViewInstance))
             {
-                _navigation.RemovePage(command.ViewInstance);
+                navigation.RemovePage(command.ViewInstance);
             }
 
-            await _navigation.PushAsync(command.ViewInstance);
+            await navigation.PushAsync(command.ViewInstance);
 
             // The page that was current before navigation is dropped after the push, so the new
             // page replaces it and Back skips over it; a pop to the root may have dropped it already.
-            if (!command.RecordHistory && currentPage != null && _navigation.NavigationStack.Contains(currentPage))
+            if (!command.RecordHistory && currentPage != null && navigation.NavigationStack.Contains(currentPage))
             {
-                _navigation.RemovePage(currentPage);
+                navigation.RemovePage(currentPage);
             }
         }
         public Task ExecuteAsync(NavigationCommand command) => BeginInvokeOnMainThreadAsync(async () => await Navigate(command));

@@ -27,7 +27,7 @@ namespace Common.Handlers.UI.Events
         /// Each element gets one cached effect instance, so Clean removes the same object that was
         /// added rather than a newly resolved one.
         /// </summary>
-        private static readonly IDictionary<Element, Effect> _Effects = new Dictionary<Element, Effect>();
+        private static readonly IDictionary<Element, Effect> _effects = new Dictionary<Element, Effect>();
 
         public ValidationBinder(IViewAccessor viewAccessor)
         {
@@ -58,14 +58,14 @@ namespace Common.Handlers.UI.Events
                     {
                         // Because of this cache, several results for the same element share one
                         // effect, and the Contains check below stops it from being attached twice.
-                        if (!_Effects.ContainsKey(element))
+                        if (!_effects.ContainsKey(element))
                         {
-                            _Effects[element] = Effect.Resolve("Xamarin.Common.ValidationError");
+                            _effects[element] = Effect.Resolve("Xamarin.Common.ValidationError");
                         }
 
-                        if (!element.Effects.Contains(_Effects[element]))
+                        if (!element.Effects.Contains(_effects[element]))
                         {
-                            element.Effects.Add(_Effects[element]);
+                            element.Effects.Add(_effects[element]);
                         }
 
                         if (!_elementsInError.Contains(element))
@@ -130,9 +130,9 @@ namespace Common.Handlers.UI.Events
             // clean
             foreach (var element in _elementsInError)
             {
-                if (_Effects.ContainsKey(element))
+                if (_effects.ContainsKey(element))
                 {
-                    element.Effects.Remove(_Effects[element]);
+                    element.Effects.Remove(_effects[element]);
                 }
             }
 
@@ -146,7 +146,7 @@ namespace Common.Handlers.UI.Events
             _labels.Clear();
             _elementsInError.Clear();
             // Clearing the cache means the next event resolves fresh effect instances.
-            _Effects.Clear();
+            _effects.Clear();
 
             // remove ourselves
             if (sender is Page page)
