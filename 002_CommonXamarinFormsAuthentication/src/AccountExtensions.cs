@@ -66,16 +66,7 @@ namespace Common.Xamarin.Forms.Authentication
             if (account == null)
                 return DateTimeOffset.MinValue;
 
-            account.Claims.GetValue<string>("expiry", DateTimeOffset.UtcNow.ToString(CultureInfo.InvariantCulture));
-
-            try
-            {
-                return DateTimeOffset.Parse(account.Claims.GetValue("expiry", DateTimeOffset.UtcNow.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
+            return DateTimeOffset.Parse(account.Claims.GetValue("expiry", DateTimeOffset.UtcNow.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
         }
 
         public static bool IsExpired(this AccountModel account)

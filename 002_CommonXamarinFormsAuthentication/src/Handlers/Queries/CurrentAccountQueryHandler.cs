@@ -51,9 +51,8 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.Queries
 
                 var claims = new List<Claim>
                 {
-                    new Claim("http://schemas.xmlsoap.org/ws/2005/05/identity/claims/nameidentifier", account.Id()),
-                    new Claim("http://schemas.xmlsoap.org/ws/2005/05/identity/claims/emailaddress",
-                        account.Email()),
+                    new Claim(ClaimTypes.NameIdentifier, account.Id()),
+                    new Claim(ClaimTypes.Email, account.Email()),
                 };
 
                 claims.AddRange(account.Claims);
@@ -67,12 +66,10 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.Queries
 
         public async Task<AccountModel> HandleAsync(CurrentAccountQuery query)
         {
-            var account = (await SecureStorageAccountStore
+            return (await SecureStorageAccountStore
                 .FindAccountsForServiceAsync(_configuration.GetValue("ServiceId", string.Empty)))
                 .FirstOrDefault()
                 ?.ToAccountModel();
-
-            return account;
         }
 
         /// <summary>

@@ -55,12 +55,12 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
         /// The running sign-in, assigned when it starts, so a call arriving during it waits for this
         /// run and not an earlier one.
         /// </summary>
-        private static Task LoggingInTask;
+        private static Task _loggingInTask;
         /// <summary>
         /// The login loop polls this source; when cancellation is requested, the loop stops waiting
         /// and the login result is left unprocessed.
         /// </summary>
-        private static CancellationTokenSource LoggingInTaskCancellationTokenSource;
+        private static CancellationTokenSource _loggingInTaskCancellationTokenSource;
         private static volatile bool _signingOut;
 
         public SignInWithHybridCommandHandler(
@@ -87,11 +87,11 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
             // waits for the recorded task, if any, and then returns.
             if (_busySigningIn)
             {
-                if (LoggingInTask != null)
+                if (_loggingInTask != null)
                 {
                     // Awaiting the finished task rethrows its failure to this caller as well;
                     // otherwise the caller waits a further two seconds before returning.
-                    var task = await Task.WhenAny(LoggingInTask);
+                    var task = await Task.WhenAny(_loggingInTask);
                     await task;
                     await Task.Delay(2000);
                     var exception = task.Exception?.GetBaseException();
@@ -107,13 +107,12 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
             // The flag is set before any await so that a re-entrant call sees the guard; the
             // continuation clears it whether the run succeeds or fails.
             _busySigningIn = true;
-            Exception toThrow = null;
-            LoggingInTaskCancellationTokenSource = new CancellationTokenSource();
+            _loggingInTaskCancellationTokenSource = new CancellationTokenSource();
 
             // Task.Run followed by an async ContinueWith yields a Task<Task>; Unwrap gives the
             // continuation's inner task, which is stored at once and awaited at the end to
             // surface its exception.
-            LoggingInTask = Task.Run(async () =>
+            _loggingInTask = Task.Run(async () =>
             {
                 // A successful refresh of the stored tokens means no browser round trip is needed,
                 // so the run ends here and the continuation still resets the flags.
@@ -150,7 +149,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                 while (!resultTask.IsCompleted)
                 {
                     await Task.Delay(50);
-                    if (LoggingInTaskCancellationTokenSource.IsCancellationRequested)
+                    if (_loggingInTaskCancellationTokenSource.IsCancellationRequested)
                     {
                         break;
                     }
@@ -167,27 +166,27 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                         await ProcessResultAsync(result);
                     }
                 }
-            }, LoggingInTaskCancellationTokenSource.Token)
+            }, _loggingInTaskCancellationTokenSource.Token)
                 .ContinueWith(async result =>
                 {
                     // This runs after the background task in every outcome, so the token source is
                     // disposed and both flags are cleared before any exception is rethrown to the
                     // awaiting caller.
-                    LoggingInTaskCancellationTokenSource?.Dispose();
-                    LoggingInTaskCancellationTokenSource = null;
+                    _loggingInTaskCancellationTokenSource?.Dispose();
+                    _loggingInTaskCancellationTokenSource = null;
                     _busySigningIn = false;
                     _completingSignIn = false;
 
                     // GetBaseException unwraps the AggregateException so the caller sees the
                     // original error type.
-                    toThrow = result.Exception?.GetBaseException();
+                    var toThrow = result.Exception?.GetBaseException();
                     if (toThrow != null)
                     {
                         throw toThrow;
                     }
                 }).Unwrap();
 
-            await LoggingInTask;
+            await _loggingInTask;
         }
 
         /// <summary>
@@ -230,8 +229,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
             var email = result.User.Claims.FirstOrDefault(x => x.Type == "email")?.Value ?? string.Empty;
             // All role claims are kept and stored as one JSON array claim; for example, admin and
             // editor become ["admin","editor"].
-            var roles = result.User.Claims.Where(x => x.Type == "http://schemas.microsoft.com/ws/2008/06/identity/claims/role")
-                .ToList()
+            var roles = result.User.Claims.Where(x => x.Type == ClaimTypes.Role)
                 .Select(x => x.Value)
                 .ToList();
             var sessionId = result.User.Claims.FirstOrDefault(x => x.Type == "sid")?.Value ?? string.Empty;

@@ -106,8 +106,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                            string.Empty;
             var email = userInfoResponse.Claims.FirstOrDefault(x => x.Type == "email")?.Value ?? string.Empty;
             var roles = userInfoResponse.Claims
-                .Where(x => x.Type == "http://schemas.microsoft.com/ws/2008/06/identity/claims/role")
-                .ToList()
+                .Where(x => x.Type == ClaimTypes.Role)
                 .Select(x => x.Value)
                 .ToList();
             var sessionId = userInfoResponse.Claims.FirstOrDefault(x => x.Type == "sid")?.Value ?? string.Empty;
@@ -123,7 +122,7 @@ namespace Common.Xamarin.Forms.Authentication.Handlers.SignIn
                     new Claim("access_token", response.AccessToken),
                     new Claim("refresh_token", response.RefreshToken ?? "none"),
                     new Claim("expiry", DateTimeOffset.Now
-                        .AddSeconds(double.Parse($"{response.ExpiresIn}"))
+                        .AddSeconds(response.ExpiresIn)
                         .ToUniversalTime()
                         .ToString(CultureInfo.InvariantCulture)),
                     new Claim("id_token", response.IdentityToken ?? string.Empty),
