@@ -107,14 +107,14 @@ namespace Common.Services
             {
                 // Identifier always wins over the stored value when the item implements the
                 // interface.
-                if(Item is Data.IUniqueIdentityModel im) _Id = im.Identifier;
-                return _Id;
+                if(Item is Data.IUniqueIdentityModel im) _id = im.Identifier;
+                return _id;
             }
             set
             {
                 // A new Identifier is written into Content too, so the stored JSON keeps it.
                 if(Item is Data.IUniqueIdentityModel im && im.Identifier != value) { im.Identifier = value; base.Item = Item; }
-                _Id = value;
+                _id = value;
             }
         }
         #endregion Properties
@@ -140,7 +140,7 @@ namespace Common.Services
         /// <summary>
         /// Default key for documents whose item has no Identifier.
         /// </summary>
-        private Guid _Id = Guid.NewGuid();
+        private Guid _id = Guid.NewGuid();
         #endregion Fields
 
     }

@@ -50,7 +50,7 @@ namespace Common.Services
         /// Uses double-checked locking: the check outside the lock skips locking once a connection
         /// exists, and the check inside stops two threads from both opening the file.
         /// </summary>
-        private SQLite.SQLiteConnection GetConnection()
+        private SQLiteConnection GetConnection()
         {
             var user = _currentUserProvider.User?.GetUserId() ?? "anonymous";
             if (!_connectionsByUser.ContainsKey(user))
@@ -62,7 +62,7 @@ namespace Common.Services
                         var file = MakeFile(user);
                         // The third argument is SQLite-net's storeDateTimeAsTicks; ReadWrite has
                         // no Create flag, so the file must already exist, which MakeFile ensures.
-                        var connection = new SQLite.SQLiteConnection(file.FullPath, SQLiteOpenFlags.ReadWrite, true);
+                        var connection = new SQLiteConnection(file.FullPath, SQLiteOpenFlags.ReadWrite, true);
 
                         // The wrapper type chosen here must match the one used by the warm-up, add
                         // and remove paths, or they would address a different table.
@@ -104,7 +104,7 @@ namespace Common.Services
         /// <summary>
         /// Each read runs GetConnection, so it always follows the current user.
         /// </summary>
-        private SQLite.SQLiteConnection Connection => GetConnection();
+        private SQLiteConnection Connection => GetConnection();
 
         /// <summary>Returns all the elements of the collection.</summary>
         /// <returns>All elements.</returns>
@@ -138,10 +138,10 @@ namespace Common.Services
 
         public Task EnsureWarmupAsync()
         {
-            return _Warmup();
+            return Warmup();
         }
 
-        private async Task _Warmup()
+        private async Task Warmup()
         {
             // Reloads when nothing is cached or the connection has changed since the last load,
             // for example after the signed-in user changes.
@@ -300,7 +300,7 @@ namespace Common.Services
         public async Task RemoveAsync(params T[] entities)
         {
             var db = await this.GetDatabase();
-            async Task _update()
+            async Task UpdateCache()
             {
                 // A second cache pass that drops any of the given entities still present, by T's
                 // equality.
@@ -311,7 +311,7 @@ namespace Common.Services
                 }
             }
 
-            void _doRemove()
+            void DoRemove()
             {
                 // A null array means remove everything: all rows are deleted and the cache is
                 // cleared.
@@ -346,7 +346,7 @@ namespace Common.Services
                 }
             }
 
-            _doRemove();
+            DoRemove();
 
             // Up to five entities: the cache pass runs at once and is awaited. More than five: it
             // waits 1000 ms after the latest request and the caller does not wait for it.
@@ -359,7 +359,7 @@ namespace Common.Services
             if (!entities.NullOrEmpty())
             {
                 // For a null or empty array the extra pass is skipped.
-                var throttled = this._removeThrottle.Throttle(_update, tolerance);
+                var throttled = this._removeThrottle.Throttle(UpdateCache, tolerance);
                 if (tolerance == TimeSpan.Zero) await throttled;
             }
         }
@@ -387,7 +387,7 @@ namespace Common.Services
             // asynchronously get the items
             var items = (await this.ReadDatabase()).AsQueryable();
 
-            // create paramter for the item
+            // create parameter for the item
             var p = Expression.Parameter(typeof(T), "x");
 
             // create expression:

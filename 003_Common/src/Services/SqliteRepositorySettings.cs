@@ -22,12 +22,10 @@ namespace Common.Services
 
                 // A new default is built on every read and not stored, so changes made to the
                 // returned object are lost.
-                var settings = new JsonSerializerSettings()
+                return new JsonSerializerSettings()
                 {
                     ReferenceLoopHandling = ReferenceLoopHandling.Error,
                 };
-
-                return settings;
             }
             // Assigning null brings back the default.
             set { _serializerSettings = value; }

@@ -9,7 +9,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
-using Common.Xamarin.Services;
 
 using Common.Commands;
 using Common.Contracts.Accounts;
