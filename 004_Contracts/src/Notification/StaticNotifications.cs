@@ -64,15 +64,15 @@ namespace Contracts.Notification
         {
 
             // With ip set to "", this filter drops every pending entry and nothing is returned.
-            var _values = _browserCodes.FindAll(x => x.Code != ip);
+            var values = _browserCodes.FindAll(x => x.Code != ip);
             List<NotificationModel> total = new List<NotificationModel>();
 
-            foreach (var i in _values.FindAll(x => x.Code == ""))
+            foreach (var i in values.FindAll(x => x.Code == ""))
             {
                 // Takes the first recorded alert with this Id; if the alert was removed by Empty,
                 // this adds null to the result.
-                var _detail = _list.Find(x => x.Id == i.Id);
-                total.Add(_detail);
+                var detail = _list.Find(x => x.Id == i.Id);
+                total.Add(detail);
 
                 // Marks only the first pending entry for this Id, so two pending entries with the
                 // same Id both yield the alert and both get marked in turn.
@@ -96,17 +96,17 @@ namespace Contracts.Notification
         /// </summary>
         public static void EmptyEntity(string id)
         {
-            var d = _list.FindAll(x => x.Id == id);
-            var c = _browserCodes.FindAll(x => x.Id == id);
+            var alerts = _list.FindAll(x => x.Id == id);
+            var codes = _browserCodes.FindAll(x => x.Id == id);
 
-            foreach (var i in d)
+            foreach (var i in alerts)
             {
                 _list.Remove(i);
             }
 
             try
             {
-                foreach (var t in c)
+                foreach (var t in codes)
                 {
                     _browserCodes.Remove(t);
                 }
