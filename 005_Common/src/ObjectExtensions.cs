@@ -503,13 +503,10 @@ namespace Common
             }
             else if (obj is System.Collections.IDictionary dct)
             {
-                var i = 0;
                 foreach (var key in dct.Keys)
                 {
-                    // Dictionary entries use the raw key without the prefix, and i is not used in
-                    // the key.
+                    // Dictionary entries use the raw key without the prefix.
                     parameters.Add($"{key}={options.OnValue(dct[key])}");
-                    i++;
                 }
             }
             else if (obj is System.Collections.IEnumerable itr)

@@ -19,7 +19,7 @@ namespace Common
 
         public static object AsSelf(this IServiceProvider serviceProvider, Type serviceType)
         {
-            var constructors = serviceType.GetConstructors(BindingFlags.Public | BindingFlags.Instance).Select(o => o.GetParameters()).ToArray().OrderByDescending(o => o.Length).ToArray();
+            var constructors = serviceType.GetConstructors(BindingFlags.Public | BindingFlags.Instance).Select(o => o.GetParameters()).OrderByDescending(o => o.Length).ToArray();
             
             if (!constructors.Any())
             {

@@ -597,10 +597,10 @@ namespace Common
         public static string UnPascalCase(this string str, string separator = " ")
         {
             var newWord = new StringBuilder();
-            int length = 0;
+            int index = 0;
             foreach (char c in str)
             {
-                var nextChar = str.GetAtIndex(length + 1);
+                var nextChar = str.GetAtIndex(index + 1);
                 if (char.IsUpper(c) && !char.IsUpper(nextChar))
                 {
                     newWord.Append(string.Concat(separator, c));
@@ -610,7 +610,7 @@ namespace Common
                     newWord.Append(c);
                 }
 
-                length++;
+                index++;
             }
 
             return newWord.ToString().Trim();

@@ -34,9 +34,6 @@ namespace Common.Commands
         /// </summary>
         private readonly Func<IServiceProvider> _serviceProviderFactory;
 
-        private ICommandHandlerAsync<object> _exampleHandlerAsync;
-        private ICommandHandler<object> _exampleHandler;
-
         public static DependencyResolverCommandDispatcher UsingResolver(Func<IServiceProvider> dependencyResolverFactory) =>
             new DependencyResolverCommandDispatcher(dependencyResolverFactory);
 
@@ -332,7 +329,6 @@ namespace Common.Commands
         private ICommandResponse _Dispatch(object command)
         {
             var response = new CommandResponse();
-            var validation = new List<IValidationResult>();
 
             if (command is IBulkCommand bulkCommand)
             {
@@ -400,7 +396,6 @@ namespace Common.Commands
         private ICommandResponse<TResponse> _Dispatch<TResponse>(object command)
         {
             var response = new CommandResponse<TResponse>();
-            var validation = new List<IValidationResult>();
 
             if (command is IBulkCommand bulkCommand)
             {
@@ -531,7 +526,6 @@ namespace Common.Commands
         private async Task<ICommandResponse<TResponse>> _DispatchAsync<TResponse>(object command)
         {
             var response = new CommandResponse<TResponse>();
-            var validation = new List<IValidationResult>();
 
 
             var commandHandler = ResolveHandler(true, command.GetType(), typeof(TResponse));

@@ -11,8 +11,8 @@ namespace Common.Cryptography
 	{
 		private static string ComputeHash<TInstance, THashAlgorithm>(TInstance instance, Func<TInstance, string> serializeToString = null) where THashAlgorithm : HashAlgorithm, new()
 		{
-			THashAlgorithm md5 = new THashAlgorithm();
-			byte[] hash;
+			THashAlgorithm algorithm = new THashAlgorithm();
+			byte[] bytes;
 			string json = null;
 			if (serializeToString != null)
 			{
@@ -33,9 +33,9 @@ namespace Common.Cryptography
 			}
 			// Encoding.Default depends on the platform, so hashes of non-ASCII text can differ
 			// between machines.
-			hash = Encoding.Default.GetBytes(json);
-			md5.ComputeHash(hash);
-			return Convert.ToBase64String(md5.Hash);
+			bytes = Encoding.Default.GetBytes(json);
+			algorithm.ComputeHash(bytes);
+			return Convert.ToBase64String(algorithm.Hash);
 		}
 		/// <summary>
 		/// The overloads without a serializer use System.Text.Json, so a change in serializer

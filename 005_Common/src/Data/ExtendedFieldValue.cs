@@ -9,7 +9,7 @@ namespace Common.Data
 {
     public class ExtendedFieldValue : IdentityModel<string>, ICreatedOn, ILastModifiedOn, ISoftDelete, IDeleted, IDeletedOn, IExtendedFieldValue
     {
-        private object _Value;
+        private object _value;
 
         public DateTimeOffset CreatedOn { get; set; } = DateTimeOffset.UtcNow;
 
@@ -41,11 +41,11 @@ namespace Common.Data
         {
             get
             {
-                return this._Value;
+                return this._value;
             }
             set
             {
-                this._Value = value;
+                this._value = value;
                 MakeIndexableValue(value);
             }
         }
@@ -104,8 +104,8 @@ namespace Common.Data
                         success = !strict;
                         args.ErrorContext.Handled = !strict;
                     };
-                    var c = JsonConvert.DeserializeObject<T>(jsonString, settings);
-                    if (success) return c;
+                    var result = JsonConvert.DeserializeObject<T>(jsonString, settings);
+                    if (success) return result;
                 }
                 catch
                 {
@@ -140,7 +140,7 @@ namespace Common.Data
 
             if (input == null) return;
 
-            this.IndexedString = input?.ToString();
+            this.IndexedString = input.ToString();
 
             if (input is string inputAsString)
                 this.IndexedString = inputAsString.Shorten(450, "");
@@ -149,7 +149,7 @@ namespace Common.Data
                 this.IndexedDateTime = (DateTimeOffset)inputDateTime;
 
             if (input is DateTimeOffset inputDateTimeOffset)
-                this.IndexedDateTime = (DateTimeOffset)inputDateTimeOffset;
+                this.IndexedDateTime = inputDateTimeOffset;
 
             if (input is short inputShort)
             {

@@ -97,9 +97,9 @@ namespace Common.Data
 			{
 				if (check is System.Collections.IEnumerable ie)
 				{
-					foreach (var check2 in ie)
+					foreach (var element in ie)
 					{
-						if (check2 is ILastModifiedOn lmo)
+						if (element is ILastModifiedOn lmo)
 							items.Add(lmo);
 					}
 				}
