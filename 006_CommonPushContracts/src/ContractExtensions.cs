@@ -45,17 +45,17 @@ namespace Common.Push.Contracts
 
             try
             {
-                var temp = JsonConvert.DeserializeObject<T>(value, new JsonSerializerSettings
+                var deserialized = JsonConvert.DeserializeObject<T>(value, new JsonSerializerSettings
                 {
                     ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
                     TypeNameHandling = TypeNameHandling.None
                 });
-                if (Equals(temp, default(T)))
+                if (Equals(deserialized, default(T)))
                 {
-                    temp = new T();
+                    deserialized = new T();
                 }
 
-                propertySetter(temp);
+                propertySetter(deserialized);
             }
             catch (Exception)
             {
