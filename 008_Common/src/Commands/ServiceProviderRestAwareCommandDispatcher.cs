@@ -17,17 +17,17 @@ namespace Common.Commands
         /// Every API here is checked through CanHandle; the command is sent remotely only when at
         /// least one returns true.
         /// </summary>
-        private readonly IEnumerable<Contracts.Connectivity.IRestApi> _restApis;
+        private readonly IEnumerable<IRestApi> _restApis;
         private readonly ICommandDispatcher _commandDispatcher;
         private IServiceProvider _serviceProvider;
 
         /// <summary>
         /// An empty list of APIs makes this false, so every command stays local.
         /// </summary>
-        private Func<IEnumerable<Contracts.Connectivity.IRestApi>, object, bool> hasApi =
+        private Func<IEnumerable<IRestApi>, object, bool> _hasApi =
             (apis, o) => apis.Any(x => x.CanHandle(o));
         public ServiceProviderRestAwareCommandDispatcher(
-            IEnumerable<Contracts.Connectivity.IRestApi> restApis,
+            IEnumerable<IRestApi> restApis,
             ICommandDispatcher commandDispatcher,
             IServiceProvider serviceProvider = null) 
         {
@@ -52,8 +52,7 @@ namespace Common.Commands
             ICommandResponse response = null;
             // This is worked out before the local dispatch, so the remote check does not depend on
             // the local outcome.
-            var hasRestOp =  hasApi(this._restApis, command);
-            var typeName = typeof(T).FullName;
+            var hasRestOp =  _hasApi(this._restApis, command);
             response = this._commandDispatcher.Dispatch(command);
             // The local response is kept when no API can take the command, when it is invalid, when
             // it has no exceptions, because a local handler has run the command, or when any
@@ -85,8 +84,7 @@ namespace Common.Commands
         public ICommandResponse<TResponse> Dispatch<T, TResponse>(T command)
         {
             ICommandResponse<TResponse> response = null;
-            var hasRestOp = hasApi(this._restApis, command);
-            var typeName = command?.GetType()?.FullName;
+            var hasRestOp = _hasApi(this._restApis, command);
             response = this._commandDispatcher.Dispatch<T, TResponse>(command);
             // Same routing rule as the command overload: only missing-handler exceptions lead to
             // the remote call.
@@ -113,8 +111,7 @@ namespace Common.Commands
         public async Task<ICommandResponse> DispatchAsync<T>(T command)
         {
             ICommandResponse response = null;
-            var hasRestOp = hasApi(this._restApis, command);
-            var typeName = command?.GetType()?.FullName;
+            var hasRestOp = _hasApi(this._restApis, command);
             response = await this._commandDispatcher.DispatchAsync(command);
             // Same routing rule as the synchronous overload, applied after the local handler has
             // been awaited.
@@ -143,8 +140,7 @@ namespace Common.Commands
         public async Task<ICommandResponse<TResponse>> DispatchAsync<T, TResponse>(T command)
         {
             ICommandResponse<TResponse> response = null;
-            var hasRestOp = hasApi(this._restApis, command);
-            var typeName = command?.GetType()?.FullName;
+            var hasRestOp = _hasApi(this._restApis, command);
             response = await this._commandDispatcher.DispatchAsync<T, TResponse>(command);
             // Same routing rule, applied to an awaited query response.
             if (!hasRestOp || (response.IsInvalid(false)

@@ -120,9 +120,7 @@ namespace Common.Services
           foreach (var factory in this.HttpMessageHandlerWrapperFactories.Value.EmptyIfNull())
           {
 
-            var w = await factory.GetWrappersAsync(mapperType);
-
-            wrappers.AddRange(w);
+            wrappers.AddRange(await factory.GetWrappersAsync(mapperType));
           }
         }
 
@@ -240,8 +238,6 @@ namespace Common.Services
           }
           else
           {
-            var json = System.Text.Encoding.Default.GetString(request.Serializer.Serialize(body));
-
             request.AddBody(body);
           }
         }
@@ -251,7 +247,7 @@ namespace Common.Services
           queryString = "?" + queryString;
         }
 
-        var content = (string)null;
+        string content = null;
         var completeUrl = $"{method} {restClient.BaseUrl}{request.Resource}{queryString}";
 
         _logger?.LogInformation("RestService : Started : " + completeUrl);

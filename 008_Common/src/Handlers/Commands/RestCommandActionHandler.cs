@@ -40,10 +40,9 @@ namespace Common.Handlers.Commands
             }
             else
             {
-                var remom = model.Content;
                 // A null Content in the command keeps the stored content; only the content changes
                 // on update, other fields are ignored.
-                model.WithContent(command.Content ?? remom);
+                model.WithContent(command.Content ?? model.Content);
                 await _restCommandRepository.UpdateAsync(model);
             }
             

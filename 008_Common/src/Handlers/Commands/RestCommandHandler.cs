@@ -12,8 +12,6 @@ namespace Common.Handlers.Commands
     using Common.Services;
     using Newtonsoft.Json.Linq;
     using Common.Collections;
-    using Common.Services;
-    using Common.Contracts.Connectivity;
 
     /// <summary>
     /// Shortcut for handlers whose response carries no typed payload; it passes all dependencies

@@ -34,7 +34,6 @@ namespace Common.Handlers.Commands
         public async Task<ICommandResponse> ExecuteAsync(RestCommandModel command)
         {
             var validationResults = new List<IValidationResult>();
-            Exception unhandledException = null;
 
             try
             {
@@ -57,7 +56,6 @@ namespace Common.Handlers.Commands
             }
             catch (Exception unhandled)
             {
-                unhandledException = unhandled;
                 // ErrorCount is set to 0 before the exception handler runs, so the handler never
                 // sees null here.
                 if (command.ErrorCount == null)
@@ -66,7 +64,7 @@ namespace Common.Handlers.Commands
                 }
 
                 ExceptionHandler.HandleException(command, unhandled);
-                await _eventDispatcher.RaiseEventAsync(new RestCommandFailedEvent() { RestCommand = command, Exeption = unhandledException });
+                await _eventDispatcher.RaiseEventAsync(new RestCommandFailedEvent() { RestCommand = command, Exeption = unhandled });
                 // Rethrows after the failed event; the finally block still saves the model, and
                 // the processed event is not raised.
                 throw;

@@ -15,8 +15,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Common.Validation;
 using System.Net.Sockets;
-using Common.Contracts.Connectivity;
-using Common.Services;
 using Newtonsoft.Json.Serialization;
 
 namespace Common.Handlers.Commands
@@ -72,7 +70,6 @@ namespace Common.Handlers.Commands
             string invalidReason = null;
 
             bool shouldTryOnline = api.IsOnline;
-            bool timerEnabled = Common.Handlers.Sync.RestCommandSyncTimer.Enabled;
             bool shouldTryOffline = !api.IsOnline;
 
             enqueue = !api.IsOnline;
@@ -229,7 +226,7 @@ namespace Common.Handlers.Commands
                     {
                         // ExceptionDispatchInfo rethrows the exception with its original stack
                         // trace. Only 400 replies go on to be parsed.
-                        ExceptionDispatchInfo.Capture((exception as Exception)).Throw();
+                        ExceptionDispatchInfo.Capture(exception).Throw();
                     }
 
                     if (restEx.ContentType?.ToLowerInvariant()?.Contains("json") == true)
@@ -276,7 +273,7 @@ namespace Common.Handlers.Commands
                             // to be rethrown instead of returning empty validation.
                             if(parseError)
                             {
-                                ExceptionDispatchInfo.Capture((exception as Exception)).Throw();
+                                ExceptionDispatchInfo.Capture(exception).Throw();
                             }
 
                             foreach (var item in result)
@@ -307,7 +304,7 @@ namespace Common.Handlers.Commands
                 }
                 else
                 {
-                    ExceptionDispatchInfo.Capture((exception as Exception)).Throw();
+                    ExceptionDispatchInfo.Capture(exception).Throw();
                 }
 
                 // Makes sure a 400 reply always carries at least one message, for example "HTTP

@@ -198,9 +198,7 @@ namespace Common.Handlers.Sync
                         Dispatched = false
                     });
 
-                var anyRunningCommands = runningCommands.Any();
-
-                if (anyRunningCommands)
+                if (runningCommands.Any())
                 {
                     return;
                 }
@@ -302,7 +300,7 @@ namespace Common.Handlers.Sync
                 }
                 // RequestAsync is generic in the schedule's return type, so it is found and called
                 // by reflection. Its Result is read through reflection after the await.
-                var _requestAsyncGeneric = _restService.GetType().GetMethod("RequestAsync")
+                var requestAsyncGeneric = _restService.GetType().GetMethod("RequestAsync")
                                 .MakeGenericMethod(schedule.ReturnType);
                 // Blocks on the async resolve instead of awaiting it.
                 var operation = api.ResolveOperationAsync(query).Result;
@@ -310,7 +308,7 @@ namespace Common.Handlers.Sync
                 {
                     throw new InvalidOperationException($"Cannot resolve operation for {query.GetType().FullName} for schedule {schedule.Name}");
                 }
-                Task resultTask = (Task)_requestAsyncGeneric.Invoke(_restService, new object[] { operation.Method, operation.Path, query });
+                Task resultTask = (Task)requestAsyncGeneric.Invoke(_restService, new object[] { operation.Method, operation.Path, query });
                 await resultTask.ConfigureAwait(true);
                 var result = resultTask.GetType().GetProperty("Result").GetValue(resultTask);
                 if (result == null)
@@ -322,7 +320,7 @@ namespace Common.Handlers.Sync
                 {
                     // The total comes from the paged envelope before PostProcess may replace the
                     // result.
-                    totalCount = paged.TotalItems != null ? paged.TotalItems.Value : (long?)null;
+                    totalCount = paged.TotalItems;
                     if (schedule.PostProcess != null)
                     {
                         result = schedule.PostProcess(result);
