@@ -54,11 +54,11 @@ namespace Common {
 
             // A null first bound becomes MinValue and a null second bound becomes MaxValue, before
             // sorting.
-            var first_ = first ?? DateTimeOffset.MinValue;
-            var second_ = second ?? DateTimeOffset.MaxValue;
+            var firstBound = first ?? DateTimeOffset.MinValue;
+            var secondBound = second ?? DateTimeOffset.MaxValue;
 
-            var start = Min(first_, second_);
-            var end = Max(first_, second_);
+            var start = Min(firstBound, secondBound);
+            var end = Max(firstBound, secondBound);
 
             if (includeFirst && includeSecond) {
                 return (dt >= start && dt <= end);
