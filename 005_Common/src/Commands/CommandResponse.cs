@@ -36,7 +36,7 @@ namespace Common.Commands
 		/// The cast selects the validation-only constructor and starts the response with an empty,
 		/// successful state.
 		/// </summary>
-		public CommandResponse() : this((IEnumerable<IValidationResult>)new IValidationResult[] { }) { }
+		public CommandResponse() : this(new IValidationResult[] { }) { }
 
 		public bool Success { get; set; }
 

@@ -23,7 +23,7 @@ namespace Common.Commands
 
             // Passing actualType keeps a declared type (for example, an interface) instead of the
             // runtime type of the item.
-            var itemType = actualType ?? item?.GetType();
+            var itemType = actualType ?? item.GetType();
             var commandResponseType = typeof(CommandResponse<>).MakeGenericType(itemType);
             // Success is not copied here, unlike the generic overload, so the new response keeps
             // whatever default the constructor sets.
